@@ -1,0 +1,19 @@
+/*
+ * Join kinds for combining query sources, plus Union; None is zero.
+ */
+namespace raldelio.data.database.query
+{
+    public enum DbDataQueryJointureType
+    {
+
+        None = 0,
+
+        Inner = 1,
+
+        Left = 2,
+
+        Right = 3,
+
+        Union = 4,
+    }
+}

@@ -1,0 +1,17 @@
+/*
+ * Sort directions for query results; Ascending is zero, so it is the default value.
+ */
+using System;
+namespace raldelio.data.database.query
+{
+
+    public enum DbDataQuerySortingOrder
+    {
+
+        Ascending = 0,
+
+        Descending = 1,
+
+        Random = 2,
+    }
+}

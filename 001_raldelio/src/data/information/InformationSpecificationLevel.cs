@@ -1,0 +1,19 @@
+using System;
+using System.Xml.Serialization;
+
+namespace raldelio.data.information
+{
+    [Serializable]
+    [XmlType(TypeName = "InformationSpecificationLevel", Namespace = "http://www.w3.org/2001/dkm.xsd")]
+    public enum InformationSpecificationLevel
+    {
+        /// <summary>
+        /// Runtime is 3, so All must keep a distinct value from the single stages.
+        /// </summary>
+        None = 0,
+        Design = 1,
+        Configuration = 2,
+        Runtime = 3,
+        All = 4,
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Text;
+using raldelio.core;
+
+namespace pbl_bizLibEcm_blb.classes.documents.handlers {
+    public static class EncodingHandler {
+        /// <summary>
+        /// Matching ignores case, so "UTF8", "utf8" and "Utf8" all pick UTF-8. Null or an unknown
+        /// name, such as "utf-8" with a hyphen, falls back to Encoding.Default.
+        /// </summary>
+        public static Encoding GetEncoding(string aEncodingStringValue)
+        {
+            Encoding returnValue = Encoding.Default;
+
+            if (aEncodingStringValue != null)
+            {
+                switch (aEncodingStringValue.ToLower())
+                {
+                    case "utf8":
+                        returnValue = Encoding.UTF8;
+                        break;
+                    case "ascii":
+                        returnValue = Encoding.ASCII;
+                        break;
+                    case "unicode":
+                        returnValue = Encoding.Unicode;
+                        break;
+                }
+            }
+
+            return returnValue;
+        }
+    }
+}
