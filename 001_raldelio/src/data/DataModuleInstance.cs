@@ -1,7 +1,6 @@
 namespace raldelio.data {
     using System;
     using System.Collections;
-    using raldelio.data.sourcecodeblueprint;
     
     
     /// <summary>

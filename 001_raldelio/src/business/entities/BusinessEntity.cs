@@ -18,7 +18,7 @@ namespace raldelio.business.entities
     /// The prefix and source type go to the base object, tagging every entity as a business entity.
     /// </summary>
     public BusinessEntity()
-      : base("BusinessEntity_", DataObjectDataSourceType.BusinessEntity)
+      : base("BusinessEntity_", BasicBusinessEntity.BusinessEntity)
     {
     }
 

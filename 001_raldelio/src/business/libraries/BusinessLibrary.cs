@@ -81,10 +81,17 @@ namespace raldelio.business.libraries
       Any,
       None,
       ScriptWord,
+      SCRIPT = ScriptWord,
       BusinessTask,
+      TASK = BusinessTask,
+      BusinessManager = BusinessTask,
       DataQuery,
+      DATAQUERY = DataQuery,
       InformationKind,
+      INFORMATION_TEMPLATE = InformationKind,
+      InformationManager = InformationKind,
       InformationFormat,
+      INFORMATION_SETTING = InformationFormat,
     }
   }
 }

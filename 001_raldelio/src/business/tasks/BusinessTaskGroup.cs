@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using raldelio.business.libraries;
-using raldelio.domain.libraries;
-using raldelio.data.strings;
 using raldelio.data.objects;
 using raldelio.data.@global;
 using raldelio.data.templates;

@@ -3,22 +3,12 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml;
 using raldelio.data;
-using raldelio.data.parameters;
 using raldelio.data.objects;
 using raldelio.data.templates;
-using raldelio.data.parameters.implements;
-using raldelio.data.properties;
 using raldelio.data.controls;
-using raldelio.data.strings;
 using raldelio.data.@global;
-using raldelio.data.objects.att;
 using raldelio.data.information;
-using raldelio.data.engine.physical.base_;
-using raldelio.data.objects.graf;
 using raldelio.system.tracking;
-using raldelio.data.objects.att.defined;
-using raldelio.data.properties.loaders;
-using raldelio.data.configuration.loaders;
 using raldelio.data.settings;
 
 namespace raldelio.data.configuration

@@ -8,6 +8,7 @@ using raldelio.data.connections.scp;
 using raldelio.data.connections.sftp;
 using raldelio.data.connections.smtp;
 using raldelio.data.objects;
+using raldelio.data.repository.connection;
 using System;
 using System.Xml.Serialization;
 
@@ -27,6 +28,8 @@ namespace raldelio.data.connections
     [XmlRoot(ElementName = "connectionConfiguration", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
     public class ConnectionConfiguration : BaseObject
     {
+        protected const bool IsEditableDefault = true;
+
         private bool myIsEditable;
         private DataSourceKind myDataSourceKind;
 
@@ -99,6 +102,23 @@ namespace raldelio.data.connections
             }
 
             return aResult;
+        }
+
+        /// <summary>
+        /// The configuration of a repository connection kind: Local and Remote are the local and
+        /// remote file kinds, the others keep their names.
+        /// </summary>
+        public static ConnectionConfiguration Create(RepositoryConnectionKind aRepositoryConnectionKind)
+        {
+            switch (aRepositoryConnectionKind)
+            {
+                case RepositoryConnectionKind.Local: return Create(ConnectionKind.FileLocal);
+                case RepositoryConnectionKind.Remote: return Create(ConnectionKind.FileRemote);
+                case RepositoryConnectionKind.Ftp: return Create(ConnectionKind.Ftp);
+                case RepositoryConnectionKind.SFtp: return Create(ConnectionKind.SFtp);
+                case RepositoryConnectionKind.Scp: return Create(ConnectionKind.Scp);
+            }
+            return null;
         }
     }
 }

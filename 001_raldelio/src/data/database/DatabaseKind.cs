@@ -8,6 +8,8 @@ namespace raldelio.data.database
 
         None = 0,
 
+        Undefined = None,
+
         MSSqlServer = 1,
 
         Oracle = 2,

@@ -3,11 +3,7 @@ namespace raldelio.data.database {
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Xml.Serialization;
-    using raldelio.data.sourcecodeblueprint;
     using raldelio.data.information;
-    using raldelio.io;
-    using raldelio.system.reflection;
-    using raldelio.system.xml;
     
     
     /// <summary>

@@ -3,13 +3,9 @@ namespace raldelio.data.database {
     using System.Xml;
     using System.Xml.Linq;
     using System.Xml.Serialization;
-    using raldelio.data.sourcecodeblueprint;
     using raldelio.data.information;
-    using raldelio.io;
-    using raldelio.system.reflection;
     using raldelio.system.script;
     using raldelio.system.tracking;
-    using raldelio.system.xml;
     
     
     /// <summary>

@@ -3,13 +3,8 @@ namespace raldelio.data.emails {
     using System.Xml;
     using System.Xml.Linq;
     using System.Xml.Serialization;
-    using raldelio.data.sourcecodeblueprint;
-    using raldelio.data.constants;
     using raldelio.data.information;
-    using raldelio.io;
-    using raldelio.system.reflection;
     using raldelio.system.tracking;
-    using raldelio.system.xml;
     
     
     /// <summary>

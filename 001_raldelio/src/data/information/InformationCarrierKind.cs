@@ -12,9 +12,14 @@ namespace raldelio.data.information
         /// </summary>
         None = 0,
         Value = 1,
+        Simple = Value,
         RepositoryFile = 2,
+        File = RepositoryFile,
         RepositoryFolder = 3,
+        Folder = RepositoryFolder,
         DatabaseTable = 4,
+        Table = DatabaseTable,
+        Task = DatabaseTable,
         Email = 5,
         Custom = 6,
     }

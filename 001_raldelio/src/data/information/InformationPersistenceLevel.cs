@@ -16,6 +16,8 @@ namespace raldelio.data.information
         /// </summary>
         Persistent = 0,
         SessionPersistent = 1,
+        JobInformation = SessionPersistent,
         Temporary = 2,
+        LocalInformation = Temporary,
     }
 }

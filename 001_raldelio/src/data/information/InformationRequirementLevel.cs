@@ -12,7 +12,12 @@ namespace raldelio.data.information
         /// </summary>
         None = 0,
         NotPossible = 1,
+        Forbidden = NotPossible,
         Possible = 2,
+        Optional = Possible,
+        Optionnal = Possible,
         Required = 3,
+        Mandatory = Required,
+        Recommended = 4,
     }
 }

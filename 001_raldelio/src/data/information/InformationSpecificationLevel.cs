@@ -12,8 +12,12 @@ namespace raldelio.data.information
         /// </summary>
         None = 0,
         Design = 1,
+        Definition = Design,
         Configuration = 2,
         Runtime = 3,
         All = 4,
+        Specified = 5,
+        Rejected = 6,
+        Updatable = 7,
     }
 }

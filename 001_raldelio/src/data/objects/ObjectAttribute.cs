@@ -60,7 +60,7 @@ namespace raldelio.data.objects
 		}
 
 		public ObjectAttribute()
-			: base("Attribute_", null)
+			: base("Attribute_", BasicBusinessEntity.None)
 		{
 		}
 
@@ -1885,11 +1885,18 @@ namespace raldelio.data.objects
 		public enum ObjectAttributeArea
 		{
 			All,
+			Detail = All,
 			Identification,
+			Name = Identification,
+			Title = Identification,
+			Description = Identification,
 			Indexation,
 			Information,
 			ValueContraints,
+			Type = ValueContraints,
+			Required = ValueContraints,
 			Values,
+			Value = Values,
 			View
 		}
 

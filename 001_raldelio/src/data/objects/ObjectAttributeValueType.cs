@@ -13,12 +13,18 @@ namespace raldelio.data.objects
         /// Zero is the default, so an unset attribute type reads as Any.
         /// </summary>
         Any = 0,
+        Literal = Any,
         Text = 1,
+        String = Text,
         Boolean = 2,
         Date = 3,
         Time = 4,
         Integer = 5,
+        Integral = Integer,
         Number = 6,
-        Object = 7
+        Decimal = Number,
+        Object = 7,
+        List = 8,
+        Expression = 9
     }
 }

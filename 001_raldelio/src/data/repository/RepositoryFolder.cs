@@ -13,6 +13,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using raldelio.data.configuration;
+using raldelio.data.connections;
 using raldelio.data.information;
 using raldelio.data.objects;
 using raldelio.data.serialization;
@@ -36,7 +37,8 @@ namespace raldelio.data.repository
     public enum RepositoryFolderKind
     {
       Single,           ///<summary>A single repository folder</summary>
-      Referenced        ///<summary>A referenced repository folder</summary>
+      Referenced,       ///<summary>A referenced repository folder</summary>
+      Reference = Referenced
     }
     #endregion
     #region Fields
@@ -45,7 +47,7 @@ namespace raldelio.data.repository
     private String rrs_Path;
     private ObjectDetail rrs_PropertyStatement;
     private RepositoryConnectionKind rrs_ConnectionKind;
-    private RepositoryConnectionConfiguration rrs_ConnectionConfiguration;
+    private ConnectionConfiguration rrs_ConnectionConfiguration;
     /// <summary>
     /// Starts as an empty list so that XmlSerializer can append add.kind items while reading and
     /// callers can add items without a null check; the setter can still replace it with null.
@@ -138,7 +140,7 @@ namespace raldelio.data.repository
     /// Gets or sets the repository connection configuration
     /// </summary>
     [XmlElement("connectionConfiguration")]
-    public RepositoryConnectionConfiguration ConnectionConfiguration
+    public ConnectionConfiguration ConnectionConfiguration
     {
       get
       {
@@ -274,11 +276,11 @@ namespace raldelio.data.repository
     public override TaskLog Repair()
     { TaskLog vTaskLog = new TaskLog();
       // Only fills a gap: when a connection kind other than None is set and no configuration
-      // exists, RepositoryConnectionConfiguration.Create builds one for that kind; an existing
+      // exists, ConnectionConfiguration.Create builds one for that kind; an existing
       // configuration is never replaced or compared with the kind.
       if (   rrs_ConnectionKind != RepositoryConnectionKind.None
           && rrs_ConnectionConfiguration == null)
-      { rrs_ConnectionConfiguration = RepositoryConnectionConfiguration.Create(rrs_ConnectionKind);
+      { rrs_ConnectionConfiguration = ConnectionConfiguration.Create(rrs_ConnectionKind);
       }
       // The returned log is the new one made above, and this method adds no entries to it.
       return vTaskLog;

@@ -5,13 +5,17 @@ namespace raldelio.system.script
     public enum DataExpressionKind
     {
         Literal = 0,
+        String = Literal,
         Script = 1,
+        EVALUATION = Script,
+        XPath = 2,
     }
 
     public enum DataExpressionLiteralMode
     {
         NeverAsScript = 0,
         PossiblyAsScript = 1,
+        Automatic = PossiblyAsScript,
     }
 
     /// <summary>
@@ -22,6 +26,7 @@ namespace raldelio.system.script
         Literal = 0,
         Script = 1,
         Both = 2,
+        None = 3,
     }
 
     /// <summary>

@@ -18,10 +18,16 @@ namespace raldelio.system.script
     {
       None,
       Function,
+      CODE = Function,
       Variable,
       Text,
+      FACT = Text,
       Syntax,
+      SYNTAXELEMENT = Syntax,
       Literal,
+      LITERALISEDSCRIPTDATA = Literal,
+      RULE,
+      ERROR,
     }
     #endregion
     #region Properties

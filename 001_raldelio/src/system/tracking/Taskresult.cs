@@ -27,11 +27,13 @@ namespace raldelio.system.tracking
 			/// The message event.
 			/// </summary>
 			Message,
+			Information = Message,
 
 			/// <summary>
 			/// The error event.
 			/// </summary>
 			Error,
+			Construction = Error,
 
 			/// <summary>
 			/// The warining event.
@@ -65,21 +67,26 @@ namespace raldelio.system.tracking
 			/// Low criticality.
 			/// </summary>
 			Low,
+			INFO = Low, Minor = Low, Warning = Low, WARNING = Low,
 
 			/// <summary>
 			/// Medium criticality.
 			/// </summary>
 			Medium,
+			Major = Medium, Error = Medium, ERROR = Medium, failure = Medium, mustBeSolved = Medium,
 
 			/// <summary>
 			/// High criticality.
 			/// </summary>
 			High,
+			Critical = High, CRITICAL = High, CriticalError = High, Frozen = High,
 
 			/// <summary>
 			/// Very high criticality.
 			/// </summary>
-			VeryHigh			
+			VeryHigh,
+			Fatal = VeryHigh, FATAL_ERROR = VeryHigh, FatalError = VeryHigh, CriticalBreak = VeryHigh, EMERGENCY = VeryHigh,
+			Absolute = VeryHigh, Exceptional = VeryHigh, Blocking = VeryHigh, RESULT_CRITICALITY_STOP = VeryHigh
 		}
 
 

@@ -9,6 +9,8 @@ namespace raldelio.data.connections.ftp
     [XmlRoot(ElementName = "connectionConfiguration_Ftp", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
     public class ConnectionConfiguration_Ftp : ConnectionConfiguration
     {
+        private const int DefaultPort = 21;
+
         public ConnectionConfiguration_Ftp()
             : base(DataSourceKind.File)
         {

@@ -9,6 +9,8 @@ namespace raldelio.data.connections.scp
     [XmlRoot(ElementName = "connectionConfiguration_Scp", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
     public class ConnectionConfiguration_Scp : ConnectionConfiguration
     {
+        private const int DefaultPort = 22;
+
         public ConnectionConfiguration_Scp()
             : base(DataSourceKind.File)
         {

@@ -9,6 +9,8 @@ namespace raldelio.data.connections.sftp
     [XmlRoot(ElementName = "connectionConfiguration_SFtp", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
     public class ConnectionConfiguration_SFtp : ConnectionConfiguration
     {
+        private const int DefaultPort = 22;
+
         public ConnectionConfiguration_SFtp()
             : base(DataSourceKind.File)
         {

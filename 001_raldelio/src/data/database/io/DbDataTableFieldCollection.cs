@@ -1,9 +1,6 @@
 namespace raldelio.data.database.io {
     using System.Collections.Generic;
     using System.ComponentModel;
-    using raldelio.data.sourcecodeblueprint;
-    using raldelio.io;
-    using raldelio.system.reflection;
     
     
     /// <summary>

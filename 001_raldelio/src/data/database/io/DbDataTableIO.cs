@@ -2,9 +2,6 @@ namespace raldelio.data.database.io {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using raldelio.data.sourcecodeblueprint;
-    using raldelio.io;
-    using raldelio.system.reflection;
     using raldelio.system.script;
     
     

@@ -1,8 +1,5 @@
 namespace raldelio.data.database.io {
     using System.ComponentModel;
-    using raldelio.data.sourcecodeblueprint;
-    using raldelio.io;
-    using raldelio.system.reflection;
     
     
     /// <summary>

@@ -2,9 +2,6 @@ namespace raldelio.data.database.mapping {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using raldelio.data.sourcecodeblueprint;
-    using raldelio.io;
-    using raldelio.system.reflection;
     
     
     public class DbDataFieldMappingStatement {

@@ -5,6 +5,7 @@ namespace raldelio.data.repository.connection
     /// </summary>
     public enum RepositoryConnectionKind
     {
+        None = -1,
         Local = 0,
         Remote = 1,
         Ftp = 2,

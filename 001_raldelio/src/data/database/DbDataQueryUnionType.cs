@@ -1,7 +1,7 @@
 /*
  * Marks whether queries are combined by union; None is the zero default.
  */
-namespace raldelio.data.database.query
+namespace raldelio.data.database
 {
     public enum DbDataQueryUnionType
     {

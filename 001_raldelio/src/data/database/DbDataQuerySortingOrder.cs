@@ -2,7 +2,7 @@
  * Sort directions for query results; Ascending is zero, so it is the default value.
  */
 using System;
-namespace raldelio.data.database.query
+namespace raldelio.data.database
 {
 
     public enum DbDataQuerySortingOrder

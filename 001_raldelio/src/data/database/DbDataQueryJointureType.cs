@@ -1,7 +1,7 @@
 /*
  * Join kinds for combining query sources, plus Union; None is zero.
  */
-namespace raldelio.data.database.query
+namespace raldelio.data.database
 {
     public enum DbDataQueryJointureType
     {
@@ -10,7 +10,11 @@ namespace raldelio.data.database.query
 
         Inner = 1,
 
+        InnerJointure = Inner,
+
         Left = 2,
+
+        LeftOuter = Left,
 
         Right = 3,
 
