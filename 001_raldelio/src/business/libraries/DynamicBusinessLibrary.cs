@@ -72,17 +72,8 @@ namespace raldelio.business.libraries
             Id = aBusinessLibrary.Id;
             LastModificationDate = aBusinessLibrary.LastModificationDate;
             Name = aBusinessLibrary.Name;
+            // A null folder path is kept as null, which later stops file loading entirely.
             myLibFolderPath = aLibFolderPath;
-
-            // A null folder path is kept as null, which later stops file loading entirely; a
-            // non-null path always ends with a backslash so FileName can be appended directly.
-            if (myLibFolderPath != null)
-            {
-                if (!myLibFolderPath.EndsWith(@"\"))
-                {
-                    myLibFolderPath += @"\";
-                }
-            }
         }
 
         #endregion constructor(s)
@@ -395,15 +386,13 @@ namespace raldelio.business.libraries
             {
                 if (myLibFolderPath != null)
                 {
-                    // The path is the folder plus FileName with no separator added here; the
-                    // constructor guarantees the trailing backslash.
-                    if (File.Exists(myLibFolderPath + FileName))
+                    if (File.Exists(Path.Combine(myLibFolderPath, FileName)))
                     {
                         try
                         {
                             // Failures while loading are swallowed, leaving aLocation at Unknown
                             // and the result null.
-                            aAssembly = System.Reflection.Assembly.LoadFrom(myLibFolderPath + FileName);
+                            aAssembly = System.Reflection.Assembly.LoadFrom(Path.Combine(myLibFolderPath, FileName));
 
                             aLocation = DataSourceKind.FileSource;
                         }

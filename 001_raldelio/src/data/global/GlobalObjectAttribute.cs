@@ -371,7 +371,7 @@ namespace raldelio.data.global
                     tFileNameList.Add("raldelio.data.xsd.ObjectDetail.xsd");
                     tFileNameList.Add("raldelio.data.xsd.ObjectAttribute.xsd");
                     tFileNameList.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
-                    raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tExecutingAssemblyForXsdAssembly, tFileNameList);
+                    tXmlSchemaSet = raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tExecutingAssemblyForXsdAssembly, tFileNameList);
                     // Every schema violation adds one critical error to the caller's log;
                     // validation continues over the whole document, so several errors can be
                     // logged.
@@ -425,7 +425,7 @@ namespace raldelio.data.global
                     tFileNameList.Add("raldelio.data.xsd.ObjectDetail.xsd");
                     tFileNameList.Add("raldelio.data.xsd.ObjectAttribute.xsd");
                     tFileNameList.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
-                    raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tExecutingAssemblyForXsdAssembly, tFileNameList);
+                    tXmlSchemaSet = raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tExecutingAssemblyForXsdAssembly, tFileNameList);
                     tXDocument.Validate(tXmlSchemaSet, delegate (object sender, ValidationEventArgs e)
                     {
                         tTaskLog.AddTaskError("Xml String not valid.", raldelio.system.tracking.TaskResult.TaskResultCriticality.CriticalError, "", e.Message);

@@ -24,7 +24,7 @@ namespace raldelio.data.objects
         [XmlAttribute("name")]
         public string Name { get; set; }
 
-        [XmlArray("values"), XmlArrayItem("value")]
+        [XmlArray("values"), XmlArrayItem("add.value")]
         public List<string> Values
         {
             get { if (myValues == null) myValues = new List<string>(); return myValues; }

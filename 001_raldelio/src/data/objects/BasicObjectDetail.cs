@@ -227,7 +227,7 @@ namespace raldelio.data.objects
                     lResourceNames.Add("raldelio.data.xsd.GlobalBasicObjectAttribute.xsd");
                     lResourceNames.Add("raldelio.data.xsd.GlobalBasicObjectAttributeValue.xsd");
                     lResourceNames.Add("raldelio.data.xsd.GlobalBasicObjectAttributeValueType.xsd");
-                    XsdLoader.LoadXmlSchemaSet(lSchemas, lAssembly, lResourceNames);
+                    lSchemas = XsdLoader.LoadXmlSchemaSet(lSchemas, lAssembly, lResourceNames);
                     // Each schema violation becomes an EMERGENCY error in the local log, and
                     // validation carries on to report all of them.
                     lDocument.Validate(lSchemas, delegate(object sender, ValidationEventArgs e)
@@ -290,7 +290,7 @@ namespace raldelio.data.objects
                     lResourceNames.Add("raldelio.data.xsd.GlobalBasicObjectAttribute.xsd");
                     lResourceNames.Add("raldelio.data.xsd.GlobalBasicObjectAttributeValue.xsd");
                     lResourceNames.Add("raldelio.data.xsd.GlobalBasicObjectAttributeValueType.xsd");
-                    XsdLoader.LoadXmlSchemaSet(lSchemas, lAssembly, lResourceNames);
+                    lSchemas = XsdLoader.LoadXmlSchemaSet(lSchemas, lAssembly, lResourceNames);
                     lDocument.Validate(lSchemas, delegate(object sender, ValidationEventArgs e)
                     {
                         lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.EMERGENCY, "", e.Message);

@@ -255,7 +255,7 @@ namespace raldelio.data.objects
                 if (aIsCheckXml)
                 {
                     XmlSchemaSet lIsCheckXmlSchemaSet = null;
-                    XsdLoader.LoadXmlSchemaSet(lIsCheckXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
+                    lIsCheckXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lIsCheckXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
                     lXDocument.Validate(lIsCheckXmlSchemaSet, delegate(object sender, ValidationEventArgs e) { lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Error, "", e.Message); });
                 }
                 // Any logged validation warning also stops deserialization, not just errors.
@@ -290,7 +290,7 @@ namespace raldelio.data.objects
                 if (aIsCheckXml)
                 {
                     XmlSchemaSet lIsCheckXmlSchemaSet = null;
-                    XsdLoader.LoadXmlSchemaSet(lIsCheckXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
+                    lIsCheckXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lIsCheckXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
                     lXDocument.Validate(lIsCheckXmlSchemaSet, delegate(object sender, ValidationEventArgs e) { lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Error, "", e.Message); });
                 }
                 if (!lLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings())

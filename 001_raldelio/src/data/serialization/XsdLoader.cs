@@ -18,8 +18,8 @@ namespace raldelio.data.serialization {
       }
       foreach (string vXsdResource in someXsdResources) {
         Stream vStream = aAssembly.GetManifestResourceStream(vXsdResource);
-        // Every schema is registered under the dkm namespace.
-        aXmlSchemaSet.Add("http://www.w3.org/2001/dkm.xsd", XmlReader.Create(new StreamReader(vStream)));
+        // Every schema is registered under its own target namespace.
+        aXmlSchemaSet.Add(null, XmlReader.Create(new StreamReader(vStream)));
       }
       return aXmlSchemaSet;
     }

@@ -188,13 +188,6 @@ namespace raldelio.system.tracking
             this.myDate = DateTime.Now.ToString("yyyyMMdd HH:mm:ss.fff");
             this.myLogMode = aLogMode;
             this.myTextPreffix = GetPreffix();
-            if (myLogFolderPath != "")
-            {
-                // A trailing backslash is ensured, because FormTextFilePath joins the folder and
-                // file name by plain concatenation. An empty folder is left empty, so paths are
-                // then relative.
-                this.myLogFolderPath = (this.myLogFolderPath.Substring(this.myLogFolderPath.Length - 1, 1) == "\\" ? this.myLogFolderPath : this.myLogFolderPath + "\\");
-            }
         }
 
         /// <summary>
@@ -604,10 +597,6 @@ namespace raldelio.system.tracking
             this.myLogFolderPath = (!(aLogFolderPath != "") ? myLogFolderPath : aLogFolderPath);
             this.myTextLogFileName = (!String.IsNullOrEmpty(aTextLogFileName) ? aTextLogFileName : "log_*.txt");
             this.myXmlLogFileName = (String.IsNullOrEmpty(aXmlLogFileName) ? "log_*.xml" : aXmlLogFileName);
-            if (myLogFolderPath != "")
-            {
-                this.myLogFolderPath = (this.myLogFolderPath.Substring(this.myLogFolderPath.Length - 1, 1) == "\\" ? this.myLogFolderPath : this.myLogFolderPath + "\\");
-            }
         }
 
         /// <summary>
@@ -686,6 +675,10 @@ namespace raldelio.system.tracking
                         myTaskWarnings.Add(aTaskResult);
                         break;
                 }
+            }
+            foreach (TaskLog aChildTaskLog in ChildTaskLogs)
+            {
+                aChildTaskLog.CalculateLists();
             }
         }
 
@@ -1125,14 +1118,13 @@ namespace raldelio.system.tracking
         {
             if (myTask.Name != aTaskName)
             {
-                // Because this is an if/else-if chain, SnapAndXmlDynamic only appends text here
-                // and does not save the XML. Pure XmlDynamic saves the XML before the new value is
-                // assigned, so that snapshot still holds the old name.
+                // XmlDynamic saves the XML before the new value is assigned, so that snapshot still
+                // holds the old name.
                 if ((this.myLogMode == TaskLog.LogMode.Snap) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
                 {
-                    AppendTextNode("task.properties:name", myTask.Name);
+                    AppendTextNode("task.properties:name", aTaskName);
                 }
-                else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+                if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
                 {
                     SaveXmlRoot();
                 }
@@ -1144,7 +1136,7 @@ namespace raldelio.system.tracking
                 {
                     AppendTextNode("task.properties:title", aTaskTitle);
                 }
-                else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+                if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
                 {
                     SaveXmlRoot();
                 }
@@ -1156,7 +1148,7 @@ namespace raldelio.system.tracking
                 {
                     AppendTextNode("task.properties:description", aTaskDescription);
                 }
-                else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+                if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
                 {
                     SaveXmlRoot();
                 }
@@ -1167,14 +1159,13 @@ namespace raldelio.system.tracking
         // Declares ExecutionProgressmax (%) of the task
         public void SetExecutionProgressmax(int aExecutionProgressMax)
         {
-            // The same if/else-if rule applies to all the setters below: in SnapAndXmlDynamic only
-            // the text node is written and no XML save happens.
+            // In SnapAndXmlDynamic the setters below both write the text node and save the XML.
             this.myExecutionProgressMax = aExecutionProgressMax;
             if ((this.myLogMode == TaskLog.LogMode.Snap) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 AppendTextNode("execution.state:progressMax", aExecutionProgressMax.ToString());
             }
-            else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+            if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 this.SaveXmlRoot();
             }
@@ -1188,7 +1179,7 @@ namespace raldelio.system.tracking
             {
                 AppendTextNode("execution.state:progressIndex", aExecutionProgressIndex.ToString());
             }
-            else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+            if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 this.SaveXmlRoot();
             }
@@ -1202,7 +1193,7 @@ namespace raldelio.system.tracking
             {
                 AppendTextNode("execution.state:state", aExecutionState.ToString());
             }
-            else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+            if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 this.SaveXmlRoot();
             }
@@ -1216,7 +1207,7 @@ namespace raldelio.system.tracking
             {
                 AppendTextNode("execution.Status:Status", aExecutionStatus.ToString());
             }
-            else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+            if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 this.SaveXmlRoot();
             }
@@ -1232,7 +1223,7 @@ namespace raldelio.system.tracking
             {
                 AppendTextNode("execution.state:resultLevel", aResultLevel.ToString());
             }
-            else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+            if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 this.SaveXmlRoot();
             }
@@ -1245,7 +1236,7 @@ namespace raldelio.system.tracking
             {
                 AppendTextNode("task.properties:task.properties.detail:" + aName, aValue);
             }
-            else if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
+            if ((this.myLogMode == TaskLog.LogMode.XmlDynamic) || (this.myLogMode == TaskLog.LogMode.SnapAndXmlDynamic))
             {
                 this.SaveXmlRoot();
             }
@@ -1348,8 +1339,8 @@ namespace raldelio.system.tracking
         {
             // If the file name is empty, a name is built from the id with an extension that
             // follows the mode. Otherwise every '*' in the name becomes the id.
-            return aFolderPath
-                    + (String.IsNullOrEmpty(aFileName)
+            return Path.Combine(aFolderPath ?? "",
+                    String.IsNullOrEmpty(aFileName)
                     ? "log_" + aId + (aLogMode == TaskLog.LogMode.Snap ? ".txt" : ".xml")
                     : aFileName.Replace("*", aId));
         }
@@ -1749,7 +1740,7 @@ namespace raldelio.system.tracking
                     // The schema set variable passed here is still null when it is given to
                     // Validate. Any result reaching the callback is recorded as a Fatal error in
                     // aLoadTaskLog.
-                    XsdLoader.LoadXmlSchemaSet(aXmlSchemaSet, execAssembly, aXsdNames);
+                    aXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(aXmlSchemaSet, execAssembly, aXsdNames);
                     aXDocument.Validate(aXmlSchemaSet, (o, e) =>
                     {
                         aLoadTaskLog.AddTaskError("File '" + aFilePath + "' not valid."
@@ -1804,7 +1795,7 @@ namespace raldelio.system.tracking
                     aXsdNames.Add("raldelio.data.xsd.ObjectAttribute.xsd");
                     aXsdNames.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
 
-                    XsdLoader.LoadXmlSchemaSet(aXmlSchemaSet, execAssembly, aXsdNames);
+                    aXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(aXmlSchemaSet, execAssembly, aXsdNames);
                     aXDocument.Validate(aXmlSchemaSet, (o, e) =>
                     {
                         aTempTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Fatal,
@@ -2050,9 +2041,8 @@ namespace raldelio.system.tracking
                 + ":execution.state:progressIndex=\"" + this.myExecutionProgressIndex + "\"\n";
             textNode = textNode + "\t" + this.myTextPreffix
                 + ":execution.state:progressMax=\"" + this.myExecutionProgressMax + "\"\n";
-            // This line is labelled "state" but writes the status value.
             textNode = textNode + "\t" + this.myTextPreffix + ":execution.state:state=\""
-                + this.myExecutionStatus.ToString() + "\"\n";
+                + this.myExecutionState.ToString() + "\"\n";
             textNode = textNode + "\t" + this.myTextPreffix
                 + ":execution.state:resultLevel=\"" + this.myExecutionResultLevel.ToString() + "\"\n";
             if (this.myExecutionCustomStatus != "")

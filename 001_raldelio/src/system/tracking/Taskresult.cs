@@ -384,22 +384,15 @@ namespace raldelio.system.tracking
 			{
 				return wStackTracesList;
 			}
-			string[] wLines = aStackTrace.Split(new string[] { "\r\n " }, StringSplitOptions.None); 
+			string[] wLines = aStackTrace.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 			foreach( string wLine in wLines )
 			{
 				TaskResultStackTrace wLevel = new TaskResultStackTrace();
 								
-				string wLine2 = wLine;
+				string wLine2 = wLine.Trim();
 				string wNamespaceClass = "";
 
 				/* trim at "at " */
-				if( wLine2.IndexOf(" ") > -1 )
-				{
-					wLine2 = wLine2.Substring(wLine2.IndexOf("  ")+"  ".Length+1);
-
-				}
-
-				/* trim at " " */
 				if( wLine2.IndexOf(" ") > -1 )
 
 				{
@@ -434,6 +427,7 @@ namespace raldelio.system.tracking
 				if( wLine2.IndexOf(")") > -1 )
 				{
 					wLevel.MethodParams = wLine2.Substring(0, wLine2.IndexOf(")")).Trim();
+					wLine2 = wLine2.Substring(wLine2.IndexOf(")")+")".Length);
 
 				}
 				
