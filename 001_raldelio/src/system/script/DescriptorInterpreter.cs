@@ -6,6 +6,7 @@ namespace raldelio.system.script
     {
         Literal = 0,
         String = Literal,
+        ValueAsValue = Literal,
         Script = 1,
         EVALUATION = Script,
         XPath = 2,

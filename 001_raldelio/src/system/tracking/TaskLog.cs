@@ -27,6 +27,7 @@ namespace raldelio.system.tracking
         {
             Manual = 0x0,
             Default = Manual, Standard = Manual, INDEPENDENT = Manual, AllMode = Manual, Tool = Manual, NODETAIL = Manual, InMemory = Manual,
+            Disabled = Manual,
             Snap = 0x1,
             XmlDynamic = 0x2,
             SnapAndXmlDynamic = 0x3

@@ -22,7 +22,7 @@ namespace cor_runtime_syrenix.application.security
     {
       if (aValue != null)
       {
-        _value = aValue;
+        _value = aValue.ToUpper();
       }
     }
     
@@ -32,7 +32,7 @@ namespace cor_runtime_syrenix.application.security
       {
         TaskLog lTaskLog = new TaskLog(TaskLog.LogMode.Disabled);
         // Logging is disabled, so evaluation problems are not recorded.
-        _value = aExpression.GetValue(DataExpressionKind.ValueAsValue, aScriptInterpreter, ref lTaskLog, null);
+        _value = aExpression.GetValue(DataExpressionKind.ValueAsValue, aScriptInterpreter, ref lTaskLog, null).ToUpper();
       }
     }
 
@@ -43,7 +43,6 @@ namespace cor_runtime_syrenix.application.security
 
     public bool IsEqualsTo(string aValue)
     {
-      // Only the argument is uppercased, so a right stored in lower case never equals anything.
       aValue = aValue.ToUpper();
 
       return (_value == aValue);

@@ -13,26 +13,16 @@ using System.Collections.Generic;
 using sc = System.Convert;
 using scg = System.Collections.Generic;
 
-using cor_tools = RTL_Core.Tools;
-
 using cor_base = raldelio;
-using cor_resources = RTL_Core.Resources;
 using cor_system = raldelio.system;
 using cor_tracking = raldelio.system.tracking;
 using cor_task = raldelio.business.tasks;
 using cor_business = raldelio.business;
 using cor_library = raldelio.business.libraries;
 using cor_dictionary = raldelio.business.dictionaries;
-using cor_manager = raldelio.business.managers;
 using cor_data = raldelio.data;
-using cor_mapping = raldelio.data.mappings;
 using cor_info = raldelio.data.information;
-using cor_access = raldelio.data.security;
-using cor_queryNodes = raldelio.data.queries.nodes;
-using cor_queryRules = raldelio.data.queries.rules;
-using cor_rules = raldelio.data.information.rules;
 using cor_runtime = cor_runtime_syrenix;
-using cor_view = raldelio.presentation.views;
 
 using cor_templates = raldelio.data.templates;
 
@@ -55,15 +45,15 @@ namespace cor_runtime_syrenix.business.dictionaries {
         #endregion constructors and destructors --------------------------------------------------
         #region Load methods ---------------------------------------------------------------------
         /// <summary>
-        /// Adds an already built library under the given name, which is stored as passed and not
-        /// lowercased. A null library adds nothing. If the name is already a key, Hashtable.Add
-        /// throws an ArgumentException. The returned log is always new and empty.
+        /// Adds an already built library under the given name, lowercased like every lookup. A null
+        /// library adds nothing. If the name is already a key, Hashtable.Add throws an
+        /// ArgumentException. The returned log is always new and empty.
         /// </summary>
         public virtual cor_tracking.TaskLog Load(string aBusinessLibraryName, cor_runtime.business.libraries.RuntimeDynamicBusinessLibrary aDynamicBusinessLibrary) {
             cor_tracking.TaskLog result = new cor_tracking.TaskLog();
 
             if (aDynamicBusinessLibrary != null) {
-                myLoadedBusinessLibraries.Add(aBusinessLibraryName, aDynamicBusinessLibrary);
+                myLoadedBusinessLibraries.Add(aBusinessLibraryName.ToLower(), aDynamicBusinessLibrary);
             }
 
             return result;

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.OleDb;
 using raldelio.data.database;
-using raldelio.script;
 using raldelio.system.tracking;
 using cor_bizLibDatabase_blb.classes;
 

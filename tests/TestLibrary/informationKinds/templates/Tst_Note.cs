@@ -1,0 +1,6 @@
+namespace tst_bizLibTest_blb.informationKinds.templates
+{
+    public class Tst_Note : raldelio.data.templates.BaseDataTemplate
+    {
+    }
+}

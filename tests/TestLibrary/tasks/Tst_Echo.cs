@@ -1,0 +1,6 @@
+namespace tst_bizLibTest_blb.tasks
+{
+    public class Tst_Echo : raldelio.business.tasks.BusinessTask
+    {
+    }
+}
