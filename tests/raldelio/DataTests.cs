@@ -1,8 +1,16 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
+using cor_runtime_syrenix.business.dictionaries;
+using raldelio.business.tasks;
 using raldelio.data;
+using raldelio.data.connections;
+using raldelio.data.connections.imap;
+using raldelio.data.global;
+using raldelio.data.settings;
 using raldelio.data.context;
 using raldelio.data.database;
 using raldelio.data.information;
@@ -74,6 +82,93 @@ namespace Backend.Tests.raldelio
 
             reference.FilePath = Path.Combine(Path.GetTempPath(), "no-such-file.txt");
             Assert.Equal("702", reference.Check().TaskErrors.Single().ResultCode);
+        }
+
+        [Fact]
+        public void CopiesKeepTitleDescriptionAndDates()
+        {
+            BaseObject source = new BaseObject() { Title = new GlobalObjectAttribute("T"), Description = new GlobalObjectAttribute("D") };
+            BaseObject updated = new BaseObject();
+            updated.Update(source);
+            Assert.Equal(("T", "D"), (source.Clone().GetTitleLabel(), updated.GetDescriptionLabel()));
+
+            DateTime date = new DateTime(2024, 1, 5, 13, 7, 9);
+            ObjectAttribute attribute = new ObjectAttribute("When", date, ObjectAttributeValueType.Date);
+            Assert.Equal(date, attribute.GetValue());
+            Assert.True(attribute.CheckStringValueType());
+        }
+
+        [Fact]
+        public void UpdateAddsMissingReferenceAttributesUnderTheirNamesWithTheirValues()
+        {
+            ObjectDetail reference = new ObjectDetail();
+            reference.AddAttribute("A", "1", ObjectAttributeValueType.String);
+            reference.AddAttribute("B", "2", ObjectAttributeValueType.String);
+            ObjectDetail detail = new ObjectDetail();
+
+            detail.Update(new List<ObjectDetail>() { reference });
+
+            Assert.Equal(("1", "2"), (detail.GetAttributeStringValue("A"), detail.GetAttributeStringValue("B")));
+        }
+
+        [Fact]
+        public void RangeLabelsSayWhichBoundIsBroken()
+        {
+            Assert.StartsWith("Too small value. Value should be greater than '1'", ObjectAttributeValueConstraintStatement.GetErrorLabelFromCode("205", "1").GetLabel("en"));
+            Assert.StartsWith("Too large value. Value should be lower than '9'", ObjectAttributeValueConstraintStatement.GetErrorLabelFromCode("206", "9").GetLabel("en"));
+        }
+
+        public class SettingsDefinition_Test : SettingsDefinition
+        {
+            public string Sheet { get; set; }
+        }
+
+        [Fact]
+        public void DerivedSettingsComeBackFromXml()
+        {
+            SettingsDefinition loaded = SettingsDefinition.LoadFromXmlString(new SettingsDefinition_Test() { Sheet = "S1" }.ToXml());
+
+            Assert.Equal("S1", Assert.IsType<SettingsDefinition_Test>(loaded).GetSettingString("sheet"));
+        }
+
+        [Fact]
+        public void ConnectionConfigurationsKeepTheirKindAndSettings()
+        {
+            Assert.Equal(ConnectionKind.Pop3, ConnectionConfiguration.Create(ConnectionKind.Pop3).ConnectionKind);
+            Assert.Equal(ConnectionKind.Smtp, ConnectionConfiguration.Create(ConnectionKind.Smtp).ConnectionKind);
+            Assert.Equal(ConnectionKind.SqlClientEntity, ConnectionConfiguration.Create(ConnectionKind.SqlClientEntity).ConnectionKind);
+
+            ConnectionConfiguration_Imap imap = new ConnectionConfiguration_Imap() { Host = "localhost", Port = 143, Login = "me" };
+            ConnectionConfiguration_Imap clone = (ConnectionConfiguration_Imap)imap.Clone();
+            Assert.Equal(("localhost", 143, "me"), (clone.Host, clone.Port, clone.Login));
+
+            StringWriter writer = new StringWriter();
+            new XmlSerializer(typeof(ConnectionConfiguration)).Serialize(writer, ConnectionConfiguration.Create(ConnectionKind.SqlClient));
+            Assert.Contains("ConnectionConfiguration_SqlClient", writer.ToString());
+        }
+
+        [Fact]
+        public void DataContextRegistersLibraryContextsAndTakesNewOnesAfterLoad()
+        {
+            RuntimeCentralBusinessDictionary catalogue = RuntimeCentralBusinessDictionary.Load(AppContext.BaseDirectory + "cor_runtime_syrenix/CentralBusinessDictionary.xml", new TaskLog());
+            DataContext context = new DataContext(catalogue);
+            Assert.Same(context, context.GetBusinessDataContext("tstlib").GetDataContext());
+
+            string path = Path.GetTempFileName();
+            context.Save(path);
+            TaskLog log = new TaskLog();
+            DataContext loaded = DataContext.Load(path, ref log);
+            loaded.AddBusinessDataContext("tstlib", new tst_bizLibTest_blb.context.DataContext_tstlib(loaded));
+            Assert.NotNull(loaded.GetBusinessDataContext("TSTLIB"));
+        }
+
+        [Fact]
+        public void InitializeTakesTheUniqueName()
+        {
+            BusinessTask task = new BusinessTask();
+            task.Initialize(new BusinessTask() { Name = "Echo", UniqueName = "tst$echo" });
+
+            Assert.Equal("tst$echo", task.UniqueName);
         }
     }
 }

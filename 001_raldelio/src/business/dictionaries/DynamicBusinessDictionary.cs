@@ -63,8 +63,10 @@ namespace raldelio.business.dictionaries
           DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
           if (businessLibrary != null)
           {
+            // The words of all libraries are keyed anew, so words of the same name in two libraries
+            // both stay.
             foreach (KeyValuePair<DynamicScriptWordKey, DynamicScriptWord> scriptWord in businessLibrary.GetScriptWords())
-              dictionary.Add(scriptWord.Key, scriptWord.Value);
+              dictionary.Add(new DynamicScriptWordKey() { Name = scriptWord.Key.Name, Id = dictionary.Count + 1 }, scriptWord.Value);
           }
         }
       }

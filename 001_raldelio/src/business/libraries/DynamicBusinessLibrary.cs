@@ -354,14 +354,16 @@ namespace raldelio.business.libraries
 
             try
             {
-                // Only FileSource and EmbedResourceSource load anything; any other LoadingSource,
-                // and any exception, yields null.
+                // A library of the central business dictionary loads from its file, else by its
+                // assembly name; any other LoadingSource, and any exception, yields null.
                 switch (myLoadingSource)
                 {
                     case DataSourceKind.FileSource:
                         return GetAssemblyFromFile(out aDataSourceKind);
                     case DataSourceKind.EmbedResourceSource:
                         return GetAssemblyFromEmbedResource(out aDataSourceKind);
+                    case DataSourceKind.CentralBusinessDictionary:
+                        return GetAssemblyFromFile(out aDataSourceKind) ?? GetAssemblyFromEmbedResource(out aDataSourceKind);
                 }
             }
             catch { }
@@ -444,6 +446,7 @@ namespace raldelio.business.libraries
 
         public void ReBuildScriptTree(business.dictionaries.ScriptDictionary aScriptDictionary)
         {
+            myScriptWords.Clear();
             ReBuildScriptTreeHelper(aScriptDictionary, null, null);
         }
 
@@ -468,10 +471,8 @@ namespace raldelio.business.libraries
                 scriptWords = aScriptWord.SubScriptWords;
             }
 
-            // myScriptWordKeyId is reset on every call, including each recursive call, so ids
-            // restart at 1 for every level of the tree; sibling keys stay distinct only as long as
-            // the key compares by id and name together.
-            myScriptWordKeyId = 0;
+            // Ids count the siblings of one level, so each sibling key is distinct.
+            long myScriptWordKeyId = 0;
           
             foreach (ScriptWord aSubScriptWord in scriptWords)
             {
@@ -506,8 +507,6 @@ namespace raldelio.business.libraries
 
                             if (aDynamicScriptWord == null)
                             {
-                                // Dictionary.Add throws on a duplicate key, so a second call
-                                // without clearing myScriptWords can fail when ids restart at 1.
                                 myScriptWords.Add(DynamicScriptWordKey, aSaveDynamicScriptWord);
                             }
                             else
@@ -607,19 +606,16 @@ namespace raldelio.business.libraries
 
             if (aAssembly != null)
             {
-                // Only the part after the last dot is kept, so a namespace-qualified name is
-                // reduced to the bare class name.
+                // An assembly suffix from the first comma on is removed, then only the part after
+                // the last dot is kept, so "A.B.Cls, Lib" is reduced to the bare class name "Cls".
+                if (aClassName.Contains(","))
+                {
+                    aClassName = aClassName.Substring(0, aClassName.IndexOf(","));
+                }
+
                 if (aClassName.Contains("."))
                 {
                     aClassName = aClassName.Substring(aClassName.LastIndexOf(".") + 1);
-                }
-
-                // Applied after the dot cut, this removes text from the last comma on; for
-                // "A.B.Cls, Lib" the dot cut already leaves "B.Cls, Lib"? No: it leaves " Lib", so
-                // names with an assembly suffix after a dotted name lose the class part.
-                if (aClassName.Contains(","))
-                {
-                    aClassName = aClassName.Substring(0, aClassName.LastIndexOf(","));
                 }
 
                 string aContianerName = "";
@@ -679,14 +675,14 @@ namespace raldelio.business.libraries
             {
                 // Same name trimming as CreateBusinessObjectInstance, so both methods resolve a
                 // given name to the same type.
+                if (aClassName.Contains(","))
+                {
+                    aClassName = aClassName.Substring(0, aClassName.IndexOf(","));
+                }
+
                 if (aClassName.Contains("."))
                 {
                     aClassName = aClassName.Substring(aClassName.LastIndexOf(".") + 1);
-                }
-
-                if (aClassName.Contains(","))
-                {
-                    aClassName = aClassName.Substring(0, aClassName.LastIndexOf(","));
                 }
 
                 string aContianerName = "";

@@ -249,6 +249,7 @@ namespace raldelio.business.tasks
             this.Id = aDictionaryBusinessTask.Id;
             this.LastModificationDate = aDictionaryBusinessTask.LastModificationDate;
             this.Name = aDictionaryBusinessTask.Name;
+            this.UniqueName = aDictionaryBusinessTask.UniqueName;
             this.SourceKind = aDictionaryBusinessTask.SourceKind;
 
             // Inputs and Outputs are replaced by new lists, so any previous attributes are dropped

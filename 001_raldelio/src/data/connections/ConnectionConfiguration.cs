@@ -7,6 +7,8 @@ using raldelio.data.connections.pop3;
 using raldelio.data.connections.scp;
 using raldelio.data.connections.sftp;
 using raldelio.data.connections.smtp;
+using raldelio.data.connections.sqlClient;
+using raldelio.data.connections.SqlClientEntity;
 using raldelio.data.objects;
 using raldelio.data.repository.connection;
 using System;
@@ -24,6 +26,8 @@ namespace raldelio.data.connections
     [XmlInclude(typeof(ConnectionConfiguration_Pop3))]
     [XmlInclude(typeof(ConnectionConfiguration_Smtp))]
     [XmlInclude(typeof(ConnectionConfiguration_Imap))]
+    [XmlInclude(typeof(ConnectionConfiguration_SqlClient))]
+    [XmlInclude(typeof(ConnectionConfiguration_SqlClient_Entity))]
     [XmlType(Namespace = "http://www.w3.org/2001/dkm.xsd", TypeName = "ConnectionConfiguration")]
     [XmlRoot(ElementName = "connectionConfiguration", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
     public class ConnectionConfiguration : BaseObject
@@ -98,6 +102,12 @@ namespace raldelio.data.connections
                     break;
                 case ConnectionKind.OleDb:
                     aResult = new ConnectionConfiguration_OleDb();
+                    break;
+                case ConnectionKind.SqlClient:
+                    aResult = new ConnectionConfiguration_SqlClient();
+                    break;
+                case ConnectionKind.SqlClientEntity:
+                    aResult = new ConnectionConfiguration_SqlClient_Entity();
                     break;
             }
 

@@ -310,6 +310,7 @@ namespace raldelio.data.context
                 // Deserialisation binaire
                 var wFormatter = new BinaryFormatter();
                 wDataContext = (DataContext)wFormatter.Deserialize(wStream);
+                wDataContext.myBusinessDataContexts = new Hashtable();
             }
             catch (Exception wEx)
             {

@@ -85,6 +85,17 @@ namespace raldelio.data.global
             }
         }
         /// <summary>
+        /// Copies the labels of another attribute; a null one gives an empty attribute.
+        /// </summary>
+        public GlobalObjectAttribute(GlobalObjectAttribute aGlobalObjectAttribute) : this()
+        {
+            if (aGlobalObjectAttribute == null) return;
+            foreach (GlobalObjectAttributeValue tGlobalObjectAttributeValue in aGlobalObjectAttribute.Values)
+            {
+                mValues.Add(tGlobalObjectAttributeValue.Clone());
+            }
+        }
+        /// <summary>
         /// Reads a public property named after each field; properties the object lacks are skipped,
         /// and a null object gives an empty attribute.
         /// </summary>

@@ -1088,9 +1088,10 @@ namespace raldelio.data.objects
 			{
 				if( myValueType == ObjectAttributeValueType.Date )
 				{
-					// Parse throws FormatException on text it cannot read; callers such as
-					// GetValue do not catch it.
-					returned = DateTime.Parse( aValue ) ;
+					// The written form yyyyMMdd HH:mm:ss is read first; other text goes to Parse,
+					// which throws FormatException on text it cannot read.
+					DateTime written ;
+					returned = DateTime.TryParseExact( aValue, "yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out written ) ? written : DateTime.Parse( aValue ) ;
 				}
 				else if ( myValueType == ObjectAttributeValueType.Boolean )
 				{
@@ -1726,7 +1727,7 @@ namespace raldelio.data.objects
 						case ObjectAttributeValueType.Date :
 						{
 							DateTime parsed ;
-							if ( DateTime.TryParse( aString, out parsed ) == false )
+							if ( DateTime.TryParseExact( aString, "yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed ) == false && DateTime.TryParse( aString, out parsed ) == false )
 							{
 								return false ;
 							}

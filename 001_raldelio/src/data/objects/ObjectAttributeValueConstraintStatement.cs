@@ -389,7 +389,7 @@ namespace raldelio.data.objects {
 							Values = (new System.Collections.Generic.List<GlobalObjectAttributeValue>() {
 								new GlobalObjectAttributeValue() {
 									Key = "en", 
-									Label = ("Too small value." + (string.IsNullOrEmpty(aComment) ? "" : string.Format(" Value should be lower than '{0}'.", aComment)))
+									Label = ("Too large value." + (string.IsNullOrEmpty(aComment) ? "" : string.Format(" Value should be lower than '{0}'.", aComment)))
 								}
 					})});
 						break;
@@ -479,7 +479,7 @@ namespace raldelio.data.objects {
 							Values = (new System.Collections.Generic.List<GlobalObjectAttributeValue>() {
 								new GlobalObjectAttributeValue() {
 									Key = "en", 
-									Label = ("Too large value." + (string.IsNullOrEmpty(aComment) ? "" : string.Format(" Value should be greater than '{0}'.", aComment)))
+									Label = ("Too small value." + (string.IsNullOrEmpty(aComment) ? "" : string.Format(" Value should be greater than '{0}'.", aComment)))
 								}})
 						});
 						break;

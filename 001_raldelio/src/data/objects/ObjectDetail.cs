@@ -508,7 +508,8 @@ namespace raldelio.data.objects
                 }
             }
             // Reference attributes missing locally are added as clones limited to the chosen
-            // areas. Existing ones are repaired against the first matching reference.
+            // areas, under the reference's names. Existing ones are repaired against the first
+            // matching reference.
             // AddAttribute's cap and its Name-based replacement still apply to the clones.
             if (someUpdateModes.Contains(UpdateMode.Repair_ValueType) | someUpdateModes.Contains(UpdateMode.Add_Attributes))
                 foreach (var lReferenceObjectDetail in someReferenceObjectDetails)
@@ -525,7 +526,10 @@ namespace raldelio.data.objects
                             if (!lObjectAttributeFoundLocal)
                             {
                                 lTaskLog.AddTaskMessage("ADDITIONALATTRIBUTE:" + lReferenceObjectAttribute.UniqueName, TaskResult.TaskResultCriticality.Error, "");
-                                AddAttribute(lReferenceObjectAttribute.Clone(someAttributeAreas));
+                                var lCloneObjectAttribute = lReferenceObjectAttribute.Clone(someAttributeAreas);
+                                lCloneObjectAttribute.Name = lReferenceObjectAttribute.Name;
+                                lCloneObjectAttribute.UniqueName = lReferenceObjectAttribute.UniqueName;
+                                AddAttribute(lCloneObjectAttribute);
                             }
                         }
             return lTaskLog;

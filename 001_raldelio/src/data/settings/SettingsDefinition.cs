@@ -2,8 +2,8 @@
  * Serves as the base type for settings whose values are read by name through reflection and that
  * round-trip through XML. GetSettingString and GetSettingObject look up a public instance property
  * case-insensitively on the runtime type, so derived settings classes expose their own properties
- * with no extra code. ToXml serializes with the runtime type, while LoadFromXmlString always
- * deserializes as SettingsDefinition. Both return an empty result instead of throwing.
+ * with no extra code. ToXml serializes with the runtime type, and LoadFromXmlString
+ * deserializes as the settings class named like the root element. Both return an empty result instead of throwing.
  */
 using System;
 using System.IO;
@@ -87,10 +87,19 @@ namespace raldelio.data.settings
       SettingsDefinition vSettingsResource = null;
       try
       { XDocument xDocument = XDocument.Parse(aXmlString);
-        // The serializer is built for SettingsDefinition itself, not for a derived type. Any
-        // exception, including malformed text that XDocument.Parse rejects, leaves the result
-        // null.
-        XmlSerializer xmlSerializer = new XmlSerializer(typeof(SettingsDefinition));
+        // The serializer is built for the loaded settings class named like the root element, else
+        // for SettingsDefinition itself. Any exception, including malformed text that
+        // XDocument.Parse rejects, leaves the result null.
+        Type vType = typeof(SettingsDefinition);
+        foreach (Assembly vAssembly in AppDomain.CurrentDomain.GetAssemblies())
+        { try
+          { vType = Array.Find(vAssembly.GetTypes(), t => t.IsSubclassOf(typeof(SettingsDefinition)) && t.Name.Equals(xDocument.Root.Name.LocalName, StringComparison.OrdinalIgnoreCase)) ?? vType;
+          }
+          catch
+          {
+          }
+        }
+        XmlSerializer xmlSerializer = new XmlSerializer(vType);
         StringReader stringReader = new StringReader(aXmlString);
         vSettingsResource = (SettingsDefinition)xmlSerializer.Deserialize(XmlReader.Create(stringReader));
       }

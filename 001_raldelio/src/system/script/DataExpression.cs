@@ -87,10 +87,13 @@ namespace raldelio.system.script
     public DataExpressionType GetExpressionType()
     {
       if (rstrLiteral != null && rstrScript != null) 
-      { return DataExpressionType.Literal;
+      { return DataExpressionType.Both;
       }
       else if (rstrScript != null)
       { return DataExpressionType.Script;
+      }
+      else if (rstrLiteral != null)
+      { return DataExpressionType.Literal;
       }
       else
       { return DataExpressionType.None;

@@ -157,8 +157,11 @@ namespace raldelio.system.script
         {
             DynamicScriptWord myScriptWord=null;
             ScriptWord.ScriptWordKind myKind=ScriptWord.ScriptWordKind.FACT;
-            int myNextKeywordPos = aScript.IndexOf("#", aStartIndex);
-            int myNextInterpretationPos = aScript.IndexOf("%", aStartIndex);
+            // Quoted text is passed over; a marker that is not found gives -1.
+            int myNextKeywordPos = StringParser.GetIndexOfNextString(aScript, "#", aStartIndex);
+            int myNextInterpretationPos = StringParser.GetIndexOfNextString(aScript, "%", aStartIndex);
+            if (myNextKeywordPos >= aScript.Length) myNextKeywordPos = -1;
+            if (myNextInterpretationPos >= aScript.Length) myNextInterpretationPos = -1;
             // A script that is entirely one quoted literal contains no words. The index is moved
             // past the end so callers stop looping.
             if (aScript.Trim().StartsWith("\"") && aScript.Trim().EndsWith("\""))
@@ -205,7 +208,7 @@ namespace raldelio.system.script
                 // Walks the arguments one "," at a time until ")". The loop relies on
                 // GetIndexOfNextString returning the closing ")" when no further separator exists
                 // at this level.
-                while ((aScript.Substring(myInterPretationParenthesisPos, 1) != ")") && (myInterPretationParenthesisPos < aScript.Length))
+                while ((myInterPretationParenthesisPos < aScript.Length) && (aScript.Substring(myInterPretationParenthesisPos, 1) != ")"))
                 {
                     myInterPretationParenthesisPos = StringParser.GetIndexOfNextString(aScript, ",", myInterPretationParenthesisPos + 1);
                     if (myInterPretationParenthesisPos >= aScript.Length)
@@ -468,11 +471,10 @@ namespace raldelio.system.script
                     {
                         // For a chain, the text to replace starts at the root word's name, not at
                         // the last link.
-                        myIndex = aResultScript.IndexOf(myParentScriptWord.Name);
+                        myIndex = aResultScript.IndexOf(myParentScriptWord.Name, myIndex);
                     }
-                    // This is string.Replace, so every occurrence of the same call text is
-                    // replaced by this result, not just the one at myIndex.
-                    aResultScript = aResultScript.Replace(aResultScript.Substring(myIndex, aIndex - myIndex + 1), myResult);
+                    // Only this call's text is replaced by its result.
+                    aResultScript = aResultScript.Remove(myIndex, aIndex - myIndex + 1).Insert(myIndex, myResult);
                     // Continues right after the substituted text. The +1 below makes up for the -1
                     // here. With an empty result, the scan resumes at myIndex itself.
                     aIndex = myIndex + myResult.Length - 1;
@@ -738,16 +740,10 @@ namespace raldelio.system.script
             }
 
             int i = 0;
-            // For repeated-parameter words the whole argument list shares one value type, which
-            // must equal the parsed word's RepeatedParameterValueType.
-            if ((aPossibleFunction.IsRepeatedParameters)
-                && (aPossibleFunction.RepeatedParameterValueType != aScriptWordToInterpret.RepeatedParameterValueType))
-            {
-                return false;
-            }
-
             foreach (ObjectAttribute myPossibleFunctionParameterAttribute in aPossibleFunction.Parameters)
             {
+                // A repeated-parameter call may hold fewer arguments than the definition lists.
+                if (i >= aScriptWordToInterpret.Parameters.Count) break;
                 ObjectAttribute myParameterObjectAttribute = aScriptWordToInterpret.Parameters[i];
                 i += 1;
 
@@ -784,9 +780,10 @@ namespace raldelio.system.script
                     {
                         return false;
                     }
-                    // Returns as soon as the first typed non-Literal parameter passes, so any
-                    // parameters after it are not checked.
-                    return myParameterObjectAttribute.CheckStringValueType();
+                    if (!myParameterObjectAttribute.CheckStringValueType())
+                    {
+                        return false;
+                    }
                 }
             }
             return true;
@@ -1229,7 +1226,7 @@ namespace raldelio.system.script
 
                 if (!aIsSuggest)
                 {
-                    return myLastSubSubScriptWord.SubScriptWords.Select(subscriptword => subscriptword.Value).ToList();
+                    return myLastSubSubScriptWord.DictionaryScriptWord.SubScriptWords.Select(subscriptword => subscriptword.Value).ToList();
                 }
 
                 string myFunctionMatchName = "";

@@ -12,7 +12,7 @@ namespace raldelio.data.connections.SqlClientEntity
         public ConnectionConfiguration_SqlClient_Entity()
             : base(DataSourceKind.Database)
         {
-            ConnectionKind = ConnectionKind.SqlClient;
+            ConnectionKind = ConnectionKind.SqlClientEntity;
             DatabaseKind = database.DatabaseKind.Undefined;
 
             ServerName = string.Empty;

@@ -19,7 +19,7 @@ namespace raldelio.data.connections.fileLocal
 
         public override BaseObject Clone()
         {
-            return new ConnectionConfiguration_FileLocal() { ConnectionKind = ConnectionKind };
+            return new ConnectionConfiguration_FileLocal() { ConnectionKind = ConnectionKind, IsEditable = IsEditable };
         }
     }
 }

@@ -72,7 +72,8 @@ namespace raldelio.data.connections.imap
 
         public override objects.BaseObject Clone()
         {
-            return new ConnectionConfiguration_Imap() { ConnectionKind = ConnectionKind };
+            return new ConnectionConfiguration_Imap() { ConnectionKind = ConnectionKind, Host = Host, Port = Port, IsSslEnabled = IsSslEnabled, Timeout = Timeout,
+                IsDefaultCredentialsUsed = IsDefaultCredentialsUsed, Login = Login, Password = Password };
         }
     }
 }

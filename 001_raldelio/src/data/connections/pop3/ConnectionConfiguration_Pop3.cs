@@ -18,7 +18,7 @@ namespace raldelio.data.connections.pop3
         public ConnectionConfiguration_Pop3()
             : base(DataSourceKind.Data)
         {
-            ConnectionKind = ConnectionKind.Imap;
+            ConnectionKind = ConnectionKind.Pop3;
         }
 
         [XmlElement("host")]
@@ -73,7 +73,8 @@ namespace raldelio.data.connections.pop3
 
         public override BaseObject Clone()
         {
-            return new ConnectionConfiguration_Pop3() { ConnectionKind = ConnectionKind };
+            return new ConnectionConfiguration_Pop3() { ConnectionKind = ConnectionKind, Host = Host, Port = Port, IsSslEnabled = IsSslEnabled, Timeout = Timeout,
+                IsDefaultCredentialsUsed = IsDefaultCredentialsUsed, Login = Login, Password = Password };
         }
     }
 }

@@ -17,7 +17,7 @@ namespace raldelio.data.connections.smtp
         public ConnectionConfiguration_Smtp()
             : base(DataSourceKind.Data)
         {
-            ConnectionKind = ConnectionKind.Imap;
+            ConnectionKind = ConnectionKind.Smtp;
         }
 
         [XmlElement("host")]
@@ -72,7 +72,8 @@ namespace raldelio.data.connections.smtp
 
         public override objects.BaseObject Clone()
         {
-            return new ConnectionConfiguration_Smtp() { ConnectionKind = ConnectionKind };
+            return new ConnectionConfiguration_Smtp() { ConnectionKind = ConnectionKind, Host = Host, Port = Port, IsSslEnabled = IsSslEnabled, Timeout = Timeout,
+                IsDefaultCredentialsUsed = IsDefaultCredentialsUsed, Login = Login, Password = Password };
         }
     }
 }
