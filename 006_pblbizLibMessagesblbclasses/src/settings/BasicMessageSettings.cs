@@ -6,9 +6,9 @@ using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using raldelio.data.serialization;
-using raldelio.exceptions;
 using raldelio.system.tracking;
 using System.Xml;
+using System.Xml.Schema;
 
 #endregion
 
@@ -65,8 +65,9 @@ namespace pbl_bizLibMessages_blb.classes.settings
         System.Xml.Schema.XmlSchemaSet tmpXmlSchemaSet = new System.Xml.Schema.XmlSchemaSet();
         XsdLoader.LoadXmlSchemaSet(tmpXmlSchemaSet, Assembly.Load("raldelio"), new List<string>() { "raldelio.data.xsd.UserContact.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd" });
         XsdLoader.LoadXmlSchemaSet(tmpXmlSchemaSet, Assembly.Load("cor_runtime_syrenix"), new List<string>() { "cor_runtime_syrenix.data.xsd.BasicMessageSettings.xsd", "cor_runtime_syrenix.data.xsd.BasicMessageSettingsCase.xsd", "cor_runtime_syrenix.data.xsd.BasicMessage.xsd" });
-        tmpXmlDoc.Validate(tmpXmlSchemaSet, (o, e) => {aLoadTaskLog.AddTaskException("File '" + aFilePath + "' not valid.", TaskResult.TaskResultCriticality.ERROR, "", e.Message);});
-        if (!aLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings())
+        bool tmpIsValid = true;
+        tmpXmlDoc.Validate(tmpXmlSchemaSet, (o, e) => {tmpIsValid = false; aLoadTaskLog.AddTaskException("File '" + aFilePath + "' not valid.", TaskResult.TaskResultCriticality.ERROR, "", e.Message);});
+        if (tmpIsValid)
         {
           XmlSerializer tmpXmlSerialiser = new XmlSerializer(typeof(BasicMessageSettings));
           tmpXmlFileReader = new System.IO.StreamReader(aFilePath);
