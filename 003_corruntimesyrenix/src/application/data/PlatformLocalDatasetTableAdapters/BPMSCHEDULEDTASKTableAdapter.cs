@@ -69,10 +69,10 @@ namespace cor_runtime_syrenix.application.data.PlatformLocalDatasetTableAdapters
                 this.Adapter.InsertCommand.Parameters[1].Value = global::System.DBNull.Value;
             }
             if ((PROCESSGROUP_ID.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[5].Value = ((long)(PROCESSGROUP_ID.Value));
+                this.Adapter.InsertCommand.Parameters[2].Value = ((long)(PROCESSGROUP_ID.Value));
             }
             else {
-                this.Adapter.InsertCommand.Parameters[5].Value = global::System.DBNull.Value;
+                this.Adapter.InsertCommand.Parameters[2].Value = global::System.DBNull.Value;
             }
             if ((OWNERPLATFORMUSER_ID.HasValue == true)) {
                 this.Adapter.InsertCommand.Parameters[3].Value = ((long)(OWNERPLATFORMUSER_ID.Value));
@@ -81,226 +81,226 @@ namespace cor_runtime_syrenix.application.data.PlatformLocalDatasetTableAdapters
                 this.Adapter.InsertCommand.Parameters[3].Value = global::System.DBNull.Value;
             }
             if ((EXECUTIONINSTANCE_ID.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[2].Value = ((long)(EXECUTIONINSTANCE_ID.Value));
+                this.Adapter.InsertCommand.Parameters[4].Value = ((long)(EXECUTIONINSTANCE_ID.Value));
             }
             else {
-                this.Adapter.InsertCommand.Parameters[2].Value = global::System.DBNull.Value;
+                this.Adapter.InsertCommand.Parameters[4].Value = global::System.DBNull.Value;
             }
             if ((CREATIONDATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[6].Value = ((System.DateTime)(CREATIONDATE.Value));
+                this.Adapter.InsertCommand.Parameters[5].Value = ((System.DateTime)(CREATIONDATE.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[5].Value = global::System.DBNull.Value;
+            }
+            if ((MODIFICATIONDATE.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[6].Value = ((System.DateTime)(MODIFICATIONDATE.Value));
             }
             else {
                 this.Adapter.InsertCommand.Parameters[6].Value = global::System.DBNull.Value;
             }
-            if ((MODIFICATIONDATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[9].Value = ((System.DateTime)(MODIFICATIONDATE.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[9].Value = global::System.DBNull.Value;
-            }
             if ((BOID == null)) {
-                this.Adapter.InsertCommand.Parameters[10].Value = global::System.DBNull.Value;
+                this.Adapter.InsertCommand.Parameters[7].Value = global::System.DBNull.Value;
             }
             else {
-                this.Adapter.InsertCommand.Parameters[10].Value = ((string)(BOID));
+                this.Adapter.InsertCommand.Parameters[7].Value = ((string)(BOID));
             }
             if ((NAME == null)) {
                 throw new global::System.ArgumentNullException("NAME");
             }
             else {
-                this.Adapter.InsertCommand.Parameters[11].Value = ((string)(NAME));
+                this.Adapter.InsertCommand.Parameters[8].Value = ((string)(NAME));
             }
             if ((DESCRIPTION == null)) {
-                this.Adapter.InsertCommand.Parameters[4].Value = global::System.DBNull.Value;
+                this.Adapter.InsertCommand.Parameters[9].Value = global::System.DBNull.Value;
             }
             else {
-                this.Adapter.InsertCommand.Parameters[4].Value = ((string)(DESCRIPTION));
+                this.Adapter.InsertCommand.Parameters[9].Value = ((string)(DESCRIPTION));
             }
             if ((KIND == null)) {
                 throw new global::System.ArgumentNullException("KIND");
             }
             else {
-                this.Adapter.InsertCommand.Parameters[7].Value = ((string)(KIND));
+                this.Adapter.InsertCommand.Parameters[10].Value = ((string)(KIND));
             }
             if ((CONDITIONKIND == null)) {
                 throw new global::System.ArgumentNullException("CONDITIONKIND");
             }
             else {
-                this.Adapter.InsertCommand.Parameters[12].Value = ((string)(CONDITIONKIND));
+                this.Adapter.InsertCommand.Parameters[11].Value = ((string)(CONDITIONKIND));
             }
             if ((STATE == null)) {
                 throw new global::System.ArgumentNullException("STATE");
             }
             else {
-                this.Adapter.InsertCommand.Parameters[13].Value = ((string)(STATE));
+                this.Adapter.InsertCommand.Parameters[12].Value = ((string)(STATE));
             }
             if ((STATUS == null)) {
                 throw new global::System.ArgumentNullException("STATUS");
             }
             else {
-                this.Adapter.InsertCommand.Parameters[14].Value = ((string)(STATUS));
+                this.Adapter.InsertCommand.Parameters[13].Value = ((string)(STATUS));
             }
             if ((INPUTVALUES == null)) {
+                this.Adapter.InsertCommand.Parameters[14].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[14].Value = ((string)(INPUTVALUES));
+            }
+            if ((CONFIGSETTINGS == null)) {
                 this.Adapter.InsertCommand.Parameters[15].Value = global::System.DBNull.Value;
             }
             else {
-                this.Adapter.InsertCommand.Parameters[15].Value = ((string)(INPUTVALUES));
+                this.Adapter.InsertCommand.Parameters[15].Value = ((string)(CONFIGSETTINGS));
             }
-            if ((CONFIGSETTINGS == null)) {
+            if ((LOCATION == null)) {
                 this.Adapter.InsertCommand.Parameters[16].Value = global::System.DBNull.Value;
             }
             else {
-                this.Adapter.InsertCommand.Parameters[16].Value = ((string)(CONFIGSETTINGS));
+                this.Adapter.InsertCommand.Parameters[16].Value = ((string)(LOCATION));
             }
-            if ((LOCATION == null)) {
+            if ((PRIORITY == null)) {
                 this.Adapter.InsertCommand.Parameters[17].Value = global::System.DBNull.Value;
             }
             else {
-                this.Adapter.InsertCommand.Parameters[17].Value = ((string)(LOCATION));
-            }
-            if ((PRIORITY == null)) {
-                this.Adapter.InsertCommand.Parameters[18].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[18].Value = ((string)(PRIORITY));
+                this.Adapter.InsertCommand.Parameters[17].Value = ((string)(PRIORITY));
             }
             if ((STARTDATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[19].Value = ((System.DateTime)(STARTDATE.Value));
+                this.Adapter.InsertCommand.Parameters[18].Value = ((System.DateTime)(STARTDATE.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[18].Value = global::System.DBNull.Value;
+            }
+            if ((STARTTIME.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[19].Value = ((System.TimeSpan)(STARTTIME.Value));
             }
             else {
                 this.Adapter.InsertCommand.Parameters[19].Value = global::System.DBNull.Value;
             }
-            if ((STARTTIME.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[8].Value = ((System.TimeSpan)(STARTTIME.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[8].Value = global::System.DBNull.Value;
-            }
             if ((ENDDATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[25].Value = ((System.DateTime)(ENDDATE.Value));
+                this.Adapter.InsertCommand.Parameters[20].Value = ((System.DateTime)(ENDDATE.Value));
             }
             else {
-                this.Adapter.InsertCommand.Parameters[25].Value = global::System.DBNull.Value;
+                this.Adapter.InsertCommand.Parameters[20].Value = global::System.DBNull.Value;
             }
             if ((ENDTIME.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[26].Value = ((System.TimeSpan)(ENDTIME.Value));
+                this.Adapter.InsertCommand.Parameters[21].Value = ((System.TimeSpan)(ENDTIME.Value));
             }
             else {
-                this.Adapter.InsertCommand.Parameters[26].Value = global::System.DBNull.Value;
+                this.Adapter.InsertCommand.Parameters[21].Value = global::System.DBNull.Value;
             }
             if ((ISWHOLEDAY.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[27].Value = ((bool)(ISWHOLEDAY.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[27].Value = global::System.DBNull.Value;
-            }
-            if ((DELTADATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[28].Value = ((System.DateTime)(DELTADATE.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[28].Value = global::System.DBNull.Value;
-            }
-            if ((DELTATIME.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[29].Value = ((System.TimeSpan)(DELTATIME.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[29].Value = global::System.DBNull.Value;
-            }
-            if ((ISREMINDER.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[30].Value = ((bool)(ISREMINDER.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[30].Value = global::System.DBNull.Value;
-            }
-            if ((REMINDERBEFOREUNIT == null)) {
-                this.Adapter.InsertCommand.Parameters[31].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[31].Value = ((string)(REMINDERBEFOREUNIT));
-            }
-            if ((REMINDERBEFOREUNITNUMBER.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[32].Value = ((int)(REMINDERBEFOREUNITNUMBER.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[32].Value = global::System.DBNull.Value;
-            }
-            if ((ISPERIODICITY.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[33].Value = ((bool)(ISPERIODICITY.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[33].Value = global::System.DBNull.Value;
-            }
-            if ((PERIODICITYUNIT == null)) {
-                this.Adapter.InsertCommand.Parameters[34].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[34].Value = ((string)(PERIODICITYUNIT));
-            }
-            if ((PERIODICITYUNITNUMBER.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[35].Value = ((int)(PERIODICITYUNITNUMBER.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[35].Value = global::System.DBNull.Value;
-            }
-            if ((PERIODICITYWEEKDAYS == null)) {
-                this.Adapter.InsertCommand.Parameters[36].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[36].Value = ((string)(PERIODICITYWEEKDAYS));
-            }
-            if ((PERIODICITYENDKIND == null)) {
-                this.Adapter.InsertCommand.Parameters[37].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[37].Value = ((string)(PERIODICITYENDKIND));
-            }
-            if ((PERIODICITYENDNUMBER.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[38].Value = ((int)(PERIODICITYENDNUMBER.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[38].Value = global::System.DBNull.Value;
-            }
-            if ((PERIODICITYENDDATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[39].Value = ((System.DateTime)(PERIODICITYENDDATE.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[39].Value = global::System.DBNull.Value;
-            }
-            if ((PERIODICITYENDTIME.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[22].Value = ((System.TimeSpan)(PERIODICITYENDTIME.Value));
+                this.Adapter.InsertCommand.Parameters[22].Value = ((bool)(ISWHOLEDAY.Value));
             }
             else {
                 this.Adapter.InsertCommand.Parameters[22].Value = global::System.DBNull.Value;
             }
+            if ((DELTADATE.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[23].Value = ((System.DateTime)(DELTADATE.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[23].Value = global::System.DBNull.Value;
+            }
+            if ((DELTATIME.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[24].Value = ((System.TimeSpan)(DELTATIME.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[24].Value = global::System.DBNull.Value;
+            }
+            if ((ISREMINDER.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[25].Value = ((bool)(ISREMINDER.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[25].Value = global::System.DBNull.Value;
+            }
+            if ((REMINDERBEFOREUNIT == null)) {
+                this.Adapter.InsertCommand.Parameters[26].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[26].Value = ((string)(REMINDERBEFOREUNIT));
+            }
+            if ((REMINDERBEFOREUNITNUMBER.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[27].Value = ((int)(REMINDERBEFOREUNITNUMBER.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[27].Value = global::System.DBNull.Value;
+            }
+            if ((ISPERIODICITY.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[28].Value = ((bool)(ISPERIODICITY.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[28].Value = global::System.DBNull.Value;
+            }
+            if ((PERIODICITYUNIT == null)) {
+                this.Adapter.InsertCommand.Parameters[29].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[29].Value = ((string)(PERIODICITYUNIT));
+            }
+            if ((PERIODICITYUNITNUMBER.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[30].Value = ((int)(PERIODICITYUNITNUMBER.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[30].Value = global::System.DBNull.Value;
+            }
+            if ((PERIODICITYWEEKDAYS == null)) {
+                this.Adapter.InsertCommand.Parameters[31].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[31].Value = ((string)(PERIODICITYWEEKDAYS));
+            }
+            if ((PERIODICITYENDKIND == null)) {
+                this.Adapter.InsertCommand.Parameters[32].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[32].Value = ((string)(PERIODICITYENDKIND));
+            }
+            if ((PERIODICITYENDNUMBER.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[33].Value = ((int)(PERIODICITYENDNUMBER.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[33].Value = global::System.DBNull.Value;
+            }
+            if ((PERIODICITYENDDATE.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[34].Value = ((System.DateTime)(PERIODICITYENDDATE.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[34].Value = global::System.DBNull.Value;
+            }
+            if ((PERIODICITYENDTIME.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[35].Value = ((System.TimeSpan)(PERIODICITYENDTIME.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[35].Value = global::System.DBNull.Value;
+            }
             if ((BUSINESSCONDITION == null)) {
+                this.Adapter.InsertCommand.Parameters[36].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[36].Value = ((string)(BUSINESSCONDITION));
+            }
+            if ((DEPENDANCECONDITIONKIND == null)) {
+                this.Adapter.InsertCommand.Parameters[37].Value = global::System.DBNull.Value;
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[37].Value = ((string)(DEPENDANCECONDITIONKIND));
+            }
+            if ((DEPENDANCETODOACTION_ID.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[38].Value = ((long)(DEPENDANCETODOACTION_ID.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[38].Value = global::System.DBNull.Value;
+            }
+            if ((LASTEXECUTIONDATE.HasValue == true)) {
+                this.Adapter.InsertCommand.Parameters[39].Value = ((System.DateTime)(LASTEXECUTIONDATE.Value));
+            }
+            else {
+                this.Adapter.InsertCommand.Parameters[39].Value = global::System.DBNull.Value;
+            }
+            if ((PROCESSEXECUTIONNAMEPREFIX == null)) {
                 this.Adapter.InsertCommand.Parameters[40].Value = global::System.DBNull.Value;
             }
             else {
-                this.Adapter.InsertCommand.Parameters[40].Value = ((string)(BUSINESSCONDITION));
-            }
-            if ((DEPENDANCECONDITIONKIND == null)) {
-                this.Adapter.InsertCommand.Parameters[44].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[44].Value = ((string)(DEPENDANCECONDITIONKIND));
-            }
-            if ((DEPENDANCETODOACTION_ID.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[45].Value = ((long)(DEPENDANCETODOACTION_ID.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[45].Value = global::System.DBNull.Value;
-            }
-            if ((LASTEXECUTIONDATE.HasValue == true)) {
-                this.Adapter.InsertCommand.Parameters[46].Value = ((System.DateTime)(LASTEXECUTIONDATE.Value));
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[46].Value = global::System.DBNull.Value;
-            }
-            if ((PROCESSEXECUTIONNAMEPREFIX == null)) {
-                this.Adapter.InsertCommand.Parameters[47].Value = global::System.DBNull.Value;
-            }
-            else {
-                this.Adapter.InsertCommand.Parameters[47].Value = ((string)(PROCESSEXECUTIONNAMEPREFIX));
+                this.Adapter.InsertCommand.Parameters[40].Value = ((string)(PROCESSEXECUTIONNAMEPREFIX));
             }
             global::System.Data.ConnectionState previousConnectionState = this.Adapter.InsertCommand.Connection.State;
             if (((this.Adapter.InsertCommand.Connection.State & global::System.Data.ConnectionState.Open) 
