@@ -1,20 +1,17 @@
 using raldelio.business.entities;
 using cor_runtime_syrenix.application.actions;
 using cor_runtime_syrenix.business.users;
-using cor_runtime_syrenix.sessions;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using raldelio.data.global;
 using raldelio.data.context;
-using raldelio.business.cases;
-using raldelio.data.patterns.common.query;
 using raldelio.data.objects;
 
 namespace pbl_bizLibBpm_blb.classes.actions
 {
   [XmlRoot(ElementName = "bpmActionActor", Namespace = "http://www.w3.org/2001/galdevio.xsd", IsNullable = false)]
   [XmlType("BpmActionActor", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
-  public class BpmActionActor : BaseObject
+  public class ActionActor : BaseObject
   {
     private UserContact myUserContact = null;
     [XmlElement("userContact")]
@@ -24,7 +21,7 @@ namespace pbl_bizLibBpm_blb.classes.actions
     [XmlElement("role")]
     public BpmActionActorRole Role { get { return myRole; } set { myRole = value; } }
 
-    public BpmActionActor()
+    public ActionActor()
     {
     }
 

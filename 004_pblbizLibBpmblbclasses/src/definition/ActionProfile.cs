@@ -13,9 +13,9 @@ using cor_runtime_syrenix.application.actions;
 
 using raldelio.data.objects;
 using raldelio.data.@global;
-using raldelio.application.errors;
 using raldelio.system.tasks;
 using raldelio.business.tasks;
+using pbl_bizLibBpm_blb.classes.workflows.definition;
 
 namespace pbl_bizLibBpm_blb.classes.definition
 {
@@ -38,7 +38,7 @@ namespace pbl_bizLibBpm_blb.classes.definition
 		/// The null is cast so the compiler can pick the base constructor overload that takes a
 		/// business entity; the profile starts with no owning entity.
 		/// </summary>
-		public ActionProfile() : base("ActionProfile_", (raldelio.business.entities.BasicBusinessEntity)null)
+		public ActionProfile() : base("ActionProfile_", raldelio.business.entities.BasicBusinessEntity.BusinessActionProfile)
 		{
 		}
 

@@ -135,7 +135,8 @@ namespace pbl_bizLibBpm_blb.classes.runtime
 
 
             // Recopy outputs
-            someOutputs = new List<ObjectAttribute>(aRuntimeBusinessTask.Outputs);
+            someOutputs.Clear();
+            someOutputs.AddRange(aRuntimeBusinessTask.Outputs);
 
 
         }
@@ -245,7 +246,8 @@ namespace pbl_bizLibBpm_blb.classes.runtime
 
 
                     // Recopy outputs
-                    someOutputs = new List<ObjectAttribute>(lRuntimeBusinessTask.Outputs);
+                    someOutputs.Clear();
+                    someOutputs.AddRange(lRuntimeBusinessTask.Outputs);
 
 
                 }

@@ -11,9 +11,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
 
     using raldelio.business;
     using raldelio.business.dictionaries;
-    using raldelio.business.ontology;
     using raldelio.data.context;
-    using raldelio.data.file;
     using raldelio.data.information;
     using raldelio.data.objects;
     using raldelio.data.templates;
@@ -125,11 +123,11 @@ namespace pbl_bizLibBpm_blb.classes.runtime
         {
             TaskLog result = new TaskLog();
 
-            // Files are never pushed onto properties here, and folders only on the input side.
-            // Output folders are left for the task itself to fill; their values are written back
-            // only through UpdateOutputValuesFromOutputProperties.
-            if (aAttribute.InformationCarrierKind == InformationCarrierKind.File
-                || (aPropertyKind == BusinessTaskPropertyKind.Output && aAttribute.InformationCarrierKind == InformationCarrierKind.Folder))
+            // Files and folders are pushed onto properties on the input side only. Output ones are
+            // left for the task itself to fill; their values are written back only through
+            // UpdateOutputValuesFromOutputProperties.
+            if (aPropertyKind == BusinessTaskPropertyKind.Output
+                && (aAttribute.InformationCarrierKind == InformationCarrierKind.File || aAttribute.InformationCarrierKind == InformationCarrierKind.Folder))
             {
                 return result;
             }
@@ -150,10 +148,9 @@ namespace pbl_bizLibBpm_blb.classes.runtime
             {
                 try
                 {
-                    if (aAttribute.ValueType != DataValueType.Object
-                        && aAttribute.ValueType != DataValueType.SingleValue)
+                    if (aAttribute.ValueType == ObjectAttributeValueType.Object)
                     {
-                        // value lists
+                        // carriers and templates
                         if (aAttribute.InformationCarrierKind != InformationCarrierKind.File
                             && aAttribute.InformationCarrierKind != InformationCarrierKind.Folder)
                         {
@@ -216,7 +213,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                         }
                         else
                         {
-                            string fileXmlString = aAttribute.GetStringValue(DataExpressionKind.Interpreted);
+                            string fileXmlString = aAttribute.GetStringValue(DataExpressionKind.Interpreted, myExecutionScriptInterpreter, null);
 
                             // An empty or null serialized value clears the property rather than
                             // leaving a value from an earlier run.
@@ -571,9 +568,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
             if (!aOutputTaskLog.HasTaskErrorsOrExceptions())
             {
                 this.Process(ref aOutputTaskLog);
-                // The log returned by this call is discarded, so output write-back warnings never
-                // reach aOutputTaskLog.
-                UpdateOutputValuesFromOutputProperties();
+                aOutputTaskLog.AddTaskResults(UpdateOutputValuesFromOutputProperties());
             }
 
             ReportStatement lReportStatement = null;

@@ -659,6 +659,22 @@ namespace pbl_bizLibEcm_blb.context
 		}
 
 		/// <summary>
+		/// Moves the given <see cref="MetaObject"/> into the given <see cref="MetaObjectGroup"/>,
+		/// unless that group is the object itself or lies below it.
+		/// </summary>
+		/// <returns>True if the meta object was moved.</returns>
+		public bool MoveMetaObject(MetaObject aMetaObject, MetaObjectGroup aParentMetaObjectGroup)
+		{
+			if (aMetaObject == null || aMetaObject.Group == null || aParentMetaObjectGroup == null) return false;
+			if (aParentMetaObjectGroup == aMetaObject || aParentMetaObjectGroup.IsDescendantOf(aMetaObject as MetaObjectGroup)) return false;
+
+			aMetaObject.Group.SubMetaObjects.Remove(aMetaObject);
+			aMetaObject.Group = aParentMetaObjectGroup;
+			aParentMetaObjectGroup.AddSubMetaObject(aMetaObject);
+			return true;
+		}
+
+		/// <summary>
 		/// Creates a new empty <see cref="MetaObjectGroup"/>.
 		/// </summary>
 		/// <param name="aParentMetaObjectGroup">The parent MetaObjectGroup.</param>

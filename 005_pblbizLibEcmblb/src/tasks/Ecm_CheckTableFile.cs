@@ -12,7 +12,7 @@ namespace pbl_bizLibEcm_blb.tasks
 {
     public class Ecm_CheckTableFile : RuntimeBusinessTask
     {
-        private int mMaximumLineNumber;
+        private int mMaximumLineNumber = -1;
         private RepositoryFile mInputFile = null;
         private RepositoryFile mOutputReportFile = null;
 

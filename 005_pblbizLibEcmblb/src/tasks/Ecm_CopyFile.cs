@@ -54,8 +54,8 @@ namespace pbl_bizLibEcm_blb.tasks
         {
             base.Process(ref aTaskLog);
 
-            State = Task.TaskExecutionState.Running;
-            Status = Task.TaskExecutionStatus.Unknown;
+            aTaskLog.Task.State = Task.TaskExecutionState.Running;
+            aTaskLog.Task.Status = Task.TaskExecutionStatus.Unknown;
 
             if (mSourceFile == null ||
                 mDestinationFile == null ||
@@ -66,7 +66,7 @@ namespace pbl_bizLibEcm_blb.tasks
                 return;
             }
 
-            mTemporaryFolderPath = mTemporaryFolderPath.EndsWith("\\") ? mTemporaryFolderPath : mTemporaryFolderPath + "\\";
+            mTemporaryFolderPath = mTemporaryFolderPath.EndsWith(Path.DirectorySeparatorChar) ? mTemporaryFolderPath : mTemporaryFolderPath + Path.DirectorySeparatorChar;
 
             RepositoryConnectionManager auxSourceRepositoryConnectionManager = null;
             RepositoryConnectionManager auxDestinationRepositoryConnectionManager = null;
@@ -118,7 +118,7 @@ namespace pbl_bizLibEcm_blb.tasks
                         {
                             SourceFilePath = auxFilePath,
                             SourceFileName = auxFileName,
-                            DestinationFilePath = (DestinationFile.ConnectionKind == RepositoryConnection.RepositoryConnectionKind.Local || DestinationFile.ConnectionKind == RepositoryConnection.RepositoryConnectionKind.Server ? DestinationFile.GetPath() : mTemporaryFolderPath) + auxDestinationFileName,
+                            DestinationFilePath = (DestinationFile.ConnectionKind == RepositoryConnectionKind.Local || DestinationFile.ConnectionKind == RepositoryConnectionKind.Server ? DestinationFile.GetPath() : mTemporaryFolderPath) + auxDestinationFileName,
                             DestinationFileName = auxDestinationFileName
                         });
                     }
@@ -145,10 +145,10 @@ namespace pbl_bizLibEcm_blb.tasks
 
                     if (!auxTaskLog.HasTaskErrorsOrExceptions())
                     {
-                        if (DestinationFile.ConnectionKind != RepositoryConnection.RepositoryConnectionKind.Local &&
-                            DestinationFile.ConnectionKind != RepositoryConnection.RepositoryConnectionKind.Server)
+                        if (DestinationFile.ConnectionKind != RepositoryConnectionKind.Local &&
+                            DestinationFile.ConnectionKind != RepositoryConnectionKind.Server)
                         {
-                            auxTaskLog.AddTaskResults(auxDestinationRepositoryConnectionManager.Post(mTemporaryFolderPath, DestinationFile.Path, CanOverwriteExistingFiles));
+                            auxTaskLog.AddTaskResults(auxDestinationRepositoryConnectionManager.Post(auxFileCopyItem.DestinationFilePath, DestinationFile.Path, CanOverwriteExistingFiles));
                         }
                     }
 
@@ -217,9 +217,9 @@ namespace pbl_bizLibEcm_blb.tasks
             {
                 aTaskLog.AddTaskException(auxException, TaskResult.TaskResultCriticality.CriticalBreak, "");
 
-                Status = Task.TaskExecutionStatus.Error;
-
                 aTaskLog.Declare_ExecutionStopByException();
+
+                aTaskLog.Task.Status = Task.TaskExecutionStatus.Error;
             }
             finally
             {

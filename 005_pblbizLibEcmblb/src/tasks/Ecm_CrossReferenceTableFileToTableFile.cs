@@ -16,7 +16,7 @@ namespace pbl_bizLibEcm_blb.tasks
         private RepositoryFile mDestinationFile;
         private OperationRule_Comparison_TextTable mCrossReferenceStatement;
         private RepositoryFile mOutputReportFile;
-        private int mMaximumLineNumber;
+        private int mMaximumLineNumber = -1;
 
         public Ecm_CrossReferenceTableFileToTableFile()
         {

@@ -22,7 +22,7 @@ namespace pbl_bizLibEcm_blb.tasks
         private RepositoryFile mSourceFile;
         private RepositoryFile mDestinationFile;
         private OperationRule_DataMapping_TextTable mMappingStatement;
-        private int mMaximumLineNumber;
+        private int mMaximumLineNumber = -1;
 
         public Ecm_TransformTableFileToTableFile()
         {
@@ -93,18 +93,18 @@ namespace pbl_bizLibEcm_blb.tasks
                         {
                             auxFileName = Path.GetFileName(DestinationFile.Path);
                             auxFileName = auxFileName.ToLower().Replace("%filename()", Path.GetFileNameWithoutExtension(auxInputFilePath));
-                            auxFileName = auxFileName.ToLower().Replace("%fileextension()", TableDocumentHandler.DetectFileExtension(DestinationFile).Replace(".", ""));
+                            auxFileName = auxFileName.ToLower().Replace("%fileextension()", (TableDocumentHandler.DetectFileExtension(DestinationFile) ?? "").Replace(".", ""));
                             auxFileName = auxFileName.ToLower().Replace("%fileindex()", auxIndex.ToString());
                             auxFileName = auxFileName.ToLower().Replace("%timestamp()", DateTime.Now.ToString("yyyyMMddHHmmss"));
 
 
-                            auxFilePath = Path.GetDirectoryName(mDestinationFile.Path) + "\\" + auxFileName;
+                            auxFilePath = Path.Combine(Path.GetDirectoryName(mDestinationFile.Path), auxFileName);
                         }
                         else if (DestinationFile.FileKind == RepositoryFile.RepositoryFileKind.Folder)
                         {
                             auxFileName = Path.GetFileName(DestinationFile.Filter);
                             auxFileName = auxFileName.ToLower().Replace("%filename()", Path.GetFileNameWithoutExtension(auxInputFilePath));
-                            auxFileName = auxFileName.ToLower().Replace("%fileextension()", TableDocumentHandler.DetectFileExtension(DestinationFile).Replace(".", ""));
+                            auxFileName = auxFileName.ToLower().Replace("%fileextension()", (TableDocumentHandler.DetectFileExtension(DestinationFile) ?? "").Replace(".", ""));
                             auxFileName = auxFileName.ToLower().Replace("%fileindex()", auxIndex.ToString());
                             auxFileName = auxFileName.ToLower().Replace("%timestamp()", DateTime.Now.ToString("yyyyMMddHHmmss"));
 

@@ -183,6 +183,15 @@ namespace raldelio.business.tasks
         }
 
         /// <summary>
+        /// Tells if the given attributes can feed the task: each input finds one of its name and
+        /// value type.
+        /// </summary>
+        public bool HasCompatibleInputs(List<ObjectAttribute> someObjectAttributes)
+        {
+            return Inputs.TrueForAll(i => someObjectAttributes.Exists(o => string.Equals(o.Name, i.Name, StringComparison.OrdinalIgnoreCase) && o.ValueType == i.ValueType));
+        }
+
+        /// <summary>
         /// Reparar esquema
         /// </summary>
         /// <param name="aDefinitionBusinessTask"></param>

@@ -9,6 +9,7 @@ using System.Data;
 using System.Xml.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
+using System.Linq;
 using raldelio.data.information;
 using raldelio.system.tracking;
 using raldelio.business.libraries;
@@ -194,6 +195,17 @@ namespace raldelio.data.context
             }
 
             myDataSets.Add(aName.ToUpper(), aDataSet);
+        }
+
+        /// <summary>
+        /// Removes the persistent elements of one business entity.
+        /// </summary>
+        public void RemovePersistentElements(String aBusinessEntityId)
+        {
+            foreach (string wName in myPersistentElements.Keys.Cast<string>().ToList())
+            {
+                if (wName.StartsWith(aBusinessEntityId.ToUpper() + "$")) myPersistentElements.Remove(wName);
+            }
         }
 
         public void ClearPersistentElements()

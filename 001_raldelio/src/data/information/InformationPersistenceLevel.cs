@@ -15,6 +15,7 @@ namespace raldelio.data.information
         /// Zero is the default, so an unset field means Persistent.
         /// </summary>
         Persistent = 0,
+        DomainContext = Persistent,
         SessionPersistent = 1,
         JobInformation = SessionPersistent,
         Temporary = 2,

@@ -1893,20 +1893,27 @@ namespace raldelio.data.objects
 			Description = Identification,
 			Indexation,
 			Information,
+			AdditionalData = Information,
 			ValueContraints,
 			Type = ValueContraints,
 			Required = ValueContraints,
 			Values,
 			Value = Values,
-			View
+			Runtime_Value = Values,
+			Data = Values,
+			Calculated = Values,
+			View,
+			None
 		}
 
 		public enum ObjectAttributeCheckArea
 		{
 			All,
 			Values,
+			AttributeValue = Values,
 			Configuration,
-			MetaData
+			MetaData,
+			IntrinsicChecking = MetaData
 		}
 	}
 }

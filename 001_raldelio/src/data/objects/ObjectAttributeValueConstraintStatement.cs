@@ -733,8 +733,12 @@ namespace raldelio.data.objects {
 		/// </summary>
 		public enum InformationCriticity {
 			None = 0,
+			NoAction = None,
 			Low = 1,
+			Warning = Low,
 			High = 2,
+			Error = High,
+			Fatal = High,
 		}
 		public enum TextFormatKind {
 			None = 0,

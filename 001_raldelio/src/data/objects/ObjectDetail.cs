@@ -168,6 +168,14 @@ namespace raldelio.data.objects
             return null;
         }
 
+        /// <summary>
+        /// The attribute of a group with a name, both matched without case; null when none is.
+        /// </summary>
+        public ObjectAttribute GetAttributeWithIdAndName(string aGroupId, string aName)
+        {
+            return _Attributes.Find(o => string.Equals(o.GroupId, aGroupId, StringComparison.OrdinalIgnoreCase) && string.Equals(o.Name, aName, StringComparison.OrdinalIgnoreCase));
+        }
+
         public object GetAttributeValue(string aName, DataExpressionKind aDataExpressionDefaultKind, ScriptInterpreter aScriptInterpreter,
                                          Hashtable someInterpretationVariables)
         {

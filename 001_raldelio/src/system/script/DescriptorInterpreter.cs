@@ -6,6 +6,9 @@ namespace raldelio.system.script
     {
         Literal = 0,
         String = Literal,
+        Interpreted = Literal,
+        DesignTime = Literal,
+        Value = Literal,
         ValueAsValue = Literal,
         Script = 1,
         EVALUATION = Script,

@@ -27,6 +27,7 @@ namespace raldelio.system.tracking
         {
             Manual = 0x0,
             Default = Manual, Standard = Manual, INDEPENDENT = Manual, AllMode = Manual, Tool = Manual, NODETAIL = Manual, InMemory = Manual,
+            BusinessTaskExecution = Manual, TaskLogOnly = Manual, CriticalExceptionsOnly = Manual, Object = Manual, OverwriteExisting = Manual, AppendToExisting = Manual,
             Disabled = Manual,
             Snap = 0x1,
             XmlDynamic = 0x2,

@@ -58,9 +58,12 @@ namespace cor_runtime_syrenix.business.libraries {
 
                 if (vKindDictionary != null) {
                     foreach (cor_info.InformationKind vInformationKind in vKindDictionary.InformationKinds) {
-                        // The unique name is not in the XML: it is "library$kind", as for script words.
+                        // The unique names are not in the XML: "library$kind" and "library$kind$format", as for script words.
                         vInformationKind.BusinessLibraryName = Name;
                         vInformationKind.UniqueName = Name + "$" + vInformationKind.Name;
+                        foreach (cor_info.InformationFormat vInformationFormat in vInformationKind.Formats) {
+                            vInformationFormat.UniqueName = vInformationKind.UniqueName + "$" + vInformationFormat.Name;
+                        }
                         myInformationKinds.Add(vInformationKind);
                     }
                 }

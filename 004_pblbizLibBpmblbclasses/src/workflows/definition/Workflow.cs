@@ -652,7 +652,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                     if (lActivityInput.GetExpressionKind(DataExpressionKind.DesignTime) == 0 && lActivityInput.IsValueSpecificableOutOfDesign())
                     {
                         ObjectAttribute lInput = aInputValueObjectDetail.GetAttributeWithIdAndName(lActivityInput.GroupId, lActivityInput.Name);
-                        if ((lActivityInput.ValueContraintStatement != null && lActivityInput.ValueContraintStatement.RequiredConstraintCriticity == TaskResult.TaskResultCriticality.Error) && (lInput == null && lActivityInput.ValueContraintStatement.DefaultValue == ""))
+                        if ((lActivityInput.ValueContraintStatement != null && lActivityInput.ValueContraintStatement.RequiredConstraintCriticity == ObjectAttributeValueConstraintStatement.InformationCriticity.Error) && (lInput == null && lActivityInput.ValueContraintStatement.DefaultValue == ""))
                             lResult.AddTaskError("Activity input value not specified.", TaskResult.TaskResultCriticality.Critical, "", "No value specified for the activity input with name '" + lActivityInput.Name + "' of the activity called '" + lWorkflowActivity.Name + "'.", "CONFIGURATIONMISSING");
                         else if (lInput != null)
                             lActivityInput.SetValues(lInput.Values);
@@ -743,7 +743,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                     if (lActivityInput.IsConfigurable())
                     {
                         List<InformationConfigurationStatement> lInformationConfigurationStatements = aConfigurationSettings.GetConfigurationStatements(lActivityInput.Name, WorkflowElementKind.ActivityInput.ToString(), lActivityInput.GroupId);
-                        if ((lActivityInput.ConfigurationRequirementLevel == TaskResult.TaskResultCriticality.Critical && lInformationConfigurationStatements.Count == 0))
+                        if ((lActivityInput.ConfigurationRequirementLevel == raldelio.data.information.InformationRequirementLevel.Required && lInformationConfigurationStatements.Count == 0))
                             lResult.AddTaskError("Activity input not configured.", TaskResult.TaskResultCriticality.Critical, "", "No configuration file defined for the activity input with name '" + lActivityInput.Name + "' of the activity called '" + lWorkflowActivity.Name + "'.", "CONFIGURATIONMISSING");
                         else if ((lInformationConfigurationStatements.Count > 0))
                         {

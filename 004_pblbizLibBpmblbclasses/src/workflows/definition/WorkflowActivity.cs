@@ -2,17 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using raldelio.common;
-using raldelio.common.library;
 using raldelio.data.objects;
-using raldelio.system.providers;
 using raldelio.data;
-using raldelio.business.company;
 using raldelio.business.tasks;
-using raldelio.system.configurations;
-using raldelio.security;
-using raldelio.system.prototypes;
-using raldelio.business.users;
 using raldelio.data.references;
 using System.Linq;
 
@@ -32,9 +24,11 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		{
 			None = 0,
 			Begin = 1,
+			BeginKind = Begin,
 			If = 2,
 			While = 3,
-			BusinessTask = 4
+			BusinessTask = 4,
+			End = 5
 		}
 		
 		/// <summary>
@@ -52,7 +46,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		/// <summary>
 		/// Tipo da fonte da referência da informação da tarefa de negócio.
 		/// </summary>
-		private InformationReferenceSourceKind myBusinessTaskSourceKind;
+		private DataSourceKind myBusinessTaskSourceKind;
 		/// <summary>
 		/// Estado do processo após a execução da tarefa de negócio.
 		/// </summary>
@@ -83,7 +77,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 			if (aBusinessTask != null)
 			{
 				BusinessTaskId = aBusinessTask.GetCompleteName();
-				BusinessTaskSourceKind = aBusinessTask.ReferenceSourceKind;
+				BusinessTaskSourceKind = aBusinessTask.SourceKind;
 				Description = aBusinessTask.Description;
 			}
 		}
@@ -130,7 +124,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		/// Tipo da fonte da referência da informação da tarefa de negócio.
 		/// </summary>
 		[XmlElement("businessTaskSourceKind")]
-		public InformationReferenceSourceKind BusinessTaskSourceKind
+		public DataSourceKind BusinessTaskSourceKind
 		{
 			get { return myBusinessTaskSourceKind; }
 			set { myBusinessTaskSourceKind = value; }
@@ -184,7 +178,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 			if (aBusinessTask != null)
 			{
 				myBusinessTaskId = aBusinessTask.GetCompleteName();
-				myBusinessTaskSourceKind = aBusinessTask.ReferenceSourceKind;
+				myBusinessTaskSourceKind = aBusinessTask.SourceKind;
 				// Entradas.
 				Inputs.Clear();
 				foreach (ObjectAttribute zInput in aBusinessTask.Inputs)

@@ -1,17 +1,9 @@
 using System;
 using System.Xml;
 using System.Xml.Serialization;
-using raldelio.common;
-using raldelio.common.library;
 using raldelio.data.objects;
-using raldelio.system.providers;
 using raldelio.data;
-using raldelio.business.company;
 using raldelio.business.tasks;
-using raldelio.system.configurations;
-using raldelio.security;
-using raldelio.system.prototypes;
-using raldelio.business.users;
 using raldelio.data.global;
 
 namespace pbl_bizLibBpm_blb.classes.workflows.definition
@@ -34,7 +26,9 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 			WorkflowOutput,
 			Activity,
 			ActivityInput,
+			Input = ActivityInput,
 			ActivityOutput,
+			Output = ActivityOutput,
 			SequenceLink,
 			State,
 			Variable

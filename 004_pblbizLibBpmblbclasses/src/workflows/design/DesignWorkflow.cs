@@ -441,7 +441,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 				{
 					XDocument xDocument = XDocument.Load(aFilePath);
 
-					XmlSchemaSet xmlSchemaSet = null;
+					XmlSchemaSet xmlSchemaSet = new XmlSchemaSet();
 					{
 						List<String> embeddedResourcesXsdNames = new List<String>();
 						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElement.xsd");
@@ -484,7 +484,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 				{
 
 					XDocument xDocument = XDocument.Parse(aXmlString);
-					XmlSchemaSet xmlSchemaSet = null;
+					XmlSchemaSet xmlSchemaSet = new XmlSchemaSet();
 					{
 						List<String> embeddedResourcesXsdNames = new List<String>();
 						embeddedResourcesXsdNames.Add("raldelio.data.xsd.TaskLog.xsd");
@@ -536,7 +536,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 					{
 						aFilePath = aFilePath + ".wkd";
 					}
-					if(Directory.Exists(Path.GetDirectoryName(aFilePath)) == false)
+					if(!string.IsNullOrEmpty(Path.GetDirectoryName(aFilePath)) && Directory.Exists(Path.GetDirectoryName(aFilePath)) == false)
 					{
 						Directory.CreateDirectory(Path.GetDirectoryName(aFilePath));
 					}

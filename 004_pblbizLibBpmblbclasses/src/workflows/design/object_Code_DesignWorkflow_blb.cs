@@ -2,18 +2,18 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using cor_bizLibDatabase_blb.classes.connections;
+using cor_bizLibDatabase_blb.classes;
 using raldelio.data.context;
 using cor_runtime_syrenix.business.dictionaries;
 using raldelio.data.objects;
 using raldelio.business.dictionaries;
 using raldelio.business.tasks;
-using raldelio.data.references;
+using raldelio.data;
 using raldelio.system.script;
 using raldelio.system.tasks;
 using raldelio.system.tracking;
 using pbl_bizLibBpm_blb.classes.workflows.definition;
-using pbl_bizLibBpm_blb.classes.tasks.runtime;
+using pbl_bizLibBpm_blb.classes.runtime;
 
 namespace pbl_bizLibBpm_blb.classes.workflows.design
 {
@@ -58,7 +58,7 @@ public enum DesignWorkflowActivityKind { None, Begin, BusinessTask, End, If, Whi
 				case DesignWorkflowActivityKind.Begin:
 					{
 						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.Begin;
-						lWorkflowActivity.BusinessTaskSourceKind = InformationReferenceSourceKind.System;
+						lWorkflowActivity.BusinessTaskSourceKind = DataSourceKind.Undefined;
 						break;
 					}
 				case DesignWorkflowActivityKind.BusinessTask:
@@ -71,34 +71,34 @@ public enum DesignWorkflowActivityKind { None, Begin, BusinessTask, End, If, Whi
 				case DesignWorkflowActivityKind.End:
 					{
 						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.End;
-						lWorkflowActivity.BusinessTaskSourceKind = InformationReferenceSourceKind.System;
+						lWorkflowActivity.BusinessTaskSourceKind = DataSourceKind.Undefined;
 						break;
 					}
 				case DesignWorkflowActivityKind.If:
 					{
 						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.If;
-						lWorkflowActivity.BusinessTaskSourceKind = InformationReferenceSourceKind.System;
+						lWorkflowActivity.BusinessTaskSourceKind = DataSourceKind.Undefined;
 						lBusinessTask = aDynamicBusinessDictionary.GetBusinessTaskWithUniqueName("Bpm_Conditional_Begin");
 						break;
 					}
 				case DesignWorkflowActivityKind.While:
 					{
 						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.While;
-						lWorkflowActivity.BusinessTaskSourceKind = InformationReferenceSourceKind.System;
+						lWorkflowActivity.BusinessTaskSourceKind = DataSourceKind.Undefined;
 						lBusinessTask = aDynamicBusinessDictionary.GetBusinessTaskWithUniqueName("Bpm_Conditional_While");
 						break;
 					}
 				case DesignWorkflowActivityKind.Switch:
 					{
 						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.End;
-						lWorkflowActivity.BusinessTaskSourceKind = InformationReferenceSourceKind.System;
+						lWorkflowActivity.BusinessTaskSourceKind = DataSourceKind.Undefined;
 						break;
 					}
 			}
 
 			if (lBusinessTask != null)
 			{
-				lWorkflowActivity.BusinessTaskSourceKind = lBusinessTask.ReferenceSourceKind;
+				lWorkflowActivity.BusinessTaskSourceKind = lBusinessTask.SourceKind;
 				foreach (ObjectAttribute lAttribute in lBusinessTask.Inputs)
 				{
 					myInputs.Add(new DesignWorkflowActivityInput(aDesignWorkflow, lAttribute));
@@ -448,7 +448,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 		/// Member variables
 		/// </summary>
 		private ScriptInterpreter myScriptInterpreter = null;
-		private DynamicDbConnectionManager myDynamicDatabaseConnectionManager = null;
+		private DbConnectionManager myDynamicDatabaseConnectionManager = null;
 		private RuntimeDynamicBusinessDictionary myRuntimeDynamicBusinessDictionary = null;
 		private DataContext myDataContext = null;
 		public delegate void ActivityExecutionStartingEventHandler(WorkflowActivityExecutor aWorkflowActivityExecutor, WorkflowActivity aWorkflowActivity, TaskLog aTaskLog);
@@ -457,7 +457,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 		/// <summary>
 		/// Public methods
 		/// </summary>
-		public WorkflowActivityExecutor(ScriptInterpreter aScriptInterpreter, DynamicDbConnectionManager aDynamicDbConnectionManager,
+		public WorkflowActivityExecutor(ScriptInterpreter aScriptInterpreter, DbConnectionManager aDynamicDbConnectionManager,
 			RuntimeDynamicBusinessDictionary aDynamicBusinessDictionary, DataContext aDataContext)
 		{
 			myScriptInterpreter = aScriptInterpreter;
@@ -525,12 +525,12 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 				aBusinessTasklog.Task.Status = Task.TaskExecutionStatus.WithErrors;
 			}
 			else if (aWorkflowActivity.ActivityKind == WorkflowActivity.WorkflowActivityKind.While &&
-				aWorkflowActivity.GetOutputWithName("ConditionValue").GetStringValue(DataExpressionKind.Value, null).ToUpper() == "%TRUE()")
+				aWorkflowActivity.GetOutputWithName("ConditionValue").GetStringValue(DataExpressionKind.Value, null, null).ToUpper() == "%TRUE()")
 			{
 				aBusinessTasklog.Task.Status = Task.TaskExecutionStatus.Defered;
 			}
 			else if (aWorkflowActivity.ActivityKind == WorkflowActivity.WorkflowActivityKind.If &&
-				aWorkflowActivity.GetOutputWithName("ConditionValue").GetStringValue(DataExpressionKind.Value, null).ToUpper() != "%TRUE()")
+				aWorkflowActivity.GetOutputWithName("ConditionValue").GetStringValue(DataExpressionKind.Value, null, null).ToUpper() != "%TRUE()")
 			{
 				aBusinessTasklog.Task.Status = Task.TaskExecutionStatus.Warned;
 			}
@@ -569,7 +569,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 					if (!string.IsNullOrEmpty(lWorkflowAttribute.Script))
 					{
 						string lStatus = "";
-						myScriptInterpreter.Interpret(lWorkflowAttribute.Script, ref lStatus, lAdditionalSymbols);
+						myScriptInterpreter.Interpret(lWorkflowAttribute.Script, out lStatus, lAdditionalSymbols);
 						lResultAttribute.SetValue(lStatus);
 					}
 					else lResultAttribute.SetValues(lWorkflowAttribute.GetStringValues(DataExpressionKind.Value, myScriptInterpreter, lAdditionalSymbols));

@@ -5,7 +5,7 @@ using raldelio.data.objects;
 using raldelio.system.tasks;
 using raldelio.system.tracking;
 using raldelio.system.script;
-using cor_bizLibDatabase_blb.classes.connections;
+using cor_bizLibDatabase_blb.classes;
 using cor_runtime_syrenix.business.dictionaries;
 using pbl_bizLibBpm_blb.classes.workflows.definition;
 
@@ -58,7 +58,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
      private TaskLog
      _SequenceBranchTaskLog;
 
-     private DynamicDbConnectionManager
+     private DbConnectionManager
      _DynamicDbConnectionManager = null;
 
      private RuntimeDynamicBusinessDictionary
@@ -74,7 +74,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
                                          , TaskLog          aSequenceBranchTaskLog
                                          , ObjectDetail     aProcessInputObjectDetail
                                          , ScriptInterpreter aScriptInterpreter
-                                         , DynamicDbConnectionManager aDynamicDbConnectionManager
+                                         , DbConnectionManager aDynamicDbConnectionManager
                                          , RuntimeDynamicBusinessDictionary aDynamicBusinessDictionary
                                          , DataContext aDataContext
                                          )

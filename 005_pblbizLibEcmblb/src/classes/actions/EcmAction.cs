@@ -1,6 +1,6 @@
 using raldelio.data.objects;
 using pbl_bizLibBpm_blb.classes.definition;
-using pbl_bizLibBpm_blb.classes.design;
+using pbl_bizLibBpm_blb.classes.actions;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
@@ -19,7 +19,7 @@ namespace pbl_bizLibEcm_blb.classes.actions
         #region Constructor
 
         public EcmAction() :
-            base("Action_", ConstEcmAppGaldevio.DeveloppementVersion)
+            base("Action_", raldelio.business.entities.BasicBusinessEntity.EcmAction)
         { }
 
         /// <summary>

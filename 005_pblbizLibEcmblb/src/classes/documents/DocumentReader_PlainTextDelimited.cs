@@ -415,8 +415,8 @@ namespace pbl_bizLibEcm_blb.classes.documents
               aStructureColumn.Index = aColumnIndex;
               if ( aTempDefinitionTableForInput != null )
               {
-                // Here the template column is matched by its 0-based position, not by its label.
-                var aTempColumnDefinitionForInput = aTempDefinitionTableForInput.GetDataFieldWithIndex( i );
+                // Here the template column is matched by its 1-based index, not by its label.
+                var aTempColumnDefinitionForInput = aTempDefinitionTableForInput.GetDataFieldWithIndex( i + 1 );
                 if ( aTempColumnDefinitionForInput != null )
                 {
                   if ( aTempColumnDefinitionForInput.Title != null ) { aStructureColumn.Name = aTempColumnDefinitionForInput.Title.GetLabel( myDocumentFileTemplateVariantID ); }
@@ -636,9 +636,9 @@ namespace pbl_bizLibEcm_blb.classes.documents
         get
         {
           var anAttribute = myFileTemplate != null ? myFileTemplate.GetDataFieldWithName( aName ) : null;
-          // The attribute Index is used as a position in the row value list, and a lookup that
-          // finds nothing returns null.
-          return ( ( anAttribute != null ) && ( anAttribute.Index >= 0 ) && ( anAttribute.Index < myTempRowValues.Count ) ) ? myTempRowValues[ anAttribute.Index ] : null;
+          // The 1-based attribute Index gives the position in the row value list, and a lookup
+          // that finds nothing returns null.
+          return ( ( anAttribute != null ) && ( anAttribute.Index >= 1 ) && ( anAttribute.Index <= myTempRowValues.Count ) ) ? myTempRowValues[ anAttribute.Index - 1 ] : null;
         }
       }
 
@@ -747,7 +747,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
         }
         else
         {
-          var item = myFileTemplate.GetDataFieldWithIndex( aOrdinal );
+          var item = myFileTemplate.GetDataFieldWithIndex( aOrdinal + 1 );
 
           //(en) If the item was found, return it, if not return null.
           if ( item != null )
@@ -783,7 +783,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       public override string GetName( int aOrdinal )
       {
         //(en) Get the only one column by the specified index.
-        var anAttribute = myFileTemplate != null ? myFileTemplate.GetDataFieldWithIndex( aOrdinal ) : null;
+        var anAttribute = myFileTemplate != null ? myFileTemplate.GetDataFieldWithIndex( aOrdinal + 1 ) : null;
         if ( anAttribute != null )
         {
           return anAttribute.Name;
@@ -802,8 +802,8 @@ namespace pbl_bizLibEcm_blb.classes.documents
         var anAttribute = myFileTemplate != null ? myFileTemplate.GetDataFieldWithName( aName ) : null;
         if ( anAttribute != null )
         {
-          // This returns the 1-based attribute Index, or -1 when no column has that name.
-          return anAttribute.Index;
+          // The 1-based attribute Index gives the 0-based ordinal; -1 when no column has that name.
+          return anAttribute.Index - 1;
         }
         return -1;
       }
@@ -817,7 +817,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       {
         if ( myFileTemplate != null )
         {
-          var anAttribute = myFileTemplate.GetDataFieldWithIndex( aOrdinal );
+          var anAttribute = myFileTemplate.GetDataFieldWithIndex( aOrdinal + 1 );
           if ( anAttribute != null )
           {
             // Throws a format exception if the attribute Id is not in a GUID format.

@@ -15,7 +15,6 @@ using raldelio.data.objects;
 using raldelio.system.script;
 using raldelio.data;
 using raldelio.data.database;
-using raldelio.system.parameters;
 using raldelio.data.mapping;
 using System.Collections.Specialized;
 
@@ -145,5 +144,14 @@ namespace pbl_bizLibEcm_blb.classes.documents
         private DataExpression subCollectionRelativePath_ = new DataExpression();
 
         private List<ObjectMappingElement> elementValues_ = new List<ObjectMappingElement>();
+
+        /// <summary>
+        /// Links the roots again, after an XML load, to the collections of the context's library.
+        /// </summary>
+        public void BuildRootCollections(pbl_bizLibEcm_blb.context.DataContext_ecm aDataContext)
+        {
+            if (aDataContext == null || _CollectionRootIds == null) return;
+            CollectionRoots = new ObservableCollection<DocumentCollection>(_CollectionRootIds.Select(o => aDataContext.GetDocumentCollectionWithId(o)).Where(o => o != null));
+        }
     }
 }

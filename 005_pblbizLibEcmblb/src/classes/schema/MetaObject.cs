@@ -11,10 +11,8 @@ using cor_bizLibDatabase_blb.classes;
 using pbl_bizLibEcm_blb.context;
 using pbl_bizLibEcm_blb.classes.actions;
 using pbl_bizLibBpm_blb;
-using pbl_bizLibBpm_blb.classes.workflow;
 using raldelio.data.objects;
 using raldelio.business.entities;
-using raldelio.business.attributes;
 
 namespace pbl_bizLibEcm_blb.classes.schema
 {
@@ -307,6 +305,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 			: base(aNamePreffix)
 		{
 			Kind = MetaObjectKind.Group;
+			SubMetaObjects = new ObservableCollection<MetaObject>();
 			MinOccurences = 0;
 			MaxOccurences = -1;
 			ImageFileName = null;
@@ -346,9 +345,9 @@ namespace pbl_bizLibEcm_blb.classes.schema
 				if (_subMetaObjectCollection == value)
 					return;
 				_subMetaObjectCollection = value;
-				// This list is a snapshot used for XML. Items later added straight to the
-				// collection reach it only when the collection is reassigned.
+				// This list is the copy written to XML; it follows every change of the collection.
 				_metaObjectList = new List<MetaObject>(_subMetaObjectCollection);
+				_subMetaObjectCollection.CollectionChanged += OnSubMetaObjectsChanged;
 				RaizePropertyChanged("SubMetaObjects");
 			}
 		}
@@ -401,6 +400,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 			// The live collection and Group back-links are not serialized, so they are rebuilt
 			// here from the list read from XML.
 			_subMetaObjectCollection = new ObservableCollection<MetaObject>();
+			_subMetaObjectCollection.CollectionChanged += OnSubMetaObjectsChanged;
 			if (aDataContext != null)
 				BusinessEntity = aDataContext.GetBusinessEntityWithId(BusinessEntityId);
 			if (_SubMetaObjects == null)
@@ -431,6 +431,11 @@ namespace pbl_bizLibEcm_blb.classes.schema
 						l_curMetaObject.Actions.Add(l_action);
 				}
 			}
+		}
+
+		private void OnSubMetaObjectsChanged(object sender, NotifyCollectionChangedEventArgs e)
+		{
+			_metaObjectList = new List<MetaObject>(_subMetaObjectCollection);
 		}
 
 		public MetaObjectGroup Clone(MetaObjectGroup aParentMetaObjectGroup = null)

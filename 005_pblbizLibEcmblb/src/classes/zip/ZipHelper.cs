@@ -24,7 +24,7 @@ namespace pbl_bizLibEcm_blb.classes.zip
 
             try
             {
-                aFolderPath = aFolderPath.EndsWith("\\") == true ? aFolderPath : aFolderPath + "\\";
+                aFolderPath = aFolderPath.EndsWith(Path.DirectorySeparatorChar) == true ? aFolderPath : aFolderPath + Path.DirectorySeparatorChar;
 
                 string[] fileList = Directory.GetFiles(aFolderPath, aFilter, aSearchOption);
 
@@ -42,7 +42,7 @@ namespace pbl_bizLibEcm_blb.classes.zip
                 {
                     string path = fileList[i];
                     FileInfo inFile = new FileInfo(path);
-                    ZipEntry entry = new ZipEntry(path.Replace(aFolderPath, ""));
+                    ZipEntry entry = new ZipEntry(ZipEntry.CleanName(path.Replace(aFolderPath, "")));
                     entry.Size = inFile.Length;
                     zipOut.PutNextEntry(entry);
                     byte[] data = new byte[4096 * 4];
@@ -55,7 +55,7 @@ namespace pbl_bizLibEcm_blb.classes.zip
             }
             catch (Exception _e)
             {
-                _result.AddTaskException(_e, raldelio.system.tracking.TaskResult.TaskResultCriticality.Critical);
+                _result.AddTaskException(_e, raldelio.system.tracking.TaskResult.TaskResultCriticality.Critical, "");
             }
 
             finally
@@ -84,7 +84,7 @@ namespace pbl_bizLibEcm_blb.classes.zip
             ZipFile file = null;
             try
             {
-                aFolderPath = aFolderPath.EndsWith("\\") == true ? aFolderPath : aFolderPath + "\\";
+                aFolderPath = aFolderPath.EndsWith(Path.DirectorySeparatorChar) == true ? aFolderPath : aFolderPath + Path.DirectorySeparatorChar;
 
                 if (!Directory.Exists(aFolderPath))
                 {
@@ -138,7 +138,7 @@ namespace pbl_bizLibEcm_blb.classes.zip
             }
             catch (Exception _e)
             {
-                _result.AddTaskException(_e, raldelio.system.tracking.TaskResult.TaskResultCriticality.Critical);
+                _result.AddTaskException(_e, raldelio.system.tracking.TaskResult.TaskResultCriticality.Critical, "");
             }
             finally
             {

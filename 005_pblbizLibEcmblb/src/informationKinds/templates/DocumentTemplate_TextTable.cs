@@ -6,7 +6,6 @@ using raldelio.business.entities;
 using raldelio.data.database;
 using raldelio.data.objects;
 using raldelio.data.templates;
-using raldelio.system.log;
 using raldelio.system.script;
 using raldelio.system.tracking;
 using cor_bizLibDatabase_blb.classes;
@@ -263,13 +262,13 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 		*/
 		public ObjectAttribute GetDataFieldWithLabel(string aVariantId, String aLabel)
 		{
-			// A null argument, or a variant id that is not among Variants, gives null before any
-			// field is searched.
+			// A null argument, or a variant id that names none of the Variants, gives null before
+			// any field is searched.
 			if ((aVariantId == null) || (aLabel == null))
 			{
 				return null;
 			}
-			BaseObject variant = GetVariantWithId(aVariantId);
+			BaseObject variant = GetVariantWithName(aVariantId);
 			if (variant == null)
 			{
 				return null;

@@ -13,9 +13,7 @@ using raldelio.data.templates;
 using raldelio.system;
 using raldelio.system.script;
 
-using pbl_bizLibBpm_blb.events;
 using pbl_bizLibBpm_blb.classes;
-using pbl_bizLibBpm_blb.context;
 
 using pbl_bizLibEcm_blb.classes.crossReferences;
 using pbl_bizLibEcm_blb.context;

@@ -17,9 +17,7 @@ using raldelio.data.templates;
 using raldelio.system;
 using raldelio.system.script;
 using raldelio.system.tracking;
-using raldelio.system.tracking.logs;
 
-using pbl_bizLibBpm_blb.events;
 using pbl_bizLibBpm_blb.classes;
 
 using pbl_bizLibEcm_blb.classes.crossReferences;

@@ -7,11 +7,8 @@ using raldelio.data.objects;
 using raldelio.data.templates;
 
 using raldelio.system.tracking;
-using raldelio.system.tracking.logs;
 
-using pbl_bizLibBpm_blb.events;
 using pbl_bizLibBpm_blb.classes;
-using pbl_bizLibBpm_blb.context;
 
 using pbl_bizLibEcm_blb.classes.documents;
 using pbl_bizLibEcm_blb.context;

@@ -8,6 +8,7 @@ namespace raldelio.data.repository.connection
         None = -1,
         Local = 0,
         Remote = 1,
+        Server = Remote,
         Ftp = 2,
         SFtp = 3,
         Scp = 4

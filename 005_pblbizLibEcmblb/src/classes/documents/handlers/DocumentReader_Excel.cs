@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using ClosedXML.Excel;
-using Excel;
+using ExcelDataReader;
 using raldelio.data.objects;
 using raldelio.data.repository;
 using raldelio.system.tracking;
@@ -78,6 +79,8 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                         switch (theSheetVersion)
                         {
                             case "2003":
+                                // The binary reader needs the legacy code pages (cp1252).
+                                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
                                 theExcel = ExcelReaderFactory.CreateBinaryReader(theFileStream);
                                 break;
                             case "2007":
@@ -87,9 +90,10 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                             default:
                                 break;
                         }
-                        // With a header row, the underlying reader takes the first row as column
-                        // names, so the first Read already returns data.
-                        if (theExcel != null) theExcel.IsFirstRowAsColumnNames = isFirstRowHeader;
+                        // The configured sheet is selected by name (no such sheet leaves no rows), and
+                        // a header row is skipped, so the first Read already returns data.
+                        if (theExcel != null) while (!string.Equals(theExcel.Name, theSheetName, StringComparison.OrdinalIgnoreCase) && theExcel.NextResult()) { }
+                        if (theExcel != null && isFirstRowHeader) theExcel.Read();
                     }
                     catch (Exception exc)
                     {
@@ -140,14 +144,10 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         {
             get
             {
-                // Each call builds a DataSet from the whole sheet through the reader and counts
-                // the rows of the first table. The result is -1 when no reader was created, for
-                // example for an unknown version or a file that failed to open.
-                if (theExcel != null)
-                {
-                    System.Data.DataSet tmpDataSet = theExcel.AsDataSet();
-                    if (tmpDataSet != null) { return tmpDataSet.Tables[0].Rows.Count; }
-                }
+                // The rows of the selected sheet, less the header row. The result is -1 when no
+                // reader was created, for example for an unknown version or a file that failed to
+                // open.
+                if (theExcel != null) return theExcel.RowCount - (isFirstRowHeader ? 1 : 0);
                 return -1;
             }
         }
@@ -212,8 +212,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                     {
                         tmpIndex = tmpIndex + 1;
                         var tmpAttribute = new ObjectAttribute(tmpColumnName, ObjectAttributeValueType.String);
-                        // Index is 1-based. GetOrdinal returns this value, and GetName and
-                        // GetFieldType look fields up by it.
+                        // Index is 1-based: ordinal i is the field with Index i + 1.
                         tmpAttribute.Index = tmpIndex;
                         if (tmpTemplateDefinition != null)
                         {
@@ -280,7 +279,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         public override int GetInt32(int aOrdinal) { object tmpObject = this[aOrdinal]; if (!(tmpObject is int)) return 0; return (int)tmpObject; }
         public override long GetInt64(int aOrdinal) { object tmpObject = this[aOrdinal]; if (!(tmpObject is long)) return 0; return (long)tmpObject; }
         public override string GetString(int aOrdinal) { object tmpObject = this[aOrdinal]; if (tmpObject != null) return tmpObject.ToString(); return null; }
-        public override object this[string aName] { get { if (theExcel != null) { return theExcel[aName]; } return null; } }
+        public override object this[string aName] { get { if (theExcel != null) { return theExcel[GetOrdinal(aName)]; } return null; } }
         public override object this[int aOrdinal] { get { if (theExcel != null) { return theExcel[aOrdinal]; } return null; } }
         public override Object GetValue(int aOrdinal) { return this[aOrdinal]; }
         /// <summary>
@@ -295,7 +294,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         {
             if (theTemplateInfo != null)
             {
-                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal);
+                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal + 1);
                 if (tmpObjectAttribute != null) return tmpObjectAttribute.GetType();
             }
             return null;
@@ -312,7 +311,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         {
             if (theTemplateInfo != null)
             {
-                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal);
+                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal + 1);
                 if (tmpObjectAttribute != null) return tmpObjectAttribute.Name;
             }
             return null;
@@ -323,7 +322,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
             if (theTemplateInfo != null)
             {
                 ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithName(aName);
-                if (tmpObjectAttribute != null) return tmpObjectAttribute.Index;
+                if (tmpObjectAttribute != null) return tmpObjectAttribute.Index - 1;
             }
             return -1;
         }
@@ -332,7 +331,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         {
             if (theTemplateInfo != null)
             {
-                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal);
+                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal + 1);
                 {
                     // The Guid is built from the attribute's Id, so the Id must be in a format
                     // Guid accepts.

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using raldelio.core;
 
 namespace pbl_bizLibEcm_blb.classes.documents.handlers {
     public static class EncodingHandler {
@@ -24,6 +23,18 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers {
                         break;
                     case "unicode":
                         returnValue = Encoding.Unicode;
+                        break;
+                    case "utf7":
+                        returnValue = Encoding.UTF7;
+                        break;
+                    case "bigendianunicode":
+                        returnValue = Encoding.BigEndianUnicode;
+                        break;
+                    case "utf32":
+                        returnValue = Encoding.UTF32;
+                        break;
+                    case "ansi":
+                        returnValue = Encoding.Latin1;
                         break;
                 }
             }

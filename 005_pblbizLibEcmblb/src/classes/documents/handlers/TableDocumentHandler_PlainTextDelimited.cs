@@ -181,7 +181,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                                     {
                                         // Values are always checked under en-US culture, whatever
                                         // locale the file or template carries.
-                                        TaskLog attributeLog = templateAttribute.ValueContraintStatement.CheckValue(value, templateAttribute.ValueType, new CultureInfo("en-US"));
+                                        TaskLog attributeLog = templateAttribute.ValueContraintStatement.CheckValue(value, templateAttribute.ValueType, new CultureInfo("en-US"), null);
                                         foreach (TaskResult resultTmp in attributeLog.TaskResults)
                                         {
                                             // Anything that is not an error, exceptions included,
@@ -526,13 +526,13 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                 // tried by how evenly they occur in the first two lines.
                 if ((result.FieldDelimiter == "none") | (result.FieldDelimiter == result.TextDelimiter))
                 {
-                    List<char> fieldDelimiterCandidates = new List<char>() { (char)9, (char)28, (char)29, (char)30 };
+                    List<char> fieldDelimiterCandidates = new List<char>() { (char)9, (char)44, (char)59, (char)30 };
                     if (System.IO.Path.GetExtension(aRepositoryFile.Path).ToLower() == ".csv")
                     {
                         // For a .csv extension the same candidates are tried in a different order,
                         // which changes which one wins when several occur equally often in both
                         // lines.
-                        fieldDelimiterCandidates = new List<char>() { (char)29, (char)30, (char)9, (char)28 };
+                        fieldDelimiterCandidates = new List<char>() { (char)59, (char)30, (char)9, (char)44 };
                     }
                     foreach (char delimiter in fieldDelimiterCandidates)
                     {
@@ -568,6 +568,10 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                         }
                     }
                 }
+
+                // "none" only marks what detection did not find: the settings hold it as empty.
+                if (result.TextDelimiter == "none") result.TextDelimiter = "";
+                if (result.FieldDelimiter == "none") result.FieldDelimiter = "";
 
                 // Always reports a header row, whatever the first line holds.
                 result.HasHeader = true;
