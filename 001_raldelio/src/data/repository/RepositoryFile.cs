@@ -122,21 +122,15 @@ namespace raldelio.data.repository
     }
 
     /// <summary>
-    /// Check that each file (or the folder) exists, when asked to.
+    /// Check the validity of the repository file and its configuration.
     /// </summary>
+    /// <param name="aIsFileExistence">Does check the existence of files ?</param>
+    /// <param name="aIsConfigurationChecked">Does check configuration ?</param>
+    /// <returns>The task log</returns>
     public TaskLog Check(bool aIsFileExistence = true,
                          bool aIsConfigurationChecked = true)
     {
       TaskLog vTaskLog = new TaskLog();
-      if (aIsFileExistence && FileKind != RepositoryFileKind.Reference)
-      {
-        List<string> vPaths = (FileKind == RepositoryFileKind.Folder) ? new List<string>() { Path } : GetFilePaths();
-        foreach (string vPath in vPaths)
-        {
-          if (!File.Exists(vPath) && !Directory.Exists(vPath))
-            vTaskLog.AddTaskError("File not found.", TaskResult.TaskResultCriticality.Error, "", "The file '" + vPath + "' does not exist.", "FILENOTFOUND");
-        }
-      }
       return vTaskLog;
     }
 

@@ -1858,7 +1858,7 @@ namespace raldelio.system.tracking
             {
                 // The folder is created on demand. Any failure during the write returns false, and
                 // the writer is closed in finally.
-                if (!System.IO.Directory.Exists(Path.GetDirectoryName(aLogFilePath)))
+                if (!string.IsNullOrEmpty(Path.GetDirectoryName(aLogFilePath)) && !System.IO.Directory.Exists(Path.GetDirectoryName(aLogFilePath)))
                 {
                     System.IO.Directory.CreateDirectory(Path.GetDirectoryName(aLogFilePath));
                 }
@@ -1906,7 +1906,7 @@ namespace raldelio.system.tracking
                 // The report goes to the same path as the live text trace, so it overwrites that
                 // file unless aIsAppend is true.
                 String aLogFilePath = GetLogFilePath(LogMode.Snap);
-                if (!System.IO.Directory.Exists(Path.GetDirectoryName(aLogFilePath)))
+                if (!string.IsNullOrEmpty(Path.GetDirectoryName(aLogFilePath)) && !System.IO.Directory.Exists(Path.GetDirectoryName(aLogFilePath)))
                 {
                     System.IO.Directory.CreateDirectory(Path.GetDirectoryName(aLogFilePath));
                 }
@@ -2113,7 +2113,7 @@ namespace raldelio.system.tracking
             try
             {
                 String aLogFilePath = this.GetLogFilePath(LogMode.Snap);
-                if (!System.IO.Directory.Exists(Path.GetDirectoryName(aLogFilePath)))
+                if (!string.IsNullOrEmpty(Path.GetDirectoryName(aLogFilePath)) && !System.IO.Directory.Exists(Path.GetDirectoryName(aLogFilePath)))
                 {
                     System.IO.Directory.CreateDirectory(Path.GetDirectoryName(aLogFilePath));
                 }

@@ -67,7 +67,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
 
                     string locale = "*";
                     if (aDocumentObjectDetail != null)
-                        locale = aDocumentObjectDetail.GetAttributeStringValue("templateVariantId");
+                        locale = aDocumentObjectDetail.GetAttributeStringValue("templateVariantId") ?? locale;
 
                     DocumentTemplate_TextTable template = getTemplate(aRepositoryFile);
                     if (template == null)

@@ -263,7 +263,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
 
                     string locale = "*";
                     if (aDocumentObjectDetail != null)
-                        locale = aDocumentObjectDetail.GetAttributeStringValue("templateVariantId");
+                        locale = aDocumentObjectDetail.GetAttributeStringValue("templateVariantId") ?? locale;
 
                     DocumentTemplate_TextTable template = null;
                     if (aRepositoryFile.Configuration.TemplateDefinitionObject != null && aRepositoryFile.Configuration.TemplateDefinitionObject is DocumentTemplate_TextTable)
@@ -293,7 +293,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                                 string cleanedLabel = attribute.Title.GetLabel(locale);
                                 // An embedded text delimiter is doubled. For example, a label such
                                 // as a"b becomes "a""b" when the text delimiter is a quote.
-                                cleanedLabel = cleanedLabel.Replace(stringDelimiter, stringDelimiter + stringDelimiter);
+                                if (!string.IsNullOrEmpty(stringDelimiter)) cleanedLabel = cleanedLabel.Replace(stringDelimiter, stringDelimiter + stringDelimiter);
                                 row += cleanedLabel;
                                 row += stringDelimiter;
                                 headersAdded++;
@@ -381,7 +381,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                                             value = "";
                                         else
                                             value = aDbDataReader[uniqueName].ToString();
-                                        value = value.Replace(stringDelimiter, stringDelimiter + stringDelimiter);
+                                        if (!string.IsNullOrEmpty(stringDelimiter)) value = value.Replace(stringDelimiter, stringDelimiter + stringDelimiter);
                                         row += value;
                                         row += stringDelimiter;
                                         headersAdded++;

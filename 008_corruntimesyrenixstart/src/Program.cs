@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using cor_runtime_syrenix.application;
+using cor_runtime_syrenix.application.data.database;
+using cor_runtime_syrenix.business.dictionaries;
+using pbl_bizLibBpm_blb.classes.runtime;
+using raldelio.data;
+using raldelio.data.context;
+using raldelio.data.objects;
+using raldelio.system.script;
+using raldelio.system.tracking;
+
+namespace cor_runtime_syrenix
+{
+  /// <summary>
+  /// The start of the back end: runs one business task of the catalogue's libraries with the
+  /// input values of a file, saves its log and prints its errors and warnings.
+  /// </summary>
+  public static class Program
+  {
+    public static int Main(string[] someArguments)
+    {
+      ApplicationArgumentHandler tArguments = new ApplicationArgumentHandler();
+      tArguments.AddDictionaryEntry("catalogue", true, "-c", "--catalogue");
+      tArguments.AddDictionaryEntry("libraries", true, "-l", "--libraries");
+      tArguments.AddDictionaryEntry("task", true, "-t", "--task");
+      tArguments.AddDictionaryEntry("inputs", true, "-i", "--inputs");
+      tArguments.AddDictionaryEntry("log", true, "-o", "--log");
+      tArguments.BuildValueEntries(someArguments);
+
+      TaskLog tTaskLog = Run(tArguments);
+
+      if (tArguments.GetValue("log") != null) tTaskLog.SaveXml(System.IO.Path.GetFullPath(tArguments.GetValue("log")));
+      foreach (TaskResult tTaskResult in tTaskLog.GetTaskResults(new TaskResult.TaskResultKind[] { TaskResult.TaskResultKind.Error, TaskResult.TaskResultKind.Warning, TaskResult.TaskResultKind.Exception }, true))
+      {
+        Console.WriteLine(tTaskResult.Kind + " " + tTaskResult.ResultCode + ": " + tTaskResult.Title.GetLabel() + " " + tTaskResult.Description.GetLabel());
+      }
+      return tTaskLog.HasTaskErrorsOrExceptions() ? 1 : 0;
+    }
+
+    /// <summary>
+    /// Creates the runtime from the arguments and executes the task.
+    /// </summary>
+    public static TaskLog Run(ApplicationArgumentHandler aArguments)
+    {
+      TaskLog tTaskLog = new TaskLog();
+      RuntimeCentralBusinessDictionary tCatalogue = RuntimeCentralBusinessDictionary.Load(aArguments.GetValue("catalogue"), tTaskLog);
+      if (tTaskLog.HasTaskErrorsOrExceptions()) return tTaskLog;
+
+      RuntimeDynamicBusinessDictionary tDictionary = new RuntimeDynamicBusinessDictionary(tCatalogue);
+      tTaskLog.AddTaskResults(tDictionary.FullLoad((List<string>)null, null, null, aArguments.GetValue("libraries")));
+      DataContext tDataContext = new DataContext(tCatalogue);
+      ScriptInterpreter tScriptInterpreter = new ScriptInterpreter(tDictionary, tDataContext);
+      tScriptInterpreter.LoadScriptWords(null);
+      ApplicationManager tApplicationManager = new ApplicationManager(tScriptInterpreter, new List<DataModuleInstance>());
+      BusinessTaskExecutor tExecutor = new BusinessTaskExecutor(tScriptInterpreter, new ApplicationDbConnectionManager(tApplicationManager), tDictionary, tDataContext);
+
+      List<ObjectAttribute> tInputs = (aArguments.GetValue("inputs") == null) ? new List<ObjectAttribute>() : ObjectDetail.Load(aArguments.GetValue("inputs"), false, tTaskLog).Attributes;
+      tTaskLog.AddChildTaskLog(tExecutor.Execute(aArguments.GetValue("task"), tInputs, new List<ObjectAttribute>()));
+      return tTaskLog;
+    }
+  }
+}

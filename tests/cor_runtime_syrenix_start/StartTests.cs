@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using cor_runtime_syrenix;
+using cor_runtime_syrenix.application;
+using raldelio.system.tracking;
+using Xunit;
+
+namespace Backend.Tests.cor_runtime_syrenix_start
+{
+    public class StartTests
+    {
+        // The README's examples in a folder of their own, their relative paths made absolute.
+        private static string Examples()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples")))
+            {
+                string text = File.ReadAllText(file);
+                text = Regex.Replace(text, "(&lt;path&gt;|<filePath>|<add.value>)([^&<]+)(&lt;|<)", m => m.Groups[1].Value + Path.Combine(folder, m.Groups[2].Value) + m.Groups[3].Value);
+                File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), text);
+            }
+            return folder;
+        }
+
+        private static TaskLog Run(string aFolder, string aTask, string aInputs)
+        {
+            ApplicationArgumentHandler arguments = new ApplicationArgumentHandler();
+            arguments.AddDictionaryEntry("catalogue", true, "-c");
+            arguments.AddDictionaryEntry("task", true, "-t");
+            arguments.AddDictionaryEntry("inputs", true, "-i");
+            arguments.BuildValueEntries(new[] { "-c", Path.Combine(aFolder, "catalogue.xml"), "-t", aTask, "-i", Path.Combine(aFolder, aInputs) });
+            return Program.Run(arguments);
+        }
+
+        [Fact]
+        public void CheckReportsTheWrongAndMissingValues()
+        {
+            string folder = Examples();
+
+            TaskLog log = Run(folder, "Ecm_CheckTableFile", "check-inputs.xml");
+
+            Assert.False(log.HasTaskErrorsOrExceptions());
+            Assert.Equal(new[] { "\"E\"\t\"220\"\t\"2\"\t\"2\"\t\"\"", "\"E\"\t\"201\"\t\"3\"\t\"2\"\t\"\"" }, File.ReadAllLines(Path.Combine(folder, "report.txt")).Skip(1));
+        }
+
+        [Fact]
+        public void CheckReportsAMissingRequiredColumn()
+        {
+            string folder = Examples();
+            File.WriteAllText(Path.Combine(folder, "orders.csv"), "Customer\nAda\n");
+
+            Run(folder, "Ecm_CheckTableFile", "check-inputs.xml");
+
+            Assert.Contains("\"E\"\t\"101\"\t\"\"\t\"2\"\t\"\"", File.ReadAllLines(Path.Combine(folder, "report.txt")));
+        }
+
+        [Fact]
+        public void TransformWritesTheDestinationTable()
+        {
+            string folder = Examples();
+
+            TaskLog log = Run(folder, "Ecm_TransformTableFileToTableFile", "transform-inputs.xml");
+
+            Assert.False(log.HasTaskErrorsOrExceptions());
+            Assert.Equal(new[] { "Customer;Amount", "Ada;12.5", "Bob;x", "Eve;" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
+        }
+
+        [Fact]
+        public void CopyCopiesTheFilesUnderTheirPatternAndReports()
+        {
+            string folder = Examples();
+
+            TaskLog log = Run(folder, "Ecm_CopyFile", "copy-inputs.xml");
+
+            Assert.False(log.HasTaskErrorsOrExceptions());
+            Assert.Equal(File.ReadAllText(Path.Combine(folder, "orders.csv")), File.ReadAllText(Path.Combine(folder, "copies", "orders_copy.csv")));
+            Assert.Contains("successfully copied", File.ReadAllText(Path.Combine(folder, "copy-report.xml")));
+        }
+
+        [Fact]
+        public void UnknownTaskGivesAnError()
+        {
+            TaskLog log = Run(Examples(), "Ecm_Nothing", "check-inputs.xml");
+
+            Assert.True(log.HasTaskErrors());
+        }
+    }
+}
