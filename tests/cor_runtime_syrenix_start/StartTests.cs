@@ -87,5 +87,20 @@ namespace Backend.Tests.cor_runtime_syrenix_start
 
             Assert.True(log.HasTaskErrors());
         }
+
+        [Fact]
+        public void CrossReferenceSortsTheRowsAndReportsAMissingColumn()
+        {
+            string folder = Examples();
+
+            TaskLog log = Run(folder, "Ecm_CrossReferenceTableFileToTableFile", "crossref-inputs.xml");
+
+            Assert.False(log.HasTaskErrorsOrExceptions());
+            string[] export = File.ReadAllLines(Path.Combine(folder, "crossref.txt"));
+            Assert.Equal(new[] { "Ada\tADA LOVELACE\tLondon", "Bob\tBob Martin\tParis", "Eve" }, export.Skip(5));
+
+            File.WriteAllText(Path.Combine(folder, "crossref-rule.xml"), File.ReadAllText(Path.Combine(folder, "crossref-rule.xml")).Replace("columnName=\"Name\" />\n      <algorithmLevel>", "columnName=\"Surname\" />\n      <algorithmLevel>"));
+            Assert.Equal("CROSSREFERENCE_COLUMNNOTFOUND", Run(folder, "Ecm_CrossReferenceTableFileToTableFile", "crossref-inputs.xml").GetTaskResults(new[] { TaskResult.TaskResultKind.Error }, true).Single().ResultCode);
+        }
     }
 }

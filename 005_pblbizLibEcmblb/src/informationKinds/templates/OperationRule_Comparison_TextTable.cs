@@ -187,9 +187,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 		/* Methods. */
 		public float GetGlobalSimilarityRuleWeight()
 		{
-			// Each weight is cast to int before summing, so fractional parts are dropped: weights
-			// 0.5, 1.5 and 1.0 give 0 + 1 + 1 = 2, not 3.
-			return (this.SimilarityRules.Sum(x => (int)x.Weight));
+			return (this.SimilarityRules.Sum(x => x.Weight));
 		}
 
 		public GlobalObjectAttribute GetComparisonLevelTitle()
@@ -269,7 +267,6 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 								Weight = 1.0f
 							});
 							lbUpdated = true;
-							break;
 						}
 					}
 				}

@@ -58,8 +58,10 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.algorithms
                     // OBTAINING THE SIMILARITY
                     if (aSourceString.ToLower() == aDestinationString.ToLower()) return 1;
 
-                    else if (aSourceString.Length < aDestinationString.Length && aDestinationString.Substring(aSourceString.Length).ToLower() == aSourceString.ToLower()) return ((float)(aSourceString.Length)) / ((float)(aDestinationString.Length)) * 3;
-                    else if (aDestinationString.Length <= aSourceString.Length && aSourceString.Substring(aDestinationString.Length).ToLower() == aDestinationString.ToLower()) return ((float)(aDestinationString.Length)) / ((float)(aSourceString.Length)) * 3;
+                    // A string that ends the other scores its share of the longer one, amplified and
+                    // capped at the score of an exact match.
+                    else if (aSourceString.Length < aDestinationString.Length && aDestinationString.EndsWith(aSourceString, System.StringComparison.OrdinalIgnoreCase)) return System.Math.Min(((float)(aSourceString.Length)) / ((float)(aDestinationString.Length)) * 3, 1);
+                    else if (aDestinationString.Length <= aSourceString.Length && aSourceString.EndsWith(aDestinationString, System.StringComparison.OrdinalIgnoreCase)) return System.Math.Min(((float)(aDestinationString.Length)) / ((float)(aSourceString.Length)) * 3, 1);
                     else return 0;
                 } while (false);
         }

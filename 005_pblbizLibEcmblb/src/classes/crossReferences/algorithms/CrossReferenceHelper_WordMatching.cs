@@ -76,11 +76,11 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.algorithms
                                 {
                                     string currentDestination = destinations[k];
                                     // An exact case-insensitive word match adds 0.5; a prefix
-                                    // match adds the length ratio, e.g. "doc" in "document" adds
-                                    // 0.375. StartsWith here is case-sensitive.
+                                    // match, also case-insensitive, adds the length ratio, e.g.
+                                    // "doc" in "document" adds 0.375.
                                     if (currentSource.ToLower() == currentDestination.ToLower()) retVal += 0.5f;
-                                    else if (currentSource.Length <= currentDestination.Length && currentDestination.StartsWith(currentSource)) retVal += ((float)(currentSource.Length)) / ((float)(currentDestination.Length));
-                                    else if (currentSource.Length >= currentDestination.Length && currentSource.StartsWith(currentDestination)) retVal += ((float)(currentDestination.Length)) / ((float)(currentSource.Length));
+                                    else if (currentSource.Length <= currentDestination.Length && currentDestination.StartsWith(currentSource, System.StringComparison.OrdinalIgnoreCase)) retVal += ((float)(currentSource.Length)) / ((float)(currentDestination.Length));
+                                    else if (currentSource.Length >= currentDestination.Length && currentSource.StartsWith(currentDestination, System.StringComparison.OrdinalIgnoreCase)) retVal += ((float)(currentDestination.Length)) / ((float)(currentSource.Length));
                                     else continue;
 
                                     // Only the first matching destination word counts for each
@@ -92,8 +92,8 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.algorithms
                         }
 
                         // For example, 2 of 4 source words matching exactly gives 1.0 / 4 * 3 =
-                        // 0.75.
-                        return retVal / ((float)(countSources)) * 3;
+                        // 0.75; the score is capped at the score of an exact match.
+                        return System.Math.Min(retVal / ((float)(countSources)) * 3, 1);
                     }
                 } while (false);
         }

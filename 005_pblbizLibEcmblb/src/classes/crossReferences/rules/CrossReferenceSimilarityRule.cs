@@ -26,6 +26,12 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.rules
         [XmlElement("destinationTableColumnReference")]
         public TableColumnReference DestinationTableColumnReference { get; set; }
 
+        /// <summary>
+        /// The level of the string compare: 0 exactitude, 1 global similarity, 2 word matching.
+        /// </summary>
+        [XmlElement("algorithmLevel")]
+        public int AlgorithmLevel { get; set; }
+
         [XmlElement("weight")]
         public float Weight { get; set; }
     }
