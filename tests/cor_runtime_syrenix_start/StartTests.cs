@@ -47,14 +47,16 @@ namespace Backend.Tests.cor_runtime_syrenix_start
         }
 
         [Fact]
-        public void CheckReportsAMissingRequiredColumn()
+        public void CheckReportsAMissingRequiredColumnAndAnUnknownOne()
         {
             string folder = Examples();
-            File.WriteAllText(Path.Combine(folder, "orders.csv"), "Customer\nAda\n");
+            File.WriteAllText(Path.Combine(folder, "orders.csv"), "Customer;Extra\nAda;1\n");
 
             Run(folder, "Ecm_CheckTableFile", "check-inputs.xml");
 
-            Assert.Contains("\"E\"\t\"101\"\t\"\"\t\"2\"\t\"\"", File.ReadAllLines(Path.Combine(folder, "report.txt")));
+            string[] report = File.ReadAllLines(Path.Combine(folder, "report.txt"));
+            Assert.Contains("\"E\"\t\"101\"\t\"\"\t\"2\"\t\"\"", report);
+            Assert.Contains("\"E\"\t\"102\"\t\"\"\t\"Extra\"\t\"\"", report);
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
         }
 
         [Fact]
-        public void SettingsOfAQuotedFileAreDetected()
+        public void SettingsOfQuotedAndPlainFilesAreDetected()
         {
             RepositoryFile file = new RepositoryFile(Write("\"Customer\";\"Amount\"\n\"Ada\";\"12\"\n"));
             TaskLog log = new TaskLog();
@@ -56,6 +56,11 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             SettingsDefinition_File_PlainTextDelimited settings = (SettingsDefinition_File_PlainTextDelimited)file.Configuration.SettingsDefinitionObject;
             Assert.Equal((";", "\""), (settings.FieldDelimiter, settings.TextDelimiter));
             Assert.Equal(new List<string> { "Customer", "Amount" }, TableDocumentHandler.GetFieldNames(file, ref log));
+
+            RepositoryFile plain = new RepositoryFile(Write("Customer,Amount\nAda,12\n"));
+            TableDocumentHandler.DetectSettingsDefinition_TextTable(plain, ref log);
+            settings = (SettingsDefinition_File_PlainTextDelimited)plain.Configuration.SettingsDefinitionObject;
+            Assert.Equal((",", ""), (settings.FieldDelimiter, settings.TextDelimiter));
         }
 
         [Fact]
