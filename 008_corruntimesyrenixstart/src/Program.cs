@@ -4,6 +4,9 @@ using cor_runtime_syrenix.application;
 using cor_runtime_syrenix.application.data.database;
 using cor_runtime_syrenix.business.dictionaries;
 using pbl_bizLibBpm_blb.classes.runtime;
+using pbl_bizLibBpm_blb.classes.workflows.definition;
+using pbl_bizLibBpm_blb.classes.workflows.design;
+using pbl_bizLibBpm_blb.classes.workflows.runtime;
 using raldelio.data;
 using raldelio.data.context;
 using raldelio.data.objects;
@@ -13,8 +16,8 @@ using raldelio.system.tracking;
 namespace cor_runtime_syrenix
 {
   /// <summary>
-  /// The start of the back end: runs one business task of the catalogue's libraries with the
-  /// input values of a file, saves its log and prints its errors and warnings.
+  /// The start of the back end: runs one business task of the catalogue's libraries, or a
+  /// workflow, with the input values of a file, saves its log and prints its errors and warnings.
   /// </summary>
   public static class Program
   {
@@ -26,6 +29,8 @@ namespace cor_runtime_syrenix
       tArguments.AddDictionaryEntry("task", true, "-t", "--task");
       tArguments.AddDictionaryEntry("inputs", true, "-i", "--inputs");
       tArguments.AddDictionaryEntry("log", true, "-o", "--log");
+      tArguments.AddDictionaryEntry("design", true, "-d", "--design");
+      tArguments.AddDictionaryEntry("workflow", true, "-w", "--workflow");
       tArguments.BuildValueEntries(someArguments);
 
       TaskLog tTaskLog = Run(tArguments);
@@ -39,7 +44,8 @@ namespace cor_runtime_syrenix
     }
 
     /// <summary>
-    /// Creates the runtime from the arguments and executes the task.
+    /// Creates the runtime from the arguments and executes the task, or the workflow: a design
+    /// workflow is compiled, and the workflow is saved (to its file, else beside the design).
     /// </summary>
     public static TaskLog Run(ApplicationArgumentHandler aArguments)
     {
@@ -53,10 +59,25 @@ namespace cor_runtime_syrenix
       ScriptInterpreter tScriptInterpreter = new ScriptInterpreter(tDictionary, tDataContext);
       tScriptInterpreter.LoadScriptWords(null);
       ApplicationManager tApplicationManager = new ApplicationManager(tScriptInterpreter, new List<DataModuleInstance>());
-      BusinessTaskExecutor tExecutor = new BusinessTaskExecutor(tScriptInterpreter, new ApplicationDbConnectionManager(tApplicationManager), tDictionary, tDataContext);
+      ApplicationDbConnectionManager tConnections = new ApplicationDbConnectionManager(tApplicationManager);
+      BusinessTaskExecutor tExecutor = new BusinessTaskExecutor(tScriptInterpreter, tConnections, tDictionary, tDataContext);
 
       List<ObjectAttribute> tInputs = (aArguments.GetValue("inputs") == null) ? new List<ObjectAttribute>() : ObjectDetail.Load(aArguments.GetValue("inputs"), false, tTaskLog).Attributes;
-      tTaskLog.AddChildTaskLog(tExecutor.Execute(aArguments.GetValue("task"), tInputs, new List<ObjectAttribute>()));
+      if ((aArguments.GetValue("design") == null) && (aArguments.GetValue("workflow") == null))
+      {
+        tTaskLog.AddChildTaskLog(tExecutor.Execute(aArguments.GetValue("task"), tInputs, new List<ObjectAttribute>()));
+        return tTaskLog;
+      }
+
+      Workflow tWorkflow = null;
+      TaskLog tLoadLog = tTaskLog.AddChildTaskLog();
+      if (aArguments.GetValue("design") != null) tTaskLog.AddTaskResults(new WorkflowCompiler().Compile(DesignWorkflow.Load(aArguments.GetValue("design"), true, tLoadLog), out tWorkflow));
+      else tWorkflow = Workflow.Load(aArguments.GetValue("workflow"), true, tLoadLog);
+      if (tTaskLog.HasTaskErrorsOrExceptions()) return tTaskLog;
+
+      tWorkflow.FilePath = System.IO.Path.GetFullPath(aArguments.GetValue("workflow") ?? System.IO.Path.ChangeExtension(aArguments.GetValue("design"), ".wkf"));
+      tWorkflow.SaveXml();
+      new WorkflowSequenceBranchExecutor(tWorkflow.SequenceBranch, tTaskLog.AddChildTaskLog(), new ObjectDetail() { Attributes = tInputs }, tScriptInterpreter, tConnections, tDictionary, tDataContext).Start();
       return tTaskLog;
     }
   }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using cor_runtime_syrenix;
 using cor_runtime_syrenix.application;
+using pbl_bizLibBpm_blb.classes.workflows.definition;
 using raldelio.system.tracking;
 using Xunit;
 
@@ -25,13 +26,15 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             return folder;
         }
 
-        private static TaskLog Run(string aFolder, string aTask, string aInputs)
+        private static TaskLog Run(string aFolder, string aTask, string aInputs, params string[] someWorkflowArguments)
         {
             ApplicationArgumentHandler arguments = new ApplicationArgumentHandler();
             arguments.AddDictionaryEntry("catalogue", true, "-c");
             arguments.AddDictionaryEntry("task", true, "-t");
             arguments.AddDictionaryEntry("inputs", true, "-i");
-            arguments.BuildValueEntries(new[] { "-c", Path.Combine(aFolder, "catalogue.xml"), "-t", aTask, "-i", Path.Combine(aFolder, aInputs) });
+            arguments.AddDictionaryEntry("design", true, "-d");
+            arguments.AddDictionaryEntry("workflow", true, "-w");
+            arguments.BuildValueEntries(new[] { "-c", Path.Combine(aFolder, "catalogue.xml"), "-t", aTask, "-i", Path.Combine(aFolder, aInputs) }.Concat(someWorkflowArguments).ToArray());
             return Program.Run(arguments);
         }
 
@@ -86,6 +89,33 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             TaskLog log = Run(Examples(), "Ecm_Nothing", "check-inputs.xml");
 
             Assert.True(log.HasTaskErrors());
+        }
+
+        [Theory]
+        [InlineData("%TRUE()", true)]
+        [InlineData("%FALSE()", false)]
+        public void DesignWorkflowIsCompiledAndRunsTheIfBranchOnlyWhenTrue(string aCondition, bool aIsTransformed)
+        {
+            string folder = Examples();
+            File.WriteAllText(Path.Combine(folder, "workflow-inputs.xml"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", "workflow-inputs.xml")).Replace("%TRUE()", aCondition));
+
+            TaskLog log = Run(folder, null, "workflow-inputs.xml", "-d", Path.Combine(folder, "workflow.wkd"));
+
+            Assert.False(log.HasTaskErrorsOrExceptions());
+            Assert.Equal(new[] { "Begin", "Check", "If", "Transform", "End" }, Workflow.Load(Path.Combine(folder, "workflow.wkf"), true, new TaskLog()).SequenceBranch.Activities.Select(a => a.Name));
+            Assert.True(File.Exists(Path.Combine(folder, "report.txt")));
+            Assert.Equal(aIsTransformed, File.Exists(Path.Combine(folder, "orders_out.csv")));
+        }
+
+        [Fact]
+        public void WorkflowWithAnUnknownTaskGivesItsError()
+        {
+            string folder = Examples();
+            File.WriteAllText(Path.Combine(folder, "unknown.wkf"), "<workflow xmlns=\"http://www.w3.org/2001/dkm.xsd\"><sequenceBranch><activities><activity name=\"A\"><kind>BusinessTask</kind><businessTaskId>Ecm_Nothing</businessTaskId></activity></activities></sequenceBranch></workflow>");
+
+            TaskLog log = Run(folder, null, "workflow-inputs.xml", "-w", Path.Combine(folder, "unknown.wkf"));
+
+            Assert.Contains(log.GetTaskResults(new[] { TaskResult.TaskResultKind.Error }, true), r => r.ResultCode == "BUSINESSTASKEXECUTIONERROR_BUSINESSTASKNOTFOUND");
         }
     }
 }

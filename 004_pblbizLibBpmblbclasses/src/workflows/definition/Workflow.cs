@@ -508,7 +508,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                     lXsdFileNames.Add("raldelio.data.xsd.WorkflowElementExecutionState.xsd");
                     lXsdFileNames.Add("raldelio.data.xsd.WorkflowElementExecutionStatus.xsd");
 
-                    XsdLoader.LoadXmlSchemaSet(lXmlSchemaSet, lAssembly, lXsdFileNames);
+                    lXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lXmlSchemaSet, lAssembly, lXsdFileNames);
 
                     // validate file
                     lXDocument.Validate(lXmlSchemaSet, (o, e) =>
@@ -522,6 +522,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                     StreamReader lStreamReader = new StreamReader(aFilePath);
                     lResult = (Workflow)(lXmlSerializer.Deserialize(XmlReader.Create(lStreamReader)));
                     lResult.ReferenceElements();
+                    lResult.FilePath = aFilePath;
                 }
             }
             catch (Exception ex)

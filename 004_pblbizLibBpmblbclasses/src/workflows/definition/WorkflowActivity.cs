@@ -76,7 +76,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 			Workflow = aWorkflow;
 			if (aBusinessTask != null)
 			{
-				BusinessTaskId = aBusinessTask.GetCompleteName();
+				BusinessTaskId = aBusinessTask.UniqueName;
 				BusinessTaskSourceKind = aBusinessTask.SourceKind;
 				Description = aBusinessTask.Description;
 			}
@@ -177,23 +177,27 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		{
 			if (aBusinessTask != null)
 			{
-				myBusinessTaskId = aBusinessTask.GetCompleteName();
+				myBusinessTaskId = aBusinessTask.UniqueName;
 				myBusinessTaskSourceKind = aBusinessTask.SourceKind;
 				// Entradas.
 				Inputs.Clear();
 				foreach (ObjectAttribute zInput in aBusinessTask.Inputs)
 				{
 					List<ObjectAttribute.ObjectAttributeArea> zAreas = new List<ObjectAttribute.ObjectAttributeArea>();
-					zAreas.Add(ObjectAttribute.ObjectAttributeArea.None);
-					AddInput(zInput.Clone(zAreas));
+					zAreas.Add(ObjectAttribute.ObjectAttributeArea.All);
+					ObjectAttribute zClone = zInput.Clone(zAreas);
+					zClone.UniqueName = zInput.UniqueName;
+					AddInput(zClone);
 				}
 				// Saídas.
 				Outputs.Clear();
 				foreach (ObjectAttribute zOutput in aBusinessTask.Outputs)
 				{
 					List<ObjectAttribute.ObjectAttributeArea> zAreas = new List<ObjectAttribute.ObjectAttributeArea>();
-					zAreas.Add(ObjectAttribute.ObjectAttributeArea.None);
-					AddOutput(zOutput.Clone(zAreas));
+					zAreas.Add(ObjectAttribute.ObjectAttributeArea.All);
+					ObjectAttribute zClone = zOutput.Clone(zAreas);
+					zClone.UniqueName = zOutput.UniqueName;
+					AddOutput(zClone);
 				}
 			}
 		}

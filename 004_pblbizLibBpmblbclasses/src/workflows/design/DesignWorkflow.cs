@@ -243,9 +243,9 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 			{
 				if(designState.WorkflowObject != null)
 				{
-					if(((WorkflowVariable)designState.WorkflowObject).Name != null)
+					if(((WorkflowState)designState.WorkflowObject).Name != null)
 					{
-						if(((WorkflowVariable)designState.WorkflowObject).Name.ToUpper().Equals(aName.ToUpper()) == true)
+						if(((WorkflowState)designState.WorkflowObject).Name.ToUpper().Equals(aName.ToUpper()) == true)
 						{
 							return designState;
 						}
@@ -316,20 +316,20 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 			{
 				return null;
 			}
-			if(((WorkflowActivity)aDesignActivity.WorkflowObject).ActivityKind == WorkflowActivity.WorkflowActivityKind.End)
+			if(((WorkflowActivity)aDesignActivity.WorkflowObject).ActivityKind == WorkflowActivity.WorkflowActivityKind.Begin)
 			{
 				designPredecessorActivities.Add(aDesignActivity);
 				return designPredecessorActivities;
 			}
 			foreach(DesignWorkflowActivity tempActivity in this.myActivities)
 			{
-				foreach(string activityName in aDesignActivity.SuccessorActivityNames)
+				foreach(string activityName in tempActivity.SuccessorActivityNames)
 				{
 					if(tempActivity.WorkflowObject == null || ((WorkflowActivity)tempActivity.WorkflowObject).Name == null)
 					{
 						continue;
 					}
-					else if(((WorkflowActivity)tempActivity.WorkflowObject).Name.ToUpper().Equals(activityName.ToUpper()) != true)
+					else if(((WorkflowActivity)aDesignActivity.WorkflowObject).Name.ToUpper().Equals(activityName.ToUpper()) != true)
 					{
 						continue;
 					}

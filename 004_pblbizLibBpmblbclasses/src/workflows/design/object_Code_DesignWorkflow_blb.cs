@@ -98,13 +98,13 @@ public enum DesignWorkflowActivityKind { None, Begin, BusinessTask, End, If, Whi
 
 			if (lBusinessTask != null)
 			{
-				lWorkflowActivity.BusinessTaskSourceKind = lBusinessTask.SourceKind;
-				foreach (ObjectAttribute lAttribute in lBusinessTask.Inputs)
+				lWorkflowActivity.SetBusinessTask(lBusinessTask);
+				foreach (ObjectAttribute lAttribute in lWorkflowActivity.Inputs)
 				{
 					myInputs.Add(new DesignWorkflowActivityInput(aDesignWorkflow, lAttribute));
 				}
 
-				foreach (ObjectAttribute lAttribute in lBusinessTask.Outputs)
+				foreach (ObjectAttribute lAttribute in lWorkflowActivity.Outputs)
 				{
 					myOutputs.Add(new DesignWorkflowActivityOutput(aDesignWorkflow, lAttribute));
 				}
@@ -397,7 +397,7 @@ return "Link" + "_" + BeginActivityName + "_" + EndActivityName;
 /// </summary>
 public DesignWorkflowState() { }
 public DesignWorkflowState(DesignWorkflow aDesignWorkflow) : base(DesignWorkflowElementKind.DesignState, aDesignWorkflow) { }
-public DesignWorkflowState(DesignWorkflow aDesignWorkflow, WorkflowVariable aWorkflowVariable) : base(DesignWorkflowElementKind.DesignState, aDesignWorkflow, aWorkflowVariable) { }
+public DesignWorkflowState(DesignWorkflow aDesignWorkflow, WorkflowState aWorkflowState) : base(DesignWorkflowElementKind.DesignState, aDesignWorkflow, aWorkflowState) { }
 
 
 public WorkflowState GetWorkflowState()
@@ -529,7 +529,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 			{
 				aBusinessTasklog.Task.Status = Task.TaskExecutionStatus.Defered;
 			}
-			else if (aWorkflowActivity.ActivityKind == WorkflowActivity.WorkflowActivityKind.If &&
+			else if ((aWorkflowActivity.ActivityKind == WorkflowActivity.WorkflowActivityKind.If || aWorkflowActivity.ActivityKind == WorkflowActivity.WorkflowActivityKind.While) &&
 				aWorkflowActivity.GetOutputWithName("ConditionValue").GetStringValue(DataExpressionKind.Value, null, null).ToUpper() != "%TRUE()")
 			{
 				aBusinessTasklog.Task.Status = Task.TaskExecutionStatus.Warned;
@@ -558,7 +558,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 			foreach (ObjectAttribute lWorkflowAttribute in lWorkflowAttributes)
 			{
 				ObjectAttribute lResultAttribute = lWorkflowAttribute.Clone(new List<ObjectAttribute.ObjectAttributeArea>()
-					{ ObjectAttribute.ObjectAttributeArea.Runtime_Value});
+					{ ObjectAttribute.ObjectAttributeArea.Runtime_Value, ObjectAttribute.ObjectAttributeArea.Information });
 				if (lWorkflowAttribute.IsGlobal && lWorkflowAttribute.Values.Count == 0)
 				{
 					ObjectAttribute lProcessAttribute = aProcessObjectDetail.GetAttributeWithUniqueName(lWorkflowAttribute.UniqueName);
@@ -574,7 +574,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 					}
 					else lResultAttribute.SetValues(lWorkflowAttribute.GetStringValues(DataExpressionKind.Value, myScriptInterpreter, lAdditionalSymbols));
 				}
-				lResultAttribute.UniqueName = "";
+				lResultAttribute.UniqueName = lWorkflowAttribute.UniqueName;
 				lResult.Add(lResultAttribute);
 			}
 			return lResult;

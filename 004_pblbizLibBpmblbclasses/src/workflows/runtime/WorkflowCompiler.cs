@@ -47,6 +47,12 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
                                                      , aStartDesignActivity
                                                      , out aFirstLevelSequenceBranch
                                                      ));
+      aDefinitionWorkflow.SequenceBranch = aFirstLevelSequenceBranch;
+      foreach (DesignWorkflowState aDesignState in aDesignWorkflow.DesignStates)
+        aDefinitionWorkflow.AddState(aDesignState.GetWorkflowState());
+      foreach (DesignWorkflowVariable aDesignVariable in aDesignWorkflow.DesignVariables)
+        aDefinitionWorkflow.AddVariable(aDesignVariable.GetWorkflowVariable());
+      aDefinitionWorkflow.ReferenceElements();
      }
      return aTaskLog;
      }
@@ -73,11 +79,13 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
      List<DesignWorkflowActivity>
      aList;
 
-     while((aDesignActivity == null)
+     while((aDesignActivity != null)
          & (aSequenceBranch.SubBranches.Count == 0)
          & (aSequenceBranch.SubBranchReferences.Count == 0))
      {
       aList = aDesignWorkflow.GetPredecessorDesignActivities(aDesignActivity);
+      if (aList.Count == 1)
+        aSequenceBranch.Activities.Add(aDesignActivity.GetWorkflowActivity());
 
       if (aList.Count == 0)
       {
@@ -85,6 +93,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
                            , TaskResult.TaskResultCriticality.CRITICAL
                            , "", "No predecessor activity found for the activity with name '" + aDesignActivity.GetName() + "'.", "WORKFLOWCOMPILATION_PREDECESSORACTIVITYNOTFOUND"
                            );
+       aDesignActivity = null;
       }
       else if (aList.Count > 1)
       {
@@ -119,6 +128,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
                             , TaskResult.TaskResultCriticality.CRITICAL
                             , "", "Successor activity with name '" + aSuccessorActivityName + "' of the activity with name '" + aDesignActivity.GetName() + "' not found.", "WORKFLOWCOMPILATION_SUCCESSORACTIVITYNOTFOUND"
                             );
+        aDesignActivity = null;
        }
        else
        {

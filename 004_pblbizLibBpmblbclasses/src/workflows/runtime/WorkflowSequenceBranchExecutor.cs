@@ -92,7 +92,9 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
       _DynamicBusinessDictionary  = aDynamicBusinessDictionary;
       _DataContext                = aDataContext;
 
-      _StartActivityIndex = _WorkflowSequenceBranch.GetActivityIndex(_SequenceBranchTaskLog.Task.CurrentStep);
+      // Resumes at the activity the log's current step names (the next one to run)
+      if (_WorkflowSequenceBranch != null)
+        _StartActivityIndex = _WorkflowSequenceBranch.Activities.FindIndex(o => o.Name == _SequenceBranchTaskLog.Task.CurrentStep);
      }
 
      public void Start()
@@ -178,8 +180,20 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 
         return;
        }
+       else if (aActivityTaskLog.Task.Status == Task.TaskExecutionStatus.Warned)
+       {
+        // A false If or While skips its block, up to its End
+        i = this.GetBlockIndex(i, 1);
+       }
+       else if (aWorkflowActivity.ActivityKind == WorkflowActivity.WorkflowActivityKind.End)
+       {
+        // The End of a While goes back to the While
+        int aBeginIndex = this.GetBlockIndex(i, -1);
+        if ((aBeginIndex >= 0) && (this.WorkflowSequenceBranch.Activities[aBeginIndex].ActivityKind == WorkflowActivity.WorkflowActivityKind.While))
+          i = aBeginIndex - 1;
+       }
 
-       this._SequenceBranchTaskLog.Task.CurrentStep = _WorkflowSequenceBranch.Name;
+       this._SequenceBranchTaskLog.Task.CurrentStep = (i + 1 < this.WorkflowSequenceBranch.Activities.Count) ? this.WorkflowSequenceBranch.Activities[i + 1].Name : _WorkflowSequenceBranch.Name;
        this._SequenceBranchTaskLog.SaveXml();
       }
       
@@ -189,6 +203,26 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
       
       if (this.OnExecutionClosed != null)
         this.OnExecutionClosed(this, this._SequenceBranchTaskLog);
+     }
+
+     /// <summary>
+     /// The index of the End that closes the If or While at aIndex (aStep 1, the activity count
+     /// when none does), or of the If or While that the End at aIndex closes (aStep -1, else -1).
+     /// </summary>
+     private int GetBlockIndex(int aIndex, int aStep)
+     {
+      int aDepth = 0;
+      for (int j = aIndex + aStep; (j >= 0) && (j < this.WorkflowSequenceBranch.Activities.Count); j += aStep)
+      {
+       WorkflowActivity.WorkflowActivityKind aKind = this.WorkflowSequenceBranch.Activities[j].ActivityKind;
+       bool aIsBegin = (aKind == WorkflowActivity.WorkflowActivityKind.If) || (aKind == WorkflowActivity.WorkflowActivityKind.While);
+       bool aIsEnd = (aKind == WorkflowActivity.WorkflowActivityKind.End);
+       if ((aStep > 0) ? aIsBegin : aIsEnd)
+         aDepth++;
+       else if (((aStep > 0) ? aIsEnd : aIsBegin) && (aDepth-- == 0))
+         return j;
+      }
+      return (aStep > 0) ? this.WorkflowSequenceBranch.Activities.Count : -1;
      }
     }
 }
