@@ -73,6 +73,15 @@ namespace Backend.Tests.cor_runtime_syrenix
         }
 
         [Fact]
+        public void DictionaryGivesTheLoadErrorOfACatalogueLibrary()
+        {
+            RuntimeCentralBusinessDictionary catalogue = new RuntimeCentralBusinessDictionary();
+            catalogue.BusinessLibraries.Add(new BusinessLibrary() { Name = "None", Assembly = "no_such_assembly" });
+
+            Assert.True(new RuntimeDynamicBusinessDictionary(catalogue).FullLoad((List<string>)null, null).HasTaskErrors());
+        }
+
+        [Fact]
         public void SettingsCopyTheInstanceRowIntoTheManager()
         {
             ObjectDetail options = new ObjectDetail();

@@ -20,6 +20,14 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
         }
 
         [Fact]
+        public void LevelTwoCleansTheSpacesThatPunctuationLeaves()
+        {
+            Assert.Equal(1f, CrossReferenceHelper_Exactitude.Estimate("Acme Corp.", "Acme Corp", 2));
+            Assert.Equal(1f, CrossReferenceHelper_GlobalSimilarity.Estimate("Acme, Corp.", "Acme Corp", 2));
+            Assert.Equal(1f, CrossReferenceHelper_WordMatching.Estimate("Acme, Corp.", "Acme Corp", 2));
+        }
+
+        [Fact]
         public void RulesCountFractionalWeightsAndEveryCommonField()
         {
             DocumentTemplate_TextTable source = new DocumentTemplate_TextTable();

@@ -46,7 +46,8 @@ namespace Backend.Tests.pbl_bizLibMessages_blb
             TaskLog log = new TaskLog();
             Assert.Null(BasicMessageSettings.Load(WriteSettings("<priority>High</priority>", "<priority>Urgent</priority>"), log).Cases);
             Assert.Null(BasicMessageSettings.Load(WriteSettings("<recipients>", "<recipients><sender/>"), log).Cases);
-            Assert.Equal(2, log.TaskExceptions.Count);
+            Assert.Null(BasicMessageSettings.Load(WriteSettings("<case id=\"Welcome\"", "<case"), log).Cases);
+            Assert.Equal(3, log.TaskExceptions.Count);
 
             // An earlier warning in the caller's log does not stop a valid file.
             TaskLog earlier = new TaskLog();

@@ -170,5 +170,18 @@ namespace Backend.Tests.raldelio
 
             Assert.Equal("tst$echo", task.UniqueName);
         }
+
+        [Fact]
+        public void RepairTakesTheDefinitionValueType()
+        {
+            BusinessTask task = new BusinessTask();
+            task.Inputs.Add(new ObjectAttribute("Count", ObjectAttributeValueType.Integer));
+            BusinessTask definition = new BusinessTask();
+            definition.Inputs.Add(new ObjectAttribute("Count", ObjectAttributeValueType.Text));
+
+            task.Repair(definition);
+
+            Assert.Equal(ObjectAttributeValueType.Text, task.Inputs[0].ValueType);
+        }
     }
 }

@@ -1237,6 +1237,7 @@ namespace raldelio.data.objects
 			if( someAttributeAreas.Contains( ObjectAttributeArea.All ) || someAttributeAreas.Contains( ObjectAttributeArea.ValueContraints ) )
 			{
 				ValueContraintStatement = aObjectAttribute.ValueContraintStatement;
+				ValueType = aObjectAttribute.ValueType;
 			}
 
 			if( someAttributeAreas.Contains( ObjectAttributeArea.All ) || someAttributeAreas.Contains( ObjectAttributeArea.Values ) )
@@ -1308,6 +1309,7 @@ namespace raldelio.data.objects
 				if ( someAttributeAreas.Contains( ObjectAttributeArea.All ) || someAttributeAreas.Contains( ObjectAttributeArea.ValueContraints ) )
 				{
 					ValueContraintStatement = aObjectAttribute.ValueContraintStatement;
+					ValueType = aObjectAttribute.ValueType;
 				}
 
 				if ( someAttributeAreas.Contains( ObjectAttributeArea.All ) || someAttributeAreas.Contains( ObjectAttributeArea.Values ) )

@@ -59,7 +59,7 @@ namespace cor_runtime_syrenix.business.dictionaries {
             return result;
         }
         /// <summary>
-        /// Rebuilds each named library from the central catalog and returns an empty log. A null
+        /// Rebuilds each named library from the central catalog and returns their load logs. A null
         /// name list means every library the central dictionary reports, and null data source kinds
         /// default to General plus Specific. Null entries in the list are skipped.
         /// </summary>
@@ -99,7 +99,7 @@ namespace cor_runtime_syrenix.business.dictionaries {
                             // folder path. It loads the requested object and data source kinds
                             // before it is added, so it is never in the table half loaded.
                             vNewDynamicBusinessLibrary = new cor_runtime.business.libraries.RuntimeDynamicBusinessLibrary(vCentralBusinessLibrary, aLibFolderPath);
-                            vNewDynamicBusinessLibrary.Load(someBusinessObjectKinds, someDataSourceKinds);
+                            result.AddTaskResults(vNewDynamicBusinessLibrary.Load(someBusinessObjectKinds, someDataSourceKinds));
                             myLoadedBusinessLibraries.Add(vBusinessLibraryName, vNewDynamicBusinessLibrary);
                         }
                     }

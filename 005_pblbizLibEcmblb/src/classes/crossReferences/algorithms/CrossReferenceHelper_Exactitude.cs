@@ -51,8 +51,8 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.algorithms
                     {
                         // Level 2 builds on level 1: punctuation becomes a space and apostrophes
                         // are dropped, so "l'eau" and "leau" compare equal.
-                        aSourceString = aSourceString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "");
-                        aDestinationString = aDestinationString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "");
+                        aSourceString = aSourceString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "").Trim().Replace("  ", " ");
+                        aDestinationString = aDestinationString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "").Trim().Replace("  ", " ");
                     }
 
                     // Cleanup can leave an empty string, such as a lone space trimmed at level 1,

@@ -51,8 +51,8 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.algorithms
                     // removed.
                     if (aComparisonLevel >= 2)
                     {
-                        aSourceString = aSourceString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "");
-                        aDestinationString = aDestinationString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "");
+                        aSourceString = aSourceString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "").Trim().Replace("  ", " ");
+                        aDestinationString = aDestinationString.Replace(".", " ").Replace(",", " ").Replace(";", " ").Replace(":", " ").Replace("?", " ").Replace("!", " ").Replace("'", "").Trim().Replace("  ", " ");
                     }
 
                     // OBTAINING THE SIMILARITY
