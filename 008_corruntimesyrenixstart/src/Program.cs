@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using cor_runtime_syrenix.application;
 using cor_runtime_syrenix.application.data.database;
 using cor_runtime_syrenix.business.dictionaries;
@@ -11,6 +12,7 @@ using raldelio.data;
 using raldelio.data.context;
 using raldelio.data.objects;
 using raldelio.system.script;
+using raldelio.system.tasks;
 using raldelio.system.tracking;
 
 namespace cor_runtime_syrenix
@@ -77,8 +79,34 @@ namespace cor_runtime_syrenix
 
       tWorkflow.FilePath = System.IO.Path.GetFullPath(aArguments.GetValue("workflow") ?? System.IO.Path.ChangeExtension(aArguments.GetValue("design"), ".wkf"));
       tWorkflow.SaveXml();
-      new WorkflowSequenceBranchExecutor(tWorkflow.SequenceBranch, tTaskLog.AddChildTaskLog(), new ObjectDetail() { Attributes = tInputs }, tScriptInterpreter, tConnections, tDictionary, tDataContext).Start();
+
+      // One branch at a time: a closed branch opens its sub-branches and the branches it refers to,
+      // a join once every branch that leads to it (holds it or refers to it) has closed.
+      Queue<WorkflowSequenceBranch> tBranches = new Queue<WorkflowSequenceBranch>(new[] { tWorkflow.SequenceBranch });
+      List<string> tArrivals = new List<string>();
+      while (tBranches.Count > 0)
+      {
+        WorkflowSequenceBranchExecutor tBranchExecutor = new WorkflowSequenceBranchExecutor(tBranches.Dequeue(), tTaskLog.AddChildTaskLog(), new ObjectDetail() { Attributes = tInputs }, tScriptInterpreter, tConnections, tDictionary, tDataContext);
+        tBranchExecutor.OnExecutionClosed += (aBranchExecutor, aBranchLog) =>
+        {
+          if (aBranchLog.Task.Status != Task.TaskExecutionStatus.SUCCEEDED) return;
+          foreach (WorkflowSequenceBranch tBranch in aBranchExecutor.WorkflowSequenceBranch.SubBranches.Concat(aBranchExecutor.WorkflowSequenceBranch.SubBranchReferences.Select(n => tWorkflow.GetSequenceBranchWithName(null, n))))
+          {
+            tArrivals.Add(tBranch.Name);
+            if (tArrivals.Count(n => n == tBranch.Name) == 1 + CountReferences(tWorkflow.SequenceBranch, tBranch.Name)) tBranches.Enqueue(tBranch);
+          }
+        };
+        tBranchExecutor.Start();
+      }
       return tTaskLog;
+    }
+
+    /// <summary>
+    /// The references to the branch of the given name in a branch and its sub-branches.
+    /// </summary>
+    private static int CountReferences(WorkflowSequenceBranch aBranch, string aName)
+    {
+      return aBranch.SubBranchReferences.Count(n => n == aName) + aBranch.SubBranches.Sum(b => CountReferences(b, aName));
     }
   }
 }

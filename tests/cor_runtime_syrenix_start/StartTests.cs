@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -106,6 +107,24 @@ namespace Backend.Tests.cor_runtime_syrenix_start
 
             File.WriteAllText(Path.Combine(folder, "crossref-rule.xml"), File.ReadAllText(Path.Combine(folder, "crossref-rule.xml")).Replace("columnName=\"Name\" />\n      <algorithmLevel>", "columnName=\"Surname\" />\n      <algorithmLevel>"));
             Assert.Equal("CROSSREFERENCE_COLUMNNOTFOUND", Run(folder, "Ecm_CrossReferenceTableFileToTableFile", "crossref-inputs.xml").GetTaskResults(new[] { TaskResult.TaskResultKind.Error }, true).Single().ResultCode);
+        }
+
+        [Fact]
+        public void ForkAndJoinDesignRunsEveryBranchAndTheJoinOnceAfterBoth()
+        {
+            string folder = Examples();
+            string inputs = string.Concat(new[] { "SourceFile:Object", "DestinationFile:Object", "OutputReportFile:Object", "TemporaryFolderPath:Text" }.Select(i => i.Split(':')).Select(i => $"<input name=\"{i[0]}\"><valueType>{i[1]}</valueType><informationCarrierKind>RepositoryFile</informationCarrierKind><isGlobal>true</isGlobal></input>"));
+            string Activity(string aName, string aKind, params string[] someSuccessors) => $"<Activity kind=\"DesignActivity\"><activity name=\"{aName}\"><kind>{aKind}</kind><businessTaskId>Ecm_CopyFile</businessTaskId><inputs>{inputs}</inputs></activity><activityKind>{aKind}</activityKind><successorActivityNames>{string.Concat(someSuccessors.Select(n => $"<successorActivityName>{n}</successorActivityName>"))}</successorActivityNames></Activity>";
+            File.WriteAllText(Path.Combine(folder, "fork.wkd"), "<designWorkflow xmlns=\"http://www.w3.org/2001/dkm.xsd\"><Activities>" + Activity("Begin", "Begin", "CopyA", "CopyB") + Activity("CopyA", "BusinessTask", "CopyC") + Activity("CopyB", "BusinessTask", "CopyC") + Activity("CopyC", "BusinessTask", "End") + Activity("End", "End") + "</Activities></designWorkflow>");
+
+            // The start compiles apart: a compilation that overflows its stack fails this test alone
+            Process start = Process.Start("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "cor_runtime_syrenix_start.dll"), "-c", Path.Combine(folder, "catalogue.xml"), "-d", Path.Combine(folder, "fork.wkd"), "-i", Path.Combine(folder, "copy-inputs.xml") });
+            start.WaitForExit();
+            Assert.Equal(0, start.ExitCode);
+            TaskLog log = Run(folder, null, "copy-inputs.xml", "-w", Path.Combine(folder, "fork.wkf"));
+
+            Assert.False(log.HasTaskErrorsOrExceptions());
+            Assert.Equal(new[] { "A_Begin", "A_CopyA", "A_CopyB", "A_CopyC A_End" }, log.ChildTaskLogs.Skip(1).Select(b => string.Join(" ", b.ChildTaskLogs.Select(a => a.Task.Name))));
         }
 
         [Theory]

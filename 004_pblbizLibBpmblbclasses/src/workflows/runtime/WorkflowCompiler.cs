@@ -8,6 +8,10 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 {
     public class WorkflowCompiler
     {
+     // The sequence branch built for each start activity: a join's is built once, the others refer to it
+     private Dictionary<DesignWorkflowActivity, WorkflowSequenceBranch>
+     myStartedSequenceBranches = new Dictionary<DesignWorkflowActivity, WorkflowSequenceBranch>();
+
      #region Constructors
      #region Method 'WorkflowCompiler'
 		 public WorkflowCompiler()
@@ -24,6 +28,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
      {
      TaskLog aTaskLog = new TaskLog(TaskLog.LogMode.TaskLogOnly);
      aDefinitionWorkflow = new Workflow();
+     myStartedSequenceBranches.Clear();
 
      // Search for begin activity. Must be exaclty one
      List<DesignWorkflowActivity>
@@ -72,6 +77,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 
      if (aStartDesginActivity == null)
        return aTaskLog;
+     myStartedSequenceBranches[aStartDesginActivity] = aSequenceBranch;
 
      DesignWorkflowActivity
      aDesignActivity  = aStartDesginActivity;
@@ -84,7 +90,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
          & (aSequenceBranch.SubBranchReferences.Count == 0))
      {
       aList = aDesignWorkflow.GetPredecessorDesignActivities(aDesignActivity);
-      if (aList.Count == 1)
+      if ((aList.Count == 1) | (aDesignActivity == aStartDesginActivity))
         aSequenceBranch.Activities.Add(aDesignActivity.GetWorkflowActivity());
 
       if (aList.Count == 0)
@@ -95,17 +101,22 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
                            );
        aDesignActivity = null;
       }
-      else if (aList.Count > 1)
+      else if ((aList.Count > 1) & (aDesignActivity != aStartDesginActivity))
       {
        // Current activity is an attached activity of a join
-       // Therefore, create a new sequence branch
+       // Therefore, create a new sequence branch, or refer to it once created
 
        WorkflowSequenceBranch
        aSubBranch = null;
 
-       aTaskLog.AddTaskResults(this.BuildSequenceBranch(aDesignWorkflow, aWorkflow, someDesignActivities, aDesignActivity, out aSubBranch));
+       if (myStartedSequenceBranches.TryGetValue(aDesignActivity, out aSubBranch))
+         aSequenceBranch.SubBranchReferences.Add(aSubBranch.Name);
+       else
+       {
+        aTaskLog.AddTaskResults(this.BuildSequenceBranch(aDesignWorkflow, aWorkflow, someDesignActivities, aDesignActivity, out aSubBranch));
 
-       aSequenceBranch.SubBranches.Add(aSubBranch);
+        aSequenceBranch.SubBranches.Add(aSubBranch);
+       }
       }
       else if (aDesignActivity.SuccessorActivityNames.Count == 0)
       {
@@ -158,13 +169,10 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
         }
         else
         {
-         WorkflowActivity
-         aWorkflowActivity = aWorkflow.GetActivityWithName(aSuccessorActivityName);
-
-         if (aWorkflowActivity != null)
+         if (myStartedSequenceBranches.ContainsKey(aSuccessorDesignWorkflowActivity))
          {  // This is an attached activity
           WorkflowSequenceBranch
-          aSubBranch = aWorkflow.GetSequenceBranchWithStartActivity(null, aSuccessorActivityName);
+          aSubBranch = myStartedSequenceBranches[aSuccessorDesignWorkflowActivity];
 
           aSequenceBranch.SubBranchReferences.Add(aSubBranch.Name);
          }
