@@ -76,5 +76,14 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.False(log.HasTaskErrorsOrExceptions());
             Assert.Equal(new[] { "\"Customer\";\"Amount\"", "\"Ada\";\"12\"" }, File.ReadAllLines(path));
         }
+
+        [Fact]
+        public void AnEmptyLastFieldOfAQuotedLineIsKept()
+        {
+            TaskLog log = new TaskLog();
+            DataTable table = TableDocumentHandler.LoadDocumentDataTable(TextFile(Write("\"Customer\";\"Amount\";\"Note\"\n\"Ann\";\"6\";\n"), true), ref log);
+
+            Assert.Equal(new object[] { "Ann", "6", "" }, table.Rows[0].ItemArray);
+        }
     }
 }

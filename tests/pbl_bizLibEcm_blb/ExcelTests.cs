@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Diagnostics;
 using System.IO;
 using ClosedXML.Excel;
 using pbl_bizLibEcm_blb.classes.documents.handlers;
@@ -17,14 +19,15 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
 {
     public class ExcelTests
     {
-        private static RepositoryFile ExcelFile(string aPath, string aSheetName)
+        private static RepositoryFile ExcelFile(string aPath, string aSheetName, bool aHasHeader = true)
         {
             DocumentTemplate_TextTable template = new DocumentTemplate_TextTable();
             template.Detail.Attributes.Add(new ObjectAttribute("customer", ObjectAttributeValueType.String) { Title = new GlobalObjectAttribute("Customer") });
             template.Detail.Attributes.Add(new ObjectAttribute("amount", ObjectAttributeValueType.String) { Title = new GlobalObjectAttribute("Amount") });
+            template.UpdateFieldIndexes();
             return new RepositoryFile(aPath) { Configuration = new InformationConfigurationStatement {
                 InformationFormatUniqueName = "ecm_standard$TextTable$File_Excel", TemplateDefinitionObject = template,
-                SettingsDefinitionObject = new SettingsDefinition_File_Excel { Version = "2007", SheetName = aSheetName, HasHeader = true } } };
+                SettingsDefinitionObject = new SettingsDefinition_File_Excel { Version = "2007", SheetName = aSheetName, HasHeader = aHasHeader } } };
         }
 
         // Writes the sheet "Orders" through the handler, then puts a sheet "Summary" before it.
@@ -79,6 +82,53 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.Single(table.Rows);
             Assert.Equal("all", table.Rows[0]["Total"]);
             Assert.False(log.HasTaskErrorsOrExceptions());
+        }
+
+        [Fact]
+        public void TheStartTransformsAnXlsxInAProcessOfItsOwn()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples"))) File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            File.Copy(WriteOrders(), Path.Combine(folder, "orders.xlsx"));
+            File.WriteAllText(Path.Combine(folder, "xlsx.xml"), "<settingsDefinition_File_Excel xmlns=\"http://www.w3.org/2001/dkm.xsd\"><version>2007</version><sheetName>Orders</sheetName><hasHeader>true</hasHeader></settingsDefinition_File_Excel>");
+            string[] inputs = File.ReadAllText(Path.Combine(folder, "transform-inputs.xml")).Split("DestinationFile");
+            File.WriteAllText(Path.Combine(folder, "transform-inputs.xml"), inputs[0].Replace("orders.csv", "orders.xlsx").Replace("File_PlainTextDelimited", "File_Excel").Replace("settings.xml", "xlsx.xml") + "DestinationFile" + inputs[1]);
+
+            string start = "\"" + Path.Combine(AppContext.BaseDirectory, "cor_runtime_syrenix_start.dll") + "\" -c catalogue.xml -t Ecm_TransformTableFileToTableFile -i transform-inputs.xml -o log.xml";
+            using (Process process = Process.Start(new ProcessStartInfo("dotnet", start) { WorkingDirectory = folder })) process.WaitForExit();
+
+            Assert.Equal(new[] { "Customer;Amount", "Ada;12.5", "Bob;3" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
+        }
+
+        [Fact]
+        public void AnEmptyCellIsReadAsDBNull()
+        {
+            string path = WriteOrders();
+            using (XLWorkbook workbook = new XLWorkbook(path)) { workbook.Worksheet("Orders").Cell(3, 2).Clear(); workbook.Save(); }
+            TaskLog log = new TaskLog();
+            DbDataReader reader = TableDocumentHandler.LoadDocument(ExcelFile(path, "Orders"), ref log);
+            reader.Read(); reader.Read();
+
+            Assert.Equal(DBNull.Value, reader["Amount"]);
+            reader.Close();
+        }
+
+        [Fact]
+        public void TheLineLimitStopsTheRows()
+        {
+            TaskLog log = new TaskLog();
+            Assert.Single(TableDocumentHandler.LoadDocumentDataTable(ExcelFile(WriteOrders(), "Orders"), ref log, 1).Rows);
+        }
+
+        [Fact]
+        public void AnXlsxWithoutHeaderIsNamedFromTheTemplate()
+        {
+            TaskLog log = new TaskLog();
+            DataTable table = TableDocumentHandler.LoadDocumentDataTable(ExcelFile(WriteOrders(), "Orders", false), ref log);
+
+            Assert.Equal("Amount", table.Columns[1].ColumnName);
+            Assert.Equal("Ada", table.Rows[1]["Customer"]);
         }
     }
 }

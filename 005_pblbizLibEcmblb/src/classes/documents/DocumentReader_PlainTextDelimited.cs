@@ -291,8 +291,6 @@ namespace pbl_bizLibEcm_blb.classes.documents
                   else if ( anIndexOfDelimiterText == -1 | ( anIndexOfDelimiterText > anIndexOfDelimiterField ) )
                   {
                     aReturnList.Add( makeFieldValueWithoutDelimiterFiel( aThisStringSource.Substring( j , anIndexOfDelimiterField - j ) ) );
-                    // If the line ends right after this delimiter, the loop stops here, so "a,b,"
-                    // gives two fields, not three.
                     i = j = anIndexOfDelimiterField + 1;
                   }
                   //(en) Case of 2.2: Text delimiter row first then find the next.
@@ -314,6 +312,8 @@ namespace pbl_bizLibEcm_blb.classes.documents
                     i++;
                   }
                 }
+                // A line that ends with the field delimiter ends with an empty field.
+                if ( j > 0 && j == aThisStringSource.Length ) { aReturnList.Add( "" ); }
               }
             }
           }

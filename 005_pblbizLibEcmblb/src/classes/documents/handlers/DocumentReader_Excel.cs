@@ -25,6 +25,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         private bool isFirstRowHeader;
         private int theMaximumNumberOfRows;
         private int theRecordsAffected;
+        private int theRowIndex;
 
         public DocumentReader_Excel(RepositoryFile aRepositoryFile, ref TaskLog aTaskLog, int aRowIndexMax = -1)
         {
@@ -60,6 +61,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                     // Only the text "true", in any letter case, turns header mode on.
                     isFirstRowHeader = ((SettingsDefinition_File_Excel)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString(@"hasHeader").ToLower().Equals("true");
                     theTemplateVariant = ((SettingsDefinition_File_Excel)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString(@"templateVariantId");
+                    if (theTemplateVariant == "") theTemplateVariant = "*";
                 }
                 // Column names and types are read before the stream is opened.
                 // readHeaderInfoIfValid depends on theSheetVersion, theSheetName, isFirstRowHeader
@@ -73,14 +75,14 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                     {
                         theFileName = aRepositoryFile.Path;
                         theFileStream = new FileStream(theFileName, FileMode.Open, FileAccess.Read);
+                        // Both readers need the legacy code pages (cp1252).
+                        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
                         // Version "2003" selects the binary reader, and "2007" or "2010" select
                         // the XML reader. Any other value leaves theExcel null, so value access
                         // returns null and typed getters return their empty defaults.
                         switch (theSheetVersion)
                         {
                             case "2003":
-                                // The binary reader needs the legacy code pages (cp1252).
-                                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
                                 theExcel = ExcelReaderFactory.CreateBinaryReader(theFileStream);
                                 break;
                             case "2007":
@@ -263,7 +265,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         }
 
         public override bool NextResult() { return theExcel.NextResult(); }
-        public override bool Read() { return theExcel.Read(); }
+        public override bool Read() { if (theMaximumNumberOfRows > -1 && theRowIndex++ >= theMaximumNumberOfRows) return false; return theExcel.Read(); }
         /// <summary>
         /// Typed getters return the type's default value when the cell is null or holds another
         /// type. They never convert, so a cell stored as double yields 0 from GetInt32.
@@ -279,14 +281,13 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
         public override int GetInt32(int aOrdinal) { object tmpObject = this[aOrdinal]; if (!(tmpObject is int)) return 0; return (int)tmpObject; }
         public override long GetInt64(int aOrdinal) { object tmpObject = this[aOrdinal]; if (!(tmpObject is long)) return 0; return (long)tmpObject; }
         public override string GetString(int aOrdinal) { object tmpObject = this[aOrdinal]; if (tmpObject != null) return tmpObject.ToString(); return null; }
-        public override object this[string aName] { get { if (theExcel != null) { return theExcel[GetOrdinal(aName)]; } return null; } }
-        public override object this[int aOrdinal] { get { if (theExcel != null) { return theExcel[aOrdinal]; } return null; } }
+        public override object this[string aName] { get { if (theExcel != null) { return theExcel[GetOrdinal(aName)] ?? DBNull.Value; } return null; } }
+        public override object this[int aOrdinal] { get { if (theExcel != null) { return theExcel[aOrdinal] ?? DBNull.Value; } return null; } }
         public override Object GetValue(int aOrdinal) { return this[aOrdinal]; }
         /// <summary>
-        /// A cell counts as DB null only when the underlying value is null, which includes the case
-        /// where no reader exists.
+        /// An empty cell is DBNull, as from any data reader; null only when no reader exists.
         /// </summary>
-        public override bool IsDBNull(int aOrdinal) { var tmpObject = this[aOrdinal]; return tmpObject == null; }
+        public override bool IsDBNull(int aOrdinal) { var tmpObject = this[aOrdinal]; return tmpObject == null || tmpObject is DBNull; }
         public override int GetValues(Object[] someArrayObjects) { if (theExcel != null) { return theExcel.GetValues(someArrayObjects); } return -1; }
         public override System.Collections.IEnumerator GetEnumerator() { return null; }
 
