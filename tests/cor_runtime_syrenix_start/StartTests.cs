@@ -85,6 +85,24 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             Assert.Contains("successfully copied", File.ReadAllText(Path.Combine(folder, "copy-report.xml")));
         }
 
+        // Posts the table files to the FTP server of .ci/ftp (its BACKEND_TEST_FTP_* settings), then gets them back.
+        [Fact]
+        public void CopyPostsToAnFtpServerAndGetsBack()
+        {
+            string folder = Examples();
+            string Setting(string aName, string aDefault) => $"&lt;{aName}&gt;{Environment.GetEnvironmentVariable("BACKEND_TEST_FTP_" + aName.ToUpper()) ?? aDefault}&lt;/{aName}&gt;";
+            string remote = $"&lt;path&gt;/{Path.GetFileName(folder)}&lt;/path&gt;&lt;connectionKind&gt;Ftp&lt;/connectionKind&gt;&lt;connectionConfiguration xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:type=\"ConnectionConfiguration_Ftp\"&gt;"
+                + Setting("host", "127.0.0.1") + Setting("port", "2121") + Setting("login", "backend") + Setting("password", "backend") + "&lt;/connectionConfiguration&gt;";
+            string inputs = File.ReadAllText(Path.Combine(folder, "copy-inputs.xml"));
+            string source = $"&lt;path&gt;{Path.Combine(folder, ".")}&lt;/path&gt;", copies = $"&lt;path&gt;{Path.Combine(folder, "copies")}&lt;/path&gt;";
+            File.WriteAllText(Path.Combine(folder, "post-inputs.xml"), inputs.Replace(copies, remote));
+            File.WriteAllText(Path.Combine(folder, "get-inputs.xml"), inputs.Replace(source, remote).Replace(copies, copies.Replace("copies", "back")));
+
+            Assert.False(Run(folder, "Ecm_CopyFile", "post-inputs.xml").HasTaskErrorsOrExceptions());
+            Assert.False(Run(folder, "Ecm_CopyFile", "get-inputs.xml").HasTaskErrorsOrExceptions());
+            Assert.Equal(File.ReadAllText(Path.Combine(folder, "orders.csv")), File.ReadAllText(Path.Combine(folder, "back", "orders_copy_copy.csv")));
+        }
+
         [Fact]
         public void UnknownTaskGivesAnError()
         {

@@ -89,15 +89,24 @@ namespace raldelio.data.repository
 
     /// <summary>
     /// The files this carrier stands for: those of the folder that match Filter ("*" when it is
-    /// empty) for a folder, else Paths, else Path.
+    /// empty), listed through the connection of its configuration, for a folder, else Paths, else Path.
     /// </summary>
     public List<string> GetFilePaths()
     {
       if (FileKind == RepositoryFileKind.Folder)
       {
-        List<string> vFilePaths = new List<string>(Directory.GetFiles(Path, string.IsNullOrEmpty(Filter) ? "*" : Filter));
-        vFilePaths.Sort(StringComparer.Ordinal);
-        return vFilePaths;
+        RepositoryConnectionManager vRepositoryConnectionManager = RepositoryConnectionManager.Create(ConnectionConfiguration);
+        try
+        {
+          vRepositoryConnectionManager.Open();
+          List<string> vFilePaths = vRepositoryConnectionManager.GetFilePaths(Path, string.IsNullOrEmpty(Filter) ? "*" : Filter);
+          vFilePaths.Sort(StringComparer.Ordinal);
+          return vFilePaths;
+        }
+        finally
+        {
+          vRepositoryConnectionManager.Close();
+        }
       }
       if (Paths.Count > 0)
         return new List<string>(Paths);

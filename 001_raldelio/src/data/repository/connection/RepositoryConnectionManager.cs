@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using raldelio.data.connections;
 using raldelio.system.tracking;
 
@@ -23,6 +24,11 @@ namespace raldelio.data.repository.connection
     public void Close()
     {
       myRepositoryConnection.Close();
+    }
+
+    public List<string> GetFilePaths(string aFolderPath, string aFilter)
+    {
+      return myRepositoryConnection.GetFilePaths(aFolderPath, aFilter);
     }
 
     public TaskLog Get(string aSourceFilePath, string aDestinationFilePath, bool aIsOverwriting)
