@@ -182,12 +182,9 @@ namespace Backend.Tests.cor_runtime_syrenix
             manager.ExecuteDbDataQuery(new DbDataQuerySimple(DbDataQueryType.Select, "TST_DB", "BPMSCHEDULEDTASK") { IdFields = { Field("NAME", ObjectAttributeValueType.Text, (string)values["NAME"]) } }, out result);
             manager.CloseConnection();
             DataRow row = Assert.Single(result.Tables[0].Select());
-            foreach (DataColumn column in new PlatformLocalDataset().BPMSCHEDULEDTASK.Columns)
+            foreach (string name in values.Keys)
             {
-                if (column.ColumnName != "ID")
-                {
-                    Assert.Equal(values[column.ColumnName], row[column.ColumnName]);
-                }
+                Assert.Equal(values[name], row[name]);
             }
             return (long)row["ID"];
         }

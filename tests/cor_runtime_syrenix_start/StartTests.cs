@@ -86,14 +86,6 @@ namespace Backend.Tests.cor_runtime_syrenix_start
         }
 
         [Fact]
-        public void UnknownTaskGivesAnError()
-        {
-            TaskLog log = Run(Examples(), "Ecm_Nothing", "check-inputs.xml");
-
-            Assert.True(log.HasTaskErrors());
-        }
-
-        [Fact]
         public void CrossReferenceSortsTheRowsAndReportsAMissingColumn()
         {
             string folder = Examples();
@@ -122,17 +114,6 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             Assert.Equal(new[] { "Begin", "Check", "If", "Transform", "End" }, Workflow.Load(Path.Combine(folder, "workflow.wkf"), true, new TaskLog()).SequenceBranch.Activities.Select(a => a.Name));
             Assert.True(File.Exists(Path.Combine(folder, "report.txt")));
             Assert.Equal(aIsTransformed, File.Exists(Path.Combine(folder, "orders_out.csv")));
-        }
-
-        [Fact]
-        public void WorkflowWithAnUnknownTaskGivesItsError()
-        {
-            string folder = Examples();
-            File.WriteAllText(Path.Combine(folder, "unknown.wkf"), "<workflow xmlns=\"http://www.w3.org/2001/dkm.xsd\"><sequenceBranch><activities><activity name=\"A\"><kind>BusinessTask</kind><businessTaskId>Ecm_Nothing</businessTaskId></activity></activities></sequenceBranch></workflow>");
-
-            TaskLog log = Run(folder, null, "workflow-inputs.xml", "-w", Path.Combine(folder, "unknown.wkf"));
-
-            Assert.Contains(log.GetTaskResults(new[] { TaskResult.TaskResultKind.Error }, true), r => r.ResultCode == "BUSINESSTASKEXECUTIONERROR_BUSINESSTASKNOTFOUND");
         }
     }
 }

@@ -17,6 +17,7 @@ using raldelio.data.information;
 using raldelio.data.objects;
 using raldelio.data.repository;
 using raldelio.system.tracking;
+using pbl_bizLibEcm_blb.informationKinds.settings;
 using Xunit;
 
 namespace Backend.Tests.raldelio
@@ -118,17 +119,12 @@ namespace Backend.Tests.raldelio
             Assert.StartsWith("Too large value. Value should be lower than '9'", ObjectAttributeValueConstraintStatement.GetErrorLabelFromCode("206", "9").GetLabel("en"));
         }
 
-        public class SettingsDefinition_Test : SettingsDefinition
-        {
-            public string Sheet { get; set; }
-        }
-
         [Fact]
         public void DerivedSettingsComeBackFromXml()
         {
-            SettingsDefinition loaded = SettingsDefinition.LoadFromXmlString(new SettingsDefinition_Test() { Sheet = "S1" }.ToXml());
+            SettingsDefinition loaded = SettingsDefinition.LoadFromXmlString(new SettingsDefinition_File_PlainTextDelimited() { FieldDelimiter = "|" }.ToXml());
 
-            Assert.Equal("S1", Assert.IsType<SettingsDefinition_Test>(loaded).GetSettingString("sheet"));
+            Assert.Equal("|", Assert.IsType<SettingsDefinition_File_PlainTextDelimited>(loaded).GetSettingString("fieldDelimiter"));
         }
 
         [Fact]

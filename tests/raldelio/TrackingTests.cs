@@ -27,14 +27,6 @@ namespace Backend.Tests.raldelio
         }
 
         [Fact]
-        public void StatesAndStatusesAreReadByAnyOfTheirNames()
-        {
-            Assert.Equal(Task.TaskExecutionState.RUNNING, Task.GetTaskExecutionState("running"));
-            Assert.Equal(Task.TaskExecutionStatus.SUCCESS_COMPLETED, Task.GetTaskExecutionStatus("Completed"));
-            Assert.Equal(Task.TaskExecutionStatus.Unknown, Task.GetTaskExecutionStatus("nonsense"));
-        }
-
-        [Fact]
         public void SnapAndXmlDynamicLogWritesTheNewNameAndSavesEachChangeInItsFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -35,8 +35,7 @@ namespace pbl_bizLibBpm_blb.classes.definition
 		#region Constructors
 
 		/// <summary>
-		/// The null is cast so the compiler can pick the base constructor overload that takes a
-		/// business entity; the profile starts with no owning entity.
+		/// The profile is created as a business action profile entity.
 		/// </summary>
 		public ActionProfile() : base("ActionProfile_", raldelio.business.entities.BasicBusinessEntity.BusinessActionProfile)
 		{

@@ -17,7 +17,6 @@ namespace raldelio.business.entities
         DocumentLibrary,
         Document,
         DataTemplate,
-        BusinessAction,
         BusinessActionProfile
     }
 }

@@ -472,7 +472,7 @@ namespace raldelio.business.libraries
             }
 
             // Ids count the siblings of one level, so each sibling key is distinct.
-            long myScriptWordKeyId = 0;
+            long scriptWordKeyId = 0;
           
             foreach (ScriptWord aSubScriptWord in scriptWords)
             {
@@ -498,11 +498,11 @@ namespace raldelio.business.libraries
                             // GetScriptWordWithUniqueName then finds case-insensitively.
                             aSaveDynamicScriptWord.UniqueName = Name + "$" + aSaveDynamicScriptWord.MethodName;
 
-                            myScriptWordKeyId += 1;
+                            scriptWordKeyId += 1;
 
                             DynamicScriptWordKey DynamicScriptWordKey = new DynamicScriptWordKey();
 
-                            DynamicScriptWordKey.Id = myScriptWordKeyId;
+                            DynamicScriptWordKey.Id = scriptWordKeyId;
                             DynamicScriptWordKey.Name = aSaveDynamicScriptWord.Name;
 
                             if (aDynamicScriptWord == null)
@@ -526,11 +526,11 @@ namespace raldelio.business.libraries
                         // SubScriptWords from the source word's sub words.
                         aSaveDynamicScriptWord.SubScriptWords.Clear();
 
-                        myScriptWordKeyId += 1;
+                        scriptWordKeyId += 1;
 
                         DynamicScriptWordKey DynamicScriptWordKey = new DynamicScriptWordKey();
 
-                        DynamicScriptWordKey.Id = myScriptWordKeyId;
+                        DynamicScriptWordKey.Id = scriptWordKeyId;
                         DynamicScriptWordKey.Name = aSaveDynamicScriptWord.Name;
 
                         if (aDynamicScriptWord == null)

@@ -14,8 +14,6 @@ namespace raldelio.data.database
 
         Left = 2,
 
-        LeftOuter = Left,
-
         Right = 3,
 
         Union = 4,

@@ -1902,8 +1902,7 @@ namespace raldelio.data.objects
 			Runtime_Value = Values,
 			Data = Values,
 			Calculated = Values,
-			View,
-			None
+			View
 		}
 
 		public enum ObjectAttributeCheckArea

@@ -42,7 +42,6 @@ namespace raldelio.system.tasks
             NONE,
             Unknown = NONE,
             RUNNING,
-            TASK_ON_GOING = RUNNING,
             BeingProcessed = RUNNING,
             Started = RUNNING,
             Passed = RUNNING,

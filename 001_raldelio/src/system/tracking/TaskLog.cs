@@ -1739,8 +1739,7 @@ namespace raldelio.system.tracking
                     aXsdNames.Add("raldelio.data.xsd.ObjectAttribute.xsd");
                     aXsdNames.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
 
-                    // The schema set variable passed here is still null when it is given to
-                    // Validate. Any result reaching the callback is recorded as a Fatal error in
+                    // Any result reaching the callback is recorded as a Fatal error in
                     // aLoadTaskLog.
                     aXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(aXmlSchemaSet, execAssembly, aXsdNames);
                     aXDocument.Validate(aXmlSchemaSet, (o, e) =>

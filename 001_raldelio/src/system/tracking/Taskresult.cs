@@ -67,13 +67,13 @@ namespace raldelio.system.tracking
 			/// Low criticality.
 			/// </summary>
 			Low,
-			INFO = Low, Minor = Low, Warning = Low, WARNING = Low,
+			INFO = Low, Minor = Low, Warning = Low,
 
 			/// <summary>
 			/// Medium criticality.
 			/// </summary>
 			Medium,
-			Major = Medium, Error = Medium, ERROR = Medium, failure = Medium, mustBeSolved = Medium,
+			Error = Medium, ERROR = Medium, failure = Medium, mustBeSolved = Medium,
 
 			/// <summary>
 			/// High criticality.
@@ -86,7 +86,7 @@ namespace raldelio.system.tracking
 			/// </summary>
 			VeryHigh,
 			Fatal = VeryHigh, FATAL_ERROR = VeryHigh, FatalError = VeryHigh, CriticalBreak = VeryHigh, EMERGENCY = VeryHigh,
-			Absolute = VeryHigh, Exceptional = VeryHigh, Blocking = VeryHigh, RESULT_CRITICALITY_STOP = VeryHigh
+			Absolute = VeryHigh, Exceptional = VeryHigh, Blocking = VeryHigh
 		}
 
 

@@ -1,5 +1,5 @@
--- The BPMSCHEDULEDTASK table of the local platform database (PostgreSQL), as PlatformLocalDataset
--- and BPMSCHEDULEDTASKTableAdapter read and write it.
+-- The BPMSCHEDULEDTASK table of the local platform database (PostgreSQL), as
+-- BPMSCHEDULEDTASKTableAdapter reads and writes it.
 CREATE TABLE IF NOT EXISTS BPMSCHEDULEDTASK (
   ID bigserial PRIMARY KEY,
   PLATFORMDOMAIN_ID bigint,

@@ -63,13 +63,13 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
             {
                 if (aRepositoryFile.Configuration != null)
                 {
-                    string sheetName = getSheetName(aRepositoryFile);
+                    string sheetName = GetSheetName(aRepositoryFile);
 
                     string locale = "*";
                     if (aDocumentObjectDetail != null)
                         locale = aDocumentObjectDetail.GetAttributeStringValue("templateVariantId") ?? locale;
 
-                    DocumentTemplate_TextTable template = getTemplate(aRepositoryFile);
+                    DocumentTemplate_TextTable template = GetTemplate(aRepositoryFile);
                     if (template == null)
                         return result;
 
@@ -128,8 +128,8 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                 {
                     if (aRepositoryFile.Configuration != null)
                     {
-                        string sheetName = getSheetName(aRepositoryFile);
-                        DocumentTemplate_TextTable template = getTemplate(aRepositoryFile);
+                        string sheetName = GetSheetName(aRepositoryFile);
+                        DocumentTemplate_TextTable template = GetTemplate(aRepositoryFile);
                         if (template == null)
                             return result;
 
@@ -234,14 +234,14 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
             return result;
         }
 
-        private static string getSheetName(RepositoryFile aRepositoryFile)
+        private static string GetSheetName(RepositoryFile aRepositoryFile)
         {
             if (aRepositoryFile.Configuration.SettingsDefinitionObject is SettingsDefinition_File_Excel)
                 return aRepositoryFile.Configuration.SettingsDefinitionObject.GetSettingString("sheetName");
             return "";
         }
 
-        private static DocumentTemplate_TextTable getTemplate(RepositoryFile aRepositoryFile)
+        private static DocumentTemplate_TextTable GetTemplate(RepositoryFile aRepositoryFile)
         {
             return aRepositoryFile.Configuration.TemplateDefinitionObject as DocumentTemplate_TextTable;
         }
