@@ -1904,8 +1904,7 @@ namespace raldelio.data.objects
 			Runtime_Value = Values,
 			Data = Values,
 			Calculated = Values,
-			View,
-			None
+			View
 		}
 
 		public enum ObjectAttributeCheckArea
