@@ -1,3 +1,4 @@
+using System;
 using raldelio.business.entities;
 using cor_runtime_syrenix.application.actions;
 using cor_runtime_syrenix.business.users;
@@ -9,6 +10,7 @@ using raldelio.data.objects;
 
 namespace pbl_bizLibBpm_blb.classes.actions
 {
+  [Serializable]
   [XmlRoot(ElementName = "bpmActionActor", Namespace = "http://www.w3.org/2001/galdevio.xsd", IsNullable = false)]
   [XmlType("BpmActionActor", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
   public class ActionActor : BaseObject

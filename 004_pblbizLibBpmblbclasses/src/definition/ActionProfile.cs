@@ -5,6 +5,7 @@
  * Clone copies the instance through the public properties, and the input check hands off to the
  * held business task.
  */
+using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Xml;
@@ -19,6 +20,7 @@ using pbl_bizLibBpm_blb.classes.workflows.definition;
 
 namespace pbl_bizLibBpm_blb.classes.definition
 {
+	[Serializable]
 	[XmlType("ActionProfile", Namespace = "http://www.w3.org/2001/dkm.xsd")]
 	[XmlRoot(ElementName = "actionProfile", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
 	public class ActionProfile : BaseObject

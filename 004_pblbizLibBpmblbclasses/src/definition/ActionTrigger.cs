@@ -2,11 +2,13 @@
  * Holds a trigger's kind for XML serialization, defaulting to a time trigger, alongside nested
  * enums for how periodicity ends and which dependency condition applies.
  */
+using System;
 using System.Xml.Serialization;
 using System.Xml;
 
 namespace pbl_bizLibBpm_blb.classes.definition
 {
+	[Serializable]
 	[XmlType("ActionTrigger", Namespace = "http://www.w3.org/2001/dkm.xsd")]
 	[XmlRoot(ElementName = "actionTrigger", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
 	public class ActionTrigger

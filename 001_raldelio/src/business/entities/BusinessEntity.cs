@@ -1,8 +1,10 @@
+using System;
 using System.Xml.Serialization;
 using raldelio.data.objects;
 
 namespace raldelio.business.entities
 {
+  [Serializable]
   [XmlRoot(ElementName = "businessEntity", Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false)]
   [XmlType(TypeName = "BusinessEntity", Namespace = "http://www.w3.org/2001/dkm.xsd")]
   public class BusinessEntity : raldelio.data.objects.BaseObject

@@ -21,6 +21,7 @@ namespace raldelio.business.tasks
     ///     <li>BusinessLibraryName</li>
     /// </ul>
     /// </summary>
+    [Serializable]
     [XmlType("BusinessTask", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     [XmlRoot(ElementName = "businessTask", IsNullable = false, Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class BusinessTask : Task

@@ -4,6 +4,7 @@ using raldelio.system.script;
 
 namespace raldelio.data.database
 {
+    [Serializable]
     public abstract class DbDataQuery
     {
         private bool myIsTrackingEnabled;

@@ -10,6 +10,7 @@ namespace raldelio.data.database {
     /// A single-source query with optional DISTINCT, row limit, id fields, FROM entries and ORDER
     /// BY entries. The three lists start empty but their setters accept null.
     /// </summary>
+    [Serializable]
     public class DbDataQuerySimple : DbDataQuery {
         
         private bool isDistinct;

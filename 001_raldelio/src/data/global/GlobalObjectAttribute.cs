@@ -31,6 +31,7 @@ namespace raldelio.data.global
     /// Serialized by XmlSerializer as a globalObjectAttribute root element in the namespace given
     /// here, with its entries under a values element.
     /// </summary>
+    [Serializable]
     [XmlType("GlobalObjectAttribute", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
     [XmlRoot(ElementName = "globalObjectAttribute", IsNullable = false, Namespace = "http://www.w3.org/2001/galdevio.xsd")]
     public class GlobalObjectAttribute

@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 
 namespace raldelio.data.global
@@ -5,6 +6,7 @@ namespace raldelio.data.global
     /// <summary>
     /// One label of a GlobalObjectAttribute under its variant key ("*" is the default variant).
     /// </summary>
+    [Serializable]
     [XmlType("GlobalObjectAttributeValue", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
     public class GlobalObjectAttributeValue
     {

@@ -22,6 +22,7 @@ using System.Linq;
 
 namespace raldelio.data.information
 {
+    [Serializable]
     [XmlRoot(ElementName="information.reference", Namespace="http://www.w3.org/2001/dkm.xsd", IsNullable=false)]
     [XmlType("InformationReference", Namespace="http://www.w3.org/2001/dkm.xsd")]
     public class InformationReference

@@ -14,6 +14,7 @@ using raldelio.data.objects;
 
 namespace raldelio.data.mapping
 {
+    [Serializable]
     [XmlRoot(ElementName="objectMappingElement", Namespace="http://www.w3.org/2001/dkm.xsd", IsNullable=false)]
     [XmlType("ObjectMappingElement", Namespace="http://www.w3.org/2001/dkm.xsd")]
     public class ObjectMappingElement

@@ -10,6 +10,7 @@ using raldelio.data.information;
 
 namespace raldelio.data.objects
 {
+    [Serializable]
     [XmlRoot(ElementName="advancedObjectAttributeValueConstraint", Namespace="http://www.w3.org/2001/dkm.xsd", IsNullable=false)]
     [XmlType("AdvancedObjectAttributeValueConstraint", Namespace="http://www.w3.org/2001/dkm.xsd")]
     public class AdvancedObjectAttributeValueConstraint

@@ -16,6 +16,7 @@ using raldelio.data.information;
 
 namespace raldelio.data.objects
 {
+    [Serializable]
     [XmlRoot("baseObject", Namespace="http://www.w3.org/2001/dkm.xsd", IsNullable=false)]
     [XmlType("BaseObject", Namespace="http://www.w3.org/2001/dkm.xsd")]
     public class BaseObject : System.ComponentModel.INotifyPropertyChanged

@@ -25,6 +25,7 @@ namespace raldelio.data.objects
 	/// <summary>
 	/// Specification des informations referencees dans les attributs
 	/// </summary>
+	[Serializable]
 	[XmlRoot(ElementName = "attribute", IsNullable = false, Namespace = "http://www.w3.org/2001/dkm.xsd")]
 	[XmlType("ObjectAttribute", Namespace = "http://www.w3.org/2001/dkm.xsd")]
 	public class ObjectAttribute : BaseObject

@@ -4,6 +4,7 @@ using raldelio.data.@global;
 
 
 namespace raldelio.data.objects {
+	[Serializable]
 	[System.Xml.Serialization.XmlRoot(ElementName="objectAttributeValue.constraintStatement", IsNullable=false, Namespace="http://www.w3.org/2001/dkm.xsd")]
 	[System.Xml.Serialization.XmlType("ObjectAttributeValueConstraintStatement", Namespace="http://www.w3.org/2001/dkm.xsd")]
 	public class ObjectAttributeValueConstraintStatement {

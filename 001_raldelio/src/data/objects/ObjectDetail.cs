@@ -21,6 +21,7 @@ namespace raldelio.data.objects
     /// attribute count is capped in AddAttribute. The XML root and type names must stay in step
     /// with the embedded XSD files used by Load and LoadFromXmlString.
     /// </summary>
+    [Serializable]
     [XmlRoot(ElementName = "object.detail", IsNullable = false, Namespace = "http://www.w3.org/2001/dkm.xsd")]
     [XmlType(TypeName = "ObjectDetail", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class ObjectDetail

@@ -16,6 +16,7 @@ namespace raldelio.data.templates
 { /// <summary>
   /// Base class of the data templates.
   /// </summary>
+  [Serializable]
   [XmlInclude(typeof(DocumentTemplate))]
   [XmlInclude(typeof(OperationRule))]
   [XmlType(Namespace = "http://www.w3.org/2001/dkm.xsd")]

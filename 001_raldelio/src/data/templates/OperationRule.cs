@@ -2,6 +2,7 @@
  * Marks a data template as an operation rule; TemplateKind reports OperationRule for it, and
  * serialization uses the operationRule root element.
  */
+using System;
 using System.Xml.Serialization;
 
 using raldelio.system.tracking;
@@ -12,6 +13,7 @@ namespace raldelio.data.templates
   /// <summary>
   /// Contains the data description to define a specific operation rule.
   /// </summary>
+  [Serializable]
   [XmlType(Namespace = "http://www.w3.org/2001/dkm.xsd")]
   [XmlRoot(Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false, ElementName = "operationRule")]
   [XmlInclude(typeof(BaseDataTemplate))]

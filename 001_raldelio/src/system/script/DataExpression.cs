@@ -16,6 +16,7 @@ namespace raldelio.system.script
   /// Provides a data expression test management.
   /// Contains a literal item and a script to be interpreted.
   /// </summary>
+  [Serializable]
   public class DataExpression
   {
     #region Properties

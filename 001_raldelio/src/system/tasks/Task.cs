@@ -11,6 +11,7 @@ namespace raldelio.system.tasks
     /// progress (current and maximum index, current step) and the statement of its report.
     /// It is written inside the TaskLog XML.
     /// </summary>
+    [Serializable]
     [XmlType("Task", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     [XmlRoot(ElementName = "task", IsNullable = false, Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class Task : BaseObject

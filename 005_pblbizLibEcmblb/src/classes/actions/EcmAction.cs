@@ -1,3 +1,4 @@
+using System;
 using raldelio.data.objects;
 using pbl_bizLibBpm_blb.classes.definition;
 using pbl_bizLibBpm_blb.classes.actions;
@@ -6,6 +7,7 @@ using System.Xml.Serialization;
 
 namespace pbl_bizLibEcm_blb.classes.actions
 {
+    [Serializable]
     public class EcmAction : BaseObject
     {
         #region Members

@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 
 namespace pbl_bizLibEcm_blb.classes.crossReferences
@@ -5,6 +6,7 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences
     /// <summary>
     /// Names a column of a table file.
     /// </summary>
+    [Serializable]
     [XmlType("TableColumnReference", Namespace = ("http://www.w3.org/2001/galdevio.xsd"))]
     [XmlInclude(typeof(TableColumnReference_Valued))]
     public class TableColumnReference

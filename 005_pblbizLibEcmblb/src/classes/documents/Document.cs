@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Serialization;
@@ -12,6 +13,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
     /// collections. In XML the meta object is kept by its id, and the collections list the
     /// documents by id; BuildTree links them again.
     /// </summary>
+    [Serializable]
     [XmlType("Document", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class Document : ObjectAttribute
     {
@@ -48,6 +50,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
     /// <summary>
     /// A collection of documents in the tree of the library, bound to a meta object group.
     /// </summary>
+    [Serializable]
     [XmlType("DocumentCollection", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class DocumentCollection : BaseObject
     {
@@ -119,31 +122,19 @@ namespace pbl_bizLibEcm_blb.classes.documents
         }
 
         /// <summary>
-        /// The groups below the bound group, at any depth.
+        /// The meta object groups bound by the sub-collections.
         /// </summary>
         public ObservableCollection<MetaObject> GetSubMetaObjectGroups()
         {
-            return new ObservableCollection<MetaObject>(GetSubMetaObjects().Where(o => o is MetaObjectGroup));
+            return new ObservableCollection<MetaObject>(mySubCollections.Where(o => o.MetaObject != null).Select(o => o.MetaObject));
         }
 
         /// <summary>
-        /// The meta objects below the bound group, at any depth.
+        /// The meta objects bound by the documents.
         /// </summary>
         public ObservableCollection<MetaObject> GetSubMetaObjects()
         {
-            ObservableCollection<MetaObject> tResult = new ObservableCollection<MetaObject>();
-            AddSubMetaObjects(MetaObject, tResult);
-            return tResult;
-        }
-
-        private static void AddSubMetaObjects(MetaObjectGroup aMetaObjectGroup, ObservableCollection<MetaObject> someMetaObjects)
-        {
-            if (aMetaObjectGroup == null || aMetaObjectGroup.SubMetaObjects == null) return;
-            foreach (MetaObject tMetaObject in aMetaObjectGroup.SubMetaObjects)
-            {
-                someMetaObjects.Add(tMetaObject);
-                AddSubMetaObjects(tMetaObject as MetaObjectGroup, someMetaObjects);
-            }
+            return new ObservableCollection<MetaObject>(myDocuments.Where(o => o.MetaObject != null).Select(o => o.MetaObject));
         }
 
         /// <summary>
@@ -166,7 +157,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
         /// Links again, after an XML load, the parents, the documents of the library and the meta
         /// objects of the schema.
         /// </summary>
-        public void BuildTree(DataContext_ecm aDataContext)
+        public void BuildTree(DataContext_ecm_standard aDataContext)
         {
             if (aDataContext != null)
             {
@@ -191,6 +182,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
     /// <summary>
     /// The documents of a project (a flat list) and the tree of their collections.
     /// </summary>
+    [Serializable]
     [XmlType("DocumentLibrary", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class DocumentLibrary : BaseObject
     {

@@ -20,6 +20,7 @@ using System.Collections.Specialized;
 
 namespace pbl_bizLibEcm_blb.classes.documents
 {
+    [Serializable]
     [XmlType(Namespace = "http://www.w3.org/2001/dkm.xsd", TypeName = "DocumentSpecification")]
     [XmlRoot(Namespace = "http://www.w3.org/2001/dkm.xsd", IsNullable = false, ElementName = "documentSpecification")]
     public class DocumentSpecification : BaseObject
@@ -148,7 +149,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
         /// <summary>
         /// Links the roots again, after an XML load, to the collections of the context's library.
         /// </summary>
-        public void BuildRootCollections(pbl_bizLibEcm_blb.context.DataContext_ecm aDataContext)
+        public void BuildRootCollections(pbl_bizLibEcm_blb.context.DataContext_ecm_standard aDataContext)
         {
             if (aDataContext == null || _CollectionRootIds == null) return;
             CollectionRoots = new ObservableCollection<DocumentCollection>(_CollectionRootIds.Select(o => aDataContext.GetDocumentCollectionWithId(o)).Where(o => o != null));

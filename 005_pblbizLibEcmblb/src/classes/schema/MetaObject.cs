@@ -16,6 +16,7 @@ using raldelio.business.entities;
 
 namespace pbl_bizLibEcm_blb.classes.schema
 {
+	[Serializable]
 	[XmlRootAttribute("metaObject", Namespace = "http://www.w3.org/2001/galdevio.xsd", IsNullable = false)]
 	[XmlTypeAttribute("MetaObject", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	[XmlInclude(typeof(MetaObjectGroup))]
@@ -227,7 +228,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 		#region methods
 
 		/// <summary>
-		/// The copy keeps only title, description and occurrence limits; the business entity,
+		/// The copy keeps only name, title, description and occurrence limits; the business entity,
 		/// actions, detail and image are not copied. With no parent given, the copy joins this
 		/// object's own group, so one of the two must be non-null.
 		/// </summary>
@@ -239,6 +240,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 			// inserts it into that parent's collection.
 			MetaObject l_metaObject = new MetaObject()
 			{
+				Name = this.Name,
 				Description = new GlobalObjectAttribute(this.Description),
 				Title = new GlobalObjectAttribute(this.Title),
 				Group = aParentMetaObjectGroup,
@@ -287,6 +289,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 
 	}
 
+	[Serializable]
 	[XmlRootAttribute("metaObjectGroup", Namespace = "http://www.w3.org/2001/galdevio.xsd", IsNullable = false)]
 	[XmlTypeAttribute("MetaObjectGroup", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	public class MetaObjectGroup : MetaObject
@@ -296,6 +299,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 		public MetaObjectGroup()
 			: base("MetaObjectGroup_")
 		{
+			Kind = MetaObjectKind.Group;
 			SubMetaObjects = new ObservableCollection<MetaObject>();
 			DoesAllowGenericSubGroups = true;
 			DoesAllowGenericSubObjects = true;
@@ -395,7 +399,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 			SubMetaObjects = new ObservableCollection<MetaObject>(SubMetaObjects.OrderBy(p => ((p is MetaObjectGroup) ? "A_" : "B_") + p.Name));
 		}
 
-		public void BuildTree(DataContext_ecm aDataContext = null)
+		public void BuildTree(DataContext_ecm_standard aDataContext = null)
 		{
 			// The live collection and Group back-links are not serialized, so they are rebuilt
 			// here from the list read from XML.
@@ -446,6 +450,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 			// new parent.
 			MetaObjectGroup l_thisMetaObjectGroupClone = new MetaObjectGroup()
 			{
+				Name = this.Name,
 				Title = new GlobalObjectAttribute(this.Title),
 				Description = new GlobalObjectAttribute(this.Description),
 				Group = aParentMetaObjectGroup,
@@ -469,6 +474,7 @@ namespace pbl_bizLibEcm_blb.classes.schema
 
 	}
 
+	[Serializable]
 	[XmlRootAttribute("metaSchema", Namespace = "http://www.w3.org/2001/galdevio.xsd", IsNullable = false)]
 	[XmlTypeAttribute("MetaSchema", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	public class MetaSchema :

@@ -16,6 +16,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 	/// <summary>
 	/// General template for document containing bill of materials, error, purpose...
 	/// </summary>
+	[Serializable]
 	[XmlType("DocumentTemplate_TextTable", Namespace = "http://www.w3.org/2001/dkm.xsd")]
 	[XmlRoot(ElementName = "documentTemplate_TextTable", IsNullable = false, Namespace = "http://www.w3.org/2001/dkm.xsd")]
 	

@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 
 using cor_bizLibDatabase_blb.classes;
@@ -24,6 +25,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
     /// Text-tree document template; adds no members, so it differs from its base only in the XML
     /// root and type names it serializes under.
     /// </summary>
+    [Serializable]
     [XmlRoot(ElementName = "documentTemplate_TextTree", IsNullable = false, Namespace = "http://www.w3.org/2001/galdevio.xsd")]
     [XmlType("DocumentTemplate_TextTree", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
     public class DocumentTemplate_TextTree : DocumentTemplate

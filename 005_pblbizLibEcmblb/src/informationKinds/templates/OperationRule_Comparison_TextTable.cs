@@ -30,6 +30,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 	/// Compares a source and a destination text table through weighted similarity rules, and keeps
 	/// the rules and the displayed columns consistent with the two templates.
 	/// </summary>
+	[Serializable]
 	[XmlRoot(ElementName = "operationRule_Comparison_TextTable", IsNullable = false, Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	[XmlType("OperationRule_Comparison_TextTable", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	public class OperationRule_Comparison_TextTable : OperationRule

@@ -26,6 +26,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 	/// Maps one or more input tables to an output table; each mapping-statement attribute becomes
 	/// one selected field of a generated query.
 	/// </summary>
+	[Serializable]
 	[XmlRoot(ElementName = "operationRule_DataMapping_TextTable", IsNullable = false, Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	[XmlType("OperationRule_DataMapping_TextTable", Namespace = "http://www.w3.org/2001/galdevio.xsd")]
 	public class OperationRule_DataMapping_TextTable : OperationRule

@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 
 using raldelio;
@@ -19,6 +20,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
  	/// A document organization rule: what to do (Kind) with documents matching the input
  	/// specification, and where they go for MoveTo or CopyTo.
  	/// </summary>
+ 	[Serializable]
  	public class OperationRule_OrganizationRule : DocumentTemplate
 	{
         public enum OrganizationRuleKind
@@ -89,7 +91,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
         }
 
         /* Methods. */
-        public void Refresh(DataContext_ecm aDataContext = null)
+        public void Refresh(DataContext_ecm_standard aDataContext = null)
         {
             // The null checks are needed because the setters accept null.
             if (this.aoInputSpecification != null)

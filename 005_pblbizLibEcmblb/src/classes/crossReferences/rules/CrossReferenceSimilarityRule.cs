@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 
 namespace pbl_bizLibEcm_blb.classes.crossReferences.rules
@@ -14,6 +15,7 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.rules
     /// Compares a column of the source table with a column of the destination table by an
     /// algorithm; its weight counts in the global score of a row.
     /// </summary>
+    [Serializable]
     [XmlType("CrossReferenceSimilarityRule", Namespace = ("http://www.w3.org/2001/galdevio.xsd"))]
     public class CrossReferenceSimilarityRule
     {

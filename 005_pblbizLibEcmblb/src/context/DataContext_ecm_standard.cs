@@ -21,7 +21,7 @@ namespace pbl_bizLibEcm_blb.context
 	[XmlInclude(typeof(DocumentTemplate_TextTable))]
 	[XmlInclude(typeof(DocumentTemplate_TextTree))]
 	[XmlInclude(typeof(EcmAction))]
-	public partial class DataContext_ecm : raldelio.business.context.BusinessDataContext
+	public partial class DataContext_ecm_standard : raldelio.business.context.BusinessDataContext
 	{
 		#region Attributes
 
@@ -85,12 +85,17 @@ namespace pbl_bizLibEcm_blb.context
 
 		#region Constructors
 		/// <summary>
-		/// Creates a new <see cref="DataContext_ecm"/>
+		/// Creates a new <see cref="DataContext_ecm_standard"/>
 		/// </summary>
-		public DataContext_ecm() :
+		/// <param name="aDataContext">The system data context</param>
+		public DataContext_ecm_standard(raldelio.data.context.DataContext aDataContext = null) :
 			base()
 		{
-			// The default constructor assigns every observable collection through its setter. Each
+			// A null argument gets a fresh system DataContext, so the handlers that register parts
+			// always have a context to write to.
+			this.DataContext = (aDataContext == null) ? (new raldelio.data.context.DataContext()) : aDataContext;
+
+			// The constructor assigns every observable collection through its setter. Each
 			// setter mirrors the collection into its serialization list, so _BusinessEntities,
 			// _EcmActions, _DataTemplates and _organizationRules are non-null by the time
 			// RefreshContext copies them back.
@@ -98,7 +103,7 @@ namespace pbl_bizLibEcm_blb.context
 			this.BusinessEntities = new ObservableCollection<BusinessEntity>();
 
 			this.DocumentLibrary = new DocumentLibrary();
-			this._metaSchema = new MetaSchema();
+			this.MetaSchema = new MetaSchema();
 			this.EcmActions = new ObservableCollection<EcmAction>();
 			this.OrganizationRules = new ObservableCollection<OperationRule_OrganizationRule>();
 			// RefreshContext must run last because it rebuilds each observable collection from the
@@ -107,15 +112,11 @@ namespace pbl_bizLibEcm_blb.context
 		}
 
 		/// <summary>
-		/// Creates a new <see cref="DataContext_ecm"/>
+		/// Creates a new <see cref="DataContext_ecm_standard"/>
 		/// </summary>
-		/// <param name="aDataContext">The system data context</param>
-		public DataContext_ecm(raldelio.data.context.DataContext aDataContext = null) :
-			base()
+		public DataContext_ecm_standard() :
+			this(null)
 		{
-			// A null argument gets a fresh system DataContext, so the handlers that register parts
-			// always have a context to write to.
-			this.DataContext = (aDataContext == null) ? (new raldelio.data.context.DataContext()) : aDataContext;
 		}
 
 		#endregion Constructors
@@ -778,9 +779,7 @@ namespace pbl_bizLibEcm_blb.context
 
 			if (this._documentLibrary == null) return;
 
-			// The library is registered under the Document key, while the removal above uses the
-			// DocumentLibrary key.
-			this.DataContext.AddDynamicElement(this._documentLibrary.Id, BasicBusinessEntity.Document.ToString(), this._documentLibrary, raldelio.data.information.InformationPersistenceLevel.DomainContext);
+			this.DataContext.AddDynamicElement(this._documentLibrary.Id, BasicBusinessEntity.DocumentLibrary.ToString(), this._documentLibrary, raldelio.data.information.InformationPersistenceLevel.DomainContext);
 
 			#endregion Update Context
 		}
