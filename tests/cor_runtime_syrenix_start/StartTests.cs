@@ -71,7 +71,7 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             TaskLog log = Run(folder, "Ecm_TransformTableFileToTableFile", "transform-inputs.xml");
 
             Assert.False(log.HasTaskErrorsOrExceptions());
-            Assert.Equal(new[] { "Customer;Amount", "Ada;12.5", "Bob;x", "Eve;" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
+            Assert.Equal(new[] { "\"Customer\";\"Amount\"", "\"Ada\";\"12.5\"", "\"Bob\";\"x\"", "\"Eve\";\"\"" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
         }
 
         [Fact]
@@ -135,6 +135,23 @@ namespace Backend.Tests.cor_runtime_syrenix_start
 
             Assert.False(log.HasTaskErrorsOrExceptions());
             Assert.Equal(new[] { "A_Begin", "A_CopyA", "A_CopyB", "A_CopyC A_End" }, log.ChildTaskLogs.Skip(1).Select(b => string.Join(" ", b.ChildTaskLogs.Select(a => a.Task.Name))));
+        }
+
+        [Fact]
+        public void DesignWorkflowRunsItsWhileBlockAgainWhileTrue()
+        {
+            string folder = Examples(), output = Path.Combine(folder, "orders_out.csv");
+            File.WriteAllText(Path.Combine(folder, "workflow.wkd"), Regex.Replace(File.ReadAllText(Path.Combine(folder, "workflow.wkd")), "ind>If<", "ind>While<"));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "examples", "workflow-inputs.xml"), Path.Combine(folder, "workflow-inputs.xml"), true);
+
+            // The block repeats without end: the start is stopped once it writes a second pass, or when it exits
+            using Process start = Process.Start("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "cor_runtime_syrenix_start.dll"), "-c", Path.Combine(folder, "catalogue.xml"), "-d", Path.Combine(folder, "workflow.wkd"), "-i", Path.Combine(folder, "workflow-inputs.xml") });
+            for (int wait = 0; wait < 120 && !start.WaitForExit(500) && !(File.Exists(output) && File.ReadAllLines(output).Length > 4); wait++) { }
+            bool running = !start.HasExited;
+            start.Kill(true);
+
+            Assert.True(running);
+            Assert.True(File.ReadAllLines(output).Length > 4);
         }
 
         [Theory]

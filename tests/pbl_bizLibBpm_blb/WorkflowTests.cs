@@ -60,6 +60,19 @@ namespace Backend.Tests.pbl_bizLibBpm_blb
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task ForkWhoseSuccessorsAreAllMissingEndsWithTheirErrors()
+        {
+            DesignWorkflow design = new DesignWorkflow();
+            DesignWorkflowActivity begin = new DesignWorkflowActivity(design, DesignKind.Begin, Dictionary(), "");
+            begin.SuccessorActivityNames.AddRange(new[] { "NopeA", "NopeB" });
+            design.AddDesignActivity(begin);
+
+            TaskLog log = await System.Threading.Tasks.Task.Run(() => new WorkflowCompiler().Compile(design, out _)).WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(new[] { "WORKFLOWCOMPILATION_SUCCESSORACTIVITYNOTFOUND", "WORKFLOWCOMPILATION_SUCCESSORACTIVITYNOTFOUND" }, log.TaskErrors.Select(e => e.ResultCode));
+        }
+
+        [Fact]
         public void BranchLoopsItsWhileStopsWhenProcessedAndResumesThere()
         {
             RuntimeDynamicBusinessDictionary dictionary = Dictionary();

@@ -98,7 +98,7 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             string start = "\"" + Path.Combine(AppContext.BaseDirectory, "cor_runtime_syrenix_start.dll") + "\" -c catalogue.xml -t Ecm_TransformTableFileToTableFile -i transform-inputs.xml -o log.xml";
             using (Process process = Process.Start(new ProcessStartInfo("dotnet", start) { WorkingDirectory = folder })) process.WaitForExit();
 
-            Assert.Equal(new[] { "Customer;Amount", "Ada;12.5", "Bob;3" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
+            Assert.Equal(new[] { "\"Customer\";\"Amount\"", "\"Ada\";\"12.5\"", "\"Bob\";\"3\"" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
         }
 
         [Fact]

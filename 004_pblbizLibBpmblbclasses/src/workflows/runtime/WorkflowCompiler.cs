@@ -187,6 +187,8 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
          }
         }
        }
+       // The branch ends at the fork, also when none of its successors is found
+       aDesignActivity = null;
       }
      }
 
