@@ -35,20 +35,7 @@ namespace cor_bizLibDatabase_blb.classes
 
         public TaskLog ExecuteDbDataNonQuery(DbDataQuery aDbDataQuery, TaskLog aTaskLog)
         {
-            OleDbCommand tOleDbCommand;
-            TaskLog tTaskLog = GetOleDbCommand(aDbDataQuery, out tOleDbCommand);
-            if (tOleDbCommand != null)
-            {
-                try
-                {
-                    tOleDbCommand.ExecuteNonQuery();
-                }
-                catch (Exception ex)
-                {
-                    tTaskLog.AddTaskError("The query " + aDbDataQuery.Name + " failed.", TaskResult.TaskResultCriticality.Error, cModuleName, ex.Message);
-                }
-            }
-            return Report(tTaskLog, aTaskLog);
+            return Execute(aDbDataQuery, aTaskLog, tOleDbCommand => tOleDbCommand.ExecuteNonQuery());
         }
 
         /// <summary>
@@ -56,42 +43,23 @@ namespace cor_bizLibDatabase_blb.classes
         /// </summary>
         public TaskLog ExecuteDbDataQuery(DbDataQuery aDbDataQuery, out OleDbDataReader aOleDbDataReader, TaskLog aTaskLog)
         {
-            aOleDbDataReader = null;
-            OleDbCommand tOleDbCommand;
-            TaskLog tTaskLog = GetOleDbCommand(aDbDataQuery, out tOleDbCommand);
-            if (tOleDbCommand != null)
-            {
-                try
-                {
-                    aOleDbDataReader = tOleDbCommand.ExecuteReader();
-                }
-                catch (Exception ex)
-                {
-                    tTaskLog.AddTaskError("The query " + aDbDataQuery.Name + " failed.", TaskResult.TaskResultCriticality.Error, cModuleName, ex.Message);
-                }
-            }
-            return Report(tTaskLog, aTaskLog);
+            OleDbDataReader tOleDbDataReader = null;
+            TaskLog tTaskLog = Execute(aDbDataQuery, aTaskLog, tOleDbCommand => tOleDbDataReader = tOleDbCommand.ExecuteReader());
+            aOleDbDataReader = tOleDbDataReader;
+            return tTaskLog;
         }
 
         public TaskLog ExecuteDbDataQuery(DbDataQuery aDbDataQuery, out DataSet aDataSet, TaskLog aTaskLog)
         {
-            aDataSet = null;
-            OleDbCommand tOleDbCommand;
-            TaskLog tTaskLog = GetOleDbCommand(aDbDataQuery, out tOleDbCommand);
-            if (tOleDbCommand != null)
+            DataSet tDataSet = null;
+            TaskLog tTaskLog = Execute(aDbDataQuery, aTaskLog, tOleDbCommand =>
             {
-                try
-                {
-                    DataSet tDataSet = new DataSet();
-                    new OleDbDataAdapter(tOleDbCommand).Fill(tDataSet);
-                    aDataSet = tDataSet;
-                }
-                catch (Exception ex)
-                {
-                    tTaskLog.AddTaskError("The query " + aDbDataQuery.Name + " failed.", TaskResult.TaskResultCriticality.Error, cModuleName, ex.Message);
-                }
-            }
-            return Report(tTaskLog, aTaskLog);
+                DataSet tFilledDataSet = new DataSet();
+                new OleDbDataAdapter(tOleDbCommand).Fill(tFilledDataSet);
+                tDataSet = tFilledDataSet;
+            });
+            aDataSet = tDataSet;
+            return tTaskLog;
         }
 
         /// <summary>
@@ -201,6 +169,27 @@ namespace cor_bizLibDatabase_blb.classes
             }
             tTaskLog.AddTaskResults(myDbQueryBuilder.BuildOleDbCommand(aDbDataQuery, out aOleDbCommand));
             return tTaskLog;
+        }
+
+        /// <summary>
+        /// Builds the query's command and runs it, logging its failure.
+        /// </summary>
+        private TaskLog Execute(DbDataQuery aDbDataQuery, TaskLog aTaskLog, Action<OleDbCommand> aRun)
+        {
+            OleDbCommand tOleDbCommand;
+            TaskLog tTaskLog = GetOleDbCommand(aDbDataQuery, out tOleDbCommand);
+            if (tOleDbCommand != null)
+            {
+                try
+                {
+                    aRun(tOleDbCommand);
+                }
+                catch (Exception ex)
+                {
+                    tTaskLog.AddTaskError("The query " + aDbDataQuery.Name + " failed.", TaskResult.TaskResultCriticality.Error, cModuleName, ex.Message);
+                }
+            }
+            return Report(tTaskLog, aTaskLog);
         }
 
         private static TaskLog Report(TaskLog aResultTaskLog, TaskLog aTaskLog)

@@ -22,26 +22,22 @@ namespace cor_bizLibDatabase_blb.classes
     {
         private DbConnectionManager myDbConnectionManager;
         private ScriptInterpreter myScriptInterpreter;
-        private List<DataModuleInstance> myDataModuleInstances;
 
         public DbQueryBuilder(DbConnectionManager aDbConnectionManager, ScriptInterpreter aScriptInterpreter, List<DataModuleInstance> someDataModuleInstances)
         {
             myDbConnectionManager = aDbConnectionManager;
             myScriptInterpreter = aScriptInterpreter;
-            myDataModuleInstances = someDataModuleInstances;
         }
 
         /// <summary>
-        /// The provider is the query's data module's, else the open connection's.
+        /// The provider is the open connection's: the manager has opened the query's data module.
         /// </summary>
         public TaskLog BuildOleDbCommand(DbDataQuery aDbDataQuery, out OleDbCommand aOleDbCommand)
         {
             aOleDbCommand = null;
             TaskLog tTaskLog = new TaskLog();
             OleDbConnection tOleDbConnection = myDbConnectionManager.OleDbConnection;
-            DbProvider tDbProvider = string.IsNullOrEmpty(aDbDataQuery.DataModule)
-                ? new DbProvider(tOleDbConnection.ConnectionString)
-                : DbConnectionManager.GetDatabaseProviderOfDataModule(aDbDataQuery.DataModule, myDataModuleInstances);
+            DbProvider tDbProvider = new DbProvider(tOleDbConnection.ConnectionString);
             List<object> tValues = new List<object>();
             try
             {

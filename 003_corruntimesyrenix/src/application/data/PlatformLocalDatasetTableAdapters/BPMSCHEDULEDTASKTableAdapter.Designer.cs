@@ -55,7 +55,6 @@ namespace cor_runtime_syrenix.application.data.PlatformLocalDatasetTableAdapters
 		
 		// The originals Update compares: every column but the long texts. The required ones have no IsNull flag.
 		private static readonly string[] _requiredColumns = { "KIND", "CONDITIONKIND", "STATE", "STATUS" };
-		private static readonly string[] _longTextColumns = { "BOID", "NAME", "DESCRIPTION", "INPUTVALUES", "CONFIGSETTINGS", "LOCATION", "PRIORITY", "BUSINESSCONDITION", "PROCESSEXECUTIONNAMEPREFIX" };
 		
 		protected internal global::System.Data.OleDb.OleDbDataAdapter Adapter {
 			get {
@@ -100,7 +99,7 @@ namespace cor_runtime_syrenix.application.data.PlatformLocalDatasetTableAdapters
 			this._adapter.UpdateCommand.Parameters.Add(new global::System.Data.OleDb.OleDbParameter("Original_ID", global::System.Data.OleDb.OleDbType.BigInt));
 			conditions.Add("(ID = ?)");
 			foreach (global::System.Tuple<string, global::System.Data.OleDb.OleDbType> column in _columns) {
-				if ((global::System.Array.IndexOf(_longTextColumns, column.Item1) >= 0)) {
+				if ((column.Item2 == global::System.Data.OleDb.OleDbType.LongVarWChar)) {
 					continue;
 				}
 				if ((global::System.Array.IndexOf(_requiredColumns, column.Item1) >= 0)) {
