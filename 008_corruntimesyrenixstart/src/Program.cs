@@ -25,6 +25,22 @@ namespace cor_runtime_syrenix
   {
     public static int Main(string[] someArguments)
     {
+      ApplicationArgumentHandler tArguments = Arguments(someArguments);
+      TaskLog tTaskLog = Run(tArguments);
+
+      if (tArguments.GetValue("log") != null) tTaskLog.SaveXml(System.IO.Path.GetFullPath(tArguments.GetValue("log")));
+      foreach (TaskResult tTaskResult in tTaskLog.GetTaskResults(new TaskResult.TaskResultKind[] { TaskResult.TaskResultKind.Error, TaskResult.TaskResultKind.Warning, TaskResult.TaskResultKind.Exception }, true))
+      {
+        Console.WriteLine(tTaskResult.Kind + " " + tTaskResult.ResultCode + ": " + tTaskResult.Title.GetLabel() + " " + tTaskResult.Description.GetLabel());
+      }
+      return tTaskLog.HasTaskErrorsOrExceptions() ? 1 : 0;
+    }
+
+    /// <summary>
+    /// The start's arguments, read from the command line.
+    /// </summary>
+    public static ApplicationArgumentHandler Arguments(string[] someArguments)
+    {
       ApplicationArgumentHandler tArguments = new ApplicationArgumentHandler();
       tArguments.AddDictionaryEntry("catalogue", true, "-c", "--catalogue");
       tArguments.AddDictionaryEntry("libraries", true, "-l", "--libraries");
@@ -34,15 +50,7 @@ namespace cor_runtime_syrenix
       tArguments.AddDictionaryEntry("design", true, "-d", "--design");
       tArguments.AddDictionaryEntry("workflow", true, "-w", "--workflow");
       tArguments.BuildValueEntries(someArguments);
-
-      TaskLog tTaskLog = Run(tArguments);
-
-      if (tArguments.GetValue("log") != null) tTaskLog.SaveXml(System.IO.Path.GetFullPath(tArguments.GetValue("log")));
-      foreach (TaskResult tTaskResult in tTaskLog.GetTaskResults(new TaskResult.TaskResultKind[] { TaskResult.TaskResultKind.Error, TaskResult.TaskResultKind.Warning, TaskResult.TaskResultKind.Exception }, true))
-      {
-        Console.WriteLine(tTaskResult.Kind + " " + tTaskResult.ResultCode + ": " + tTaskResult.Title.GetLabel() + " " + tTaskResult.Description.GetLabel());
-      }
-      return tTaskLog.HasTaskErrorsOrExceptions() ? 1 : 0;
+      return tArguments;
     }
 
     /// <summary>

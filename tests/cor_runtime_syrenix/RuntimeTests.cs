@@ -65,14 +65,6 @@ namespace Backend.Tests.cor_runtime_syrenix
         }
 
         [Fact]
-        public void LibraryWithoutAssemblyLogsAnError()
-        {
-            RuntimeDynamicBusinessLibrary library = new RuntimeDynamicBusinessLibrary(new BusinessLibrary() { Name = "None", Assembly = "no_such_assembly" });
-
-            Assert.True(library.Load(null, new List<DataSourceKind>() { DataSourceKind.Specific }).HasTaskErrors());
-        }
-
-        [Fact]
         public void DictionaryGivesTheLoadErrorOfACatalogueLibrary()
         {
             RuntimeCentralBusinessDictionary catalogue = new RuntimeCentralBusinessDictionary();

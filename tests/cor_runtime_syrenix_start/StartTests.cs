@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using cor_runtime_syrenix;
-using cor_runtime_syrenix.application;
 using pbl_bizLibBpm_blb.classes.workflows.definition;
 using raldelio.system.tracking;
 using Xunit;
@@ -21,7 +20,7 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "examples")))
             {
                 string text = File.ReadAllText(file);
-                text = Regex.Replace(text, "(&lt;path&gt;|<filePath>|<add.value>)([^&<]+)(&lt;|<)", m => m.Groups[1].Value + Path.Combine(folder, m.Groups[2].Value) + m.Groups[3].Value);
+                text = Regex.Replace(text, "(&lt;path&gt;|<filePath>|<add.value>(?!%))([^&<]+)(&lt;|<)", m => m.Groups[1].Value + Path.Combine(folder, m.Groups[2].Value) + m.Groups[3].Value);
                 File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), text);
             }
             return folder;
@@ -29,14 +28,7 @@ namespace Backend.Tests.cor_runtime_syrenix_start
 
         private static TaskLog Run(string aFolder, string aTask, string aInputs, params string[] someWorkflowArguments)
         {
-            ApplicationArgumentHandler arguments = new ApplicationArgumentHandler();
-            arguments.AddDictionaryEntry("catalogue", true, "-c");
-            arguments.AddDictionaryEntry("task", true, "-t");
-            arguments.AddDictionaryEntry("inputs", true, "-i");
-            arguments.AddDictionaryEntry("design", true, "-d");
-            arguments.AddDictionaryEntry("workflow", true, "-w");
-            arguments.BuildValueEntries(new[] { "-c", Path.Combine(aFolder, "catalogue.xml"), "-t", aTask, "-i", Path.Combine(aFolder, aInputs) }.Concat(someWorkflowArguments).ToArray());
-            return Program.Run(arguments);
+            return Program.Run(Program.Arguments(new[] { "-c", Path.Combine(aFolder, "catalogue.xml"), "-t", aTask, "-i", Path.Combine(aFolder, aInputs) }.Concat(someWorkflowArguments).ToArray()));
         }
 
         [Fact]
@@ -142,7 +134,6 @@ namespace Backend.Tests.cor_runtime_syrenix_start
         {
             string folder = Examples(), output = Path.Combine(folder, "orders_out.csv");
             File.WriteAllText(Path.Combine(folder, "workflow.wkd"), Regex.Replace(File.ReadAllText(Path.Combine(folder, "workflow.wkd")), "ind>If<", "ind>While<"));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "examples", "workflow-inputs.xml"), Path.Combine(folder, "workflow-inputs.xml"), true);
 
             // The block repeats without end: the start is stopped once it writes a second pass, or when it exits
             using Process start = Process.Start("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "cor_runtime_syrenix_start.dll"), "-c", Path.Combine(folder, "catalogue.xml"), "-d", Path.Combine(folder, "workflow.wkd"), "-i", Path.Combine(folder, "workflow-inputs.xml") });
@@ -160,7 +151,7 @@ namespace Backend.Tests.cor_runtime_syrenix_start
         public void DesignWorkflowIsCompiledAndRunsTheIfBranchOnlyWhenTrue(string aCondition, bool aIsTransformed)
         {
             string folder = Examples();
-            File.WriteAllText(Path.Combine(folder, "workflow-inputs.xml"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", "workflow-inputs.xml")).Replace("%TRUE()", aCondition));
+            File.WriteAllText(Path.Combine(folder, "workflow-inputs.xml"), File.ReadAllText(Path.Combine(folder, "workflow-inputs.xml")).Replace("%TRUE()", aCondition));
 
             TaskLog log = Run(folder, null, "workflow-inputs.xml", "-d", Path.Combine(folder, "workflow.wkd"));
 

@@ -64,17 +64,19 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
         }
 
         [Fact]
-        public void WrittenFileHoldsTheHeaderAndTheRows()
+        public void FileWithoutTextDelimiterIsWrittenUnquoted()
         {
             DataTable rows = new DataTable();
             rows.Columns.Add("customer"); rows.Columns.Add("amount");
             rows.Rows.Add("Ada", "12");
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".csv");
+            RepositoryFile file = TextFile(path, true);
+            ((SettingsDefinition_File_PlainTextDelimited)file.Configuration.SettingsDefinitionObject).TextDelimiter = "";
 
-            TaskLog log = TableDocumentHandler.CreateDocument(TextFile(path, true), null, rows.CreateDataReader());
+            TaskLog log = TableDocumentHandler.CreateDocument(file, null, rows.CreateDataReader());
 
             Assert.False(log.HasTaskErrorsOrExceptions());
-            Assert.Equal(new[] { "\"Customer\";\"Amount\"", "\"Ada\";\"12\"" }, File.ReadAllLines(path));
+            Assert.Equal(new[] { "Customer;Amount", "Ada;12" }, File.ReadAllLines(path));
         }
 
         [Fact]

@@ -26,11 +26,6 @@ namespace tst_bizLibTest_blb.script
             return string.Join("", someValues);
         }
 
-        public static object Obj(DataContext aDataContext, Hashtable someVariables, DynamicScriptWord aScriptWord, string[] someValues)
-        {
-            return string.Join("", someValues);
-        }
-
         public static object Prop(DataContext aDataContext, Hashtable someVariables, DynamicScriptWord aScriptWord)
         {
             return aScriptWord.ParentScriptWord.VariableValue + ".prop";
