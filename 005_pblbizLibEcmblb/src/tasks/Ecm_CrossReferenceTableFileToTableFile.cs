@@ -81,7 +81,7 @@ namespace pbl_bizLibEcm_blb.tasks
 
                 for (int i = 0; i < auxSource.Rows.Count; i++)
                 {
-                    List<TableRowReference_Estimated> auxEstimated = new List<TableRowReference_Estimated>();
+                    float[] auxMarks = new float[auxDestination.Rows.Count];
                     for (int j = 0; j < auxDestination.Rows.Count; j++)
                     {
                         float auxScore = 0;
@@ -91,16 +91,18 @@ namespace pbl_bizLibEcm_blb.tasks
                                 Convert.ToString(auxSource.Rows[i][auxRule.SourceTableColumnReference.ColumnName]),
                                 Convert.ToString(auxDestination.Rows[j][auxRule.DestinationTableColumnReference.ColumnName]));
                         }
-                        TableRowReference_Estimated auxRow = (TableRowReference_Estimated)ShowRow(new TableRowReference_Estimated(), auxDestination, j, mCrossReferenceStatement.DestinationShowedFields);
-                        auxRow.Mark = (auxTotalWeight > 0) ? auxScore / auxTotalWeight : 0;
-                        auxEstimated.Add(auxRow);
+                        auxMarks[j] = (auxTotalWeight > 0) ? auxScore / auxTotalWeight : 0;
                     }
 
-                    float auxBestMark = auxEstimated.Count > 0 ? auxEstimated.Max(o => o.Mark) : 0;
+                    // Only the destination rows kept are shown
+                    float auxBestMark = auxMarks.Length > 0 ? auxMarks.Max() : 0;
                     TableRowCrossReference auxCrossReference = new TableRowCrossReference()
                     {
                         SourceTableRowReference = ShowRow(new TableRowReference_Showed(), auxSource, i, mCrossReferenceStatement.SourceShowedFields),
-                        DestinationTableRowReferences = auxEstimated.Where(o => o.Mark > 0 && o.Mark >= auxBestMark * mCrossReferenceStatement.BestFoundItemRatio).OrderByDescending(o => o.Mark).ToList()
+                        DestinationTableRowReferences = Enumerable.Range(0, auxMarks.Length)
+                            .Where(j => auxMarks[j] > 0 && auxMarks[j] >= auxBestMark * mCrossReferenceStatement.BestFoundItemRatio)
+                            .Select(j => { TableRowReference_Estimated auxRow = (TableRowReference_Estimated)ShowRow(new TableRowReference_Estimated(), auxDestination, j, mCrossReferenceStatement.DestinationShowedFields); auxRow.Mark = auxMarks[j]; return auxRow; })
+                            .OrderByDescending(o => o.Mark).ToList()
                     };
 
                     if (auxBestMark >= mCrossReferenceStatement.FoundItemThreshold) auxResult.FoundCrossReferences.Add(auxCrossReference);
