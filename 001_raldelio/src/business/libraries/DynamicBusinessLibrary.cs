@@ -32,12 +32,6 @@ namespace raldelio.business.libraries
 
         #endregion protected Attribut(s)
 
-        #region private Attribut(s)
-
-        private long myScriptWordKeyId;
-
-        #endregion private Attribut(s)
-
         #region constructor(s)
 
         /**
