@@ -41,7 +41,7 @@ namespace raldelio.business.dictionaries
         // The check uses the name as stored but the list holds the lower-cased form, so the check
         // only catches names that are already lower case.
         if (!stringList.Contains(businessLibrary1.Name))
-          stringList.Add(((string) businessLibrary1.Name).ToLower());
+          stringList.Add(((string) businessLibrary1.Name ?? "none").ToLower());
       }
       return stringList;
     }
