@@ -248,9 +248,9 @@ namespace raldelio.data.configuration
         /// <returns></returns>
         public virtual InformationConfigurationStatement Clone()
         {
-            // Most members are shared with the original, including both level lists for settings,
-            // the titles, the references and the loaded objects. Only TemplateSpecificationLevels
-            // gets a new list.
+            // Most members are shared with the original, including the titles, the references
+            // and the loaded objects. SettingsSpecificationLevels and TemplateSpecificationLevels
+            // each get a new list.
             InformationConfigurationStatement tInformationStatement = new InformationConfigurationStatement()
             {
                 InformationFormatUniqueName = this.InformationFormatUniqueName,
@@ -258,7 +258,7 @@ namespace raldelio.data.configuration
                 SettingsDefinitionObject = this.SettingsDefinitionObject,
                 SettingsRequirementLevel = this.SettingsRequirementLevel,
                 SettingsDefinitionReference = this.SettingsDefinitionReference,
-                SettingsSpecificationLevels = this.SettingsSpecificationLevels,
+                SettingsSpecificationLevels = new List<InformationSpecificationLevel>(this.SettingsSpecificationLevels),
                 TargetGroupId = this.TargetGroupId,
                 TargetGroupTitle = this.TargetGroupTitle,
                 TargetId = this.TargetId,
