@@ -118,6 +118,7 @@ namespace raldelio.data.database
         {
             // On renseigne le data module de la requête
             DataModule = aDataModule;
+            DataTable = aDataTable;
 
             // On ajuste la from clause de la requête
             var aFromClause = new List<DbDataQueryFromStatement>();

@@ -108,12 +108,12 @@ namespace raldelio.data.database.query
         /// <summary>
         /// Replaces any existing joins and unions with one FROM statement that holds one
         /// JOINTURE_NONE entry. For ("sales", "ORDERS") the result is FromClause = [ { Jointures =
-        /// [ { NONE, sales, ORDERS } ], no union } ], and the inherited DataTable is left
-        /// unchanged.
+        /// [ { NONE, sales, ORDERS } ], no union } ], and the inherited DataTable is set to the table.
         /// </summary>
         public override void UpdateDataTable(string aDataModule, string aDataTable)
         {
             DataModule = aDataModule;
+            DataTable = aDataTable;
             myFromClause = new List<DbDataQueryFromStatement>()
             {
                 new DbDataQueryFromStatement()
