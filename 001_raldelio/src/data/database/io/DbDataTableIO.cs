@@ -84,12 +84,12 @@ namespace raldelio.data.database.io {
         }
         
         /// <summary>
-        /// Reads the primary key field directly, not through the property, so it throws if
-        /// PrimaryKeyFields was never accessed and the list is still null. The same holds for the
+        /// Reads the primary key list through the PrimaryKeyFields property, so a list that was
+        /// never accessed is created empty first. The same holds for the
         /// three methods below and their lists.
         /// </summary>
         public bool IsPrimaryTableFieldKey(string aFieldName) {
-            foreach (DbIODataKeyFieldDefinition keyField in primaryKeyFields) {
+            foreach (DbIODataKeyFieldDefinition keyField in PrimaryKeyFields) {
                 if ((keyField.TableField == null)) {
                     continue;
                 }
@@ -104,7 +104,7 @@ namespace raldelio.data.database.io {
         }
         
         public bool IsPrimaryFileFieldKey(string aFieldName) {
-            foreach (DbIODataKeyFieldDefinition keyField in primaryKeyFields) {
+            foreach (DbIODataKeyFieldDefinition keyField in PrimaryKeyFields) {
                 if ((keyField.FileField == null)) {
                     continue;
                 }
@@ -117,7 +117,7 @@ namespace raldelio.data.database.io {
         }
         
         public bool IsSecondaryTableFieldKey(string aFieldName) {
-            foreach (DbIODataKeyFieldDefinition keyField in secondaryKeyFields) {
+            foreach (DbIODataKeyFieldDefinition keyField in SecondaryKeyFields) {
                 if ((keyField.TableField == null)) {
                     continue;
                 }
@@ -129,7 +129,7 @@ namespace raldelio.data.database.io {
         }
         
         public bool IsSecondaryFileFieldKey(string aFieldName) {
-            foreach (DbIODataKeyFieldDefinition keyField in secondaryKeyFields) {
+            foreach (DbIODataKeyFieldDefinition keyField in SecondaryKeyFields) {
                 if ((keyField.FileField == null)) {
                     continue;
                 }
