@@ -397,10 +397,13 @@ namespace raldelio.data.global
                 if (!(aLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings()))
                 {
                     XmlSerializer tXmlSerializer = new XmlSerializer(typeof(GlobalObjectAttribute));
-                    StreamReader tStreamReader = new StreamReader(aFilePath);
-                    // The file is read a second time here, because the serializer works from the
-                    // file path and not from the parsed XDocument.
-                    tGlobalObjectAttribute = (GlobalObjectAttribute)tXmlSerializer.Deserialize(XmlReader.Create(tStreamReader));
+                    using (StreamReader tStreamReader = new StreamReader(aFilePath))
+                    using (XmlReader tDeserializeXmlReader = XmlReader.Create(tStreamReader))
+                    {
+                        // The file is read a second time here, because the serializer works from the
+                        // file path and not from the parsed XDocument.
+                        tGlobalObjectAttribute = (GlobalObjectAttribute)tXmlSerializer.Deserialize(tDeserializeXmlReader);
+                    }
                 }
             }
             catch (Exception exception)
