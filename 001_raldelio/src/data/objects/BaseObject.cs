@@ -212,13 +212,14 @@ namespace raldelio.data.objects
         #region Methods
 
         /// <summary>
-        /// Stamps the modification date in day/month/year form with seconds and assigns it through
+        /// Stamps the modification date in the same year, month, day form with milliseconds as the
+        /// initial stamp and assigns it through
         /// the property, so PropertyChanged fires. Callers must invoke this themselves, because
         /// Update does not.
         /// </summary>
         public void DeclareUpdate()
         {
-            LastModificationDate = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
+            LastModificationDate = DateTime.Now.ToString("yyyyMMdd HH:mm:ss.fff");
         }
 
         /// <summary>
