@@ -73,6 +73,7 @@ namespace raldelio.data.objects
             if (aBasicObjectAttribute.Name == null) return null;
             foreach (BasicObjectAttribute lAttribute in iAttributes)
             {
+                if (lAttribute.Name == null) continue;
                 // Comparing the upper-case forms makes "Size" and "SIZE" the same name.
                 if (lAttribute.Name.ToUpper().Equals(aBasicObjectAttribute.Name.ToUpper()))
                 {
