@@ -328,7 +328,7 @@ namespace raldelio.data.objects
             try
             {
                 var lSerializer = new XmlSerializer(GetType());
-                if (aFilePath != "") if (!Directory.Exists(Path.GetDirectoryName(aFilePath))) Directory.CreateDirectory(Path.GetDirectoryName(aFilePath));
+                if (aFilePath != "") if (!string.IsNullOrEmpty(Path.GetDirectoryName(aFilePath)) && !Directory.Exists(Path.GetDirectoryName(aFilePath))) Directory.CreateDirectory(Path.GetDirectoryName(aFilePath));
                 sw = new StreamWriter(aFilePath);
                 lSerializer.Serialize(sw, this);
                 return true;
@@ -407,7 +407,7 @@ namespace raldelio.data.objects
             if (someObjectDetails.Count == 0) return lTaskLog;
             if (someAttributeAreas == null) someAttributeAreas = new List<ObjectAttribute.ObjectAttributeArea> { ObjectAttribute.ObjectAttributeArea.Value };
             if (someUpdateModes == null) someUpdateModes = new List<UpdateMode> { UpdateMode.Repair_ValueType };
-            Repair(someObjectDetails, someAttributeAreas, someUpdateModes);
+            lTaskLog = Repair(someObjectDetails, someAttributeAreas, someUpdateModes);
             foreach (var lObjectAttribute in Attributes)
             {
                 var lObjectDetailFound = false;
@@ -443,6 +443,7 @@ namespace raldelio.data.objects
             {
                 var lInjectObjectDetailFound = false;
                 foreach (var lObjectDetail in someObjectDetails)
+                    if (lObjectDetail != null)
                     foreach (var lInjectObjectAttribute in lObjectDetail.Attributes)
                         if (lInjectObjectAttribute.UniqueName.ToUpper() == lObjectAttribute.UniqueName.ToUpper())
                         {
@@ -455,6 +456,7 @@ namespace raldelio.data.objects
             // A reference attribute that shows up in several details is checked, and reported,
             // once for each detail.
             foreach (var lObjectDetail in someObjectDetails)
+                if (lObjectDetail != null)
                 foreach (var lInjectObjectAttribute in lObjectDetail.Attributes)
                 {
                     var lInjectObjectDetailFound = false;
