@@ -208,6 +208,12 @@ namespace raldelio.data.repository
       vRepositoryFolder.Kind           = Kind;
       vRepositoryFolder.Path           = Path;
       vRepositoryFolder.PropertyStatement = (PropertyStatement == null) ? null : PropertyStatement.Clone();
+      vRepositoryFolder.FolderKind     = FolderKind;
+      vRepositoryFolder.DataModule     = DataModule;
+      vRepositoryFolder.ConnectionKind = ConnectionKind;
+      vRepositoryFolder.ConnectionConfiguration = ConnectionConfiguration;
+      vRepositoryFolder.AvailableConnectionKinds = (AvailableConnectionKinds == null) ? null : new List<RepositoryConnectionKind>(AvailableConnectionKinds);
+      vRepositoryFolder.ConnectionKindSpecificationLevels = (ConnectionKindSpecificationLevels == null) ? null : new List<InformationSpecificationLevel>(ConnectionKindSpecificationLevels);
       return vRepositoryFolder;
     }
     #endregion
