@@ -13,12 +13,13 @@ namespace raldelio.system
         {
             // Each part below 10 gets a leading zero, so month 3 becomes "03" and hour 9 becomes
             // "09". The year is used as it is.
-            return DateTime.Now.Year +
-                (DateTime.Now.Month >= 10 ? DateTime.Now.Month.ToString() : "0" + DateTime.Now.Month.ToString()) +
-                (DateTime.Now.Day >= 10 ? DateTime.Now.Day.ToString() : "0" + DateTime.Now.Day.ToString()) +
-                (DateTime.Now.Hour >= 10 ? DateTime.Now.Hour.ToString() : "0" + DateTime.Now.Hour.ToString())+
-                (DateTime.Now.Minute >= 10 ? DateTime.Now.Minute.ToString() : "0" + DateTime.Now.Minute.ToString())+
-                (DateTime.Now.Second >= 10 ? DateTime.Now.Second.ToString() : "0" + DateTime.Now.Second.ToString());
+            DateTime now = DateTime.Now;
+            return now.Year +
+                (now.Month >= 10 ? now.Month.ToString() : "0" + now.Month.ToString()) +
+                (now.Day >= 10 ? now.Day.ToString() : "0" + now.Day.ToString()) +
+                (now.Hour >= 10 ? now.Hour.ToString() : "0" + now.Hour.ToString())+
+                (now.Minute >= 10 ? now.Minute.ToString() : "0" + now.Minute.ToString())+
+                (now.Second >= 10 ? now.Second.ToString() : "0" + now.Second.ToString());
         }
     }
 }
