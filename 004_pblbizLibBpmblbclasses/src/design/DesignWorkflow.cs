@@ -477,8 +477,11 @@ namespace pbl_bizLibBpm_blb.classes.design
 				XmlSerializer ls = new XmlSerializer(typeof(DesignWorkflow));
 				// The file is opened a second time and deserialized through XmlSerializer. The
 				// XDocument above is used only for the schema check.
-				StreamReader lReader = new StreamReader(lFilePath);
-				lResult = (DesignWorkflow)ls.Deserialize(XmlReader.Create(lReader));
+				using (StreamReader lReader = new StreamReader(lFilePath))
+				using (XmlReader lDeserializeReader = XmlReader.Create(lReader))
+				{
+					lResult = (DesignWorkflow)ls.Deserialize(lDeserializeReader);
+				}
 		    } 
             catch (Exception e)
 			{
@@ -505,7 +508,7 @@ namespace pbl_bizLibBpm_blb.classes.design
                 {
                     lWorkflowXDocument = XDocument.Load(lXmlReader);
                 }
-                // This check uses a different set of embedded schemas from the one Load uses for
+                // This check uses the same set of embedded schemas as the one Load uses for
                 // files.
                 if (aIsCheckXml)
                 {
@@ -513,14 +516,15 @@ namespace pbl_bizLibBpm_blb.classes.design
                     Assembly lAssemblyLoadXsdFrom = Assembly.Load("raldelio");
                     List<string> lXsdFileRessourceNames = new List<string>() 
                     {
-                        { "raldelio.data.xsd.TaskLog.xsd" },
-                        { "raldelio.data.xsd.TaskResult.xsd" },
-                        { "raldelio.data.xsd.Task.xsd" },
-                        { "raldelio.data.xsd.GlobalObjectAttribute.xsd" },
-                        { "raldelio.data.xsd.GlobalObjectAttributeValue.xsd" },
-                        { "raldelio.data.xsd.ObjectDetail.xsd" }, 
-                        { "raldelio.data.xsd.ObjectAttribute.xsd" },
-                        { "raldelio.data.xsd.ObjectAttributeValueType.xsd" }
+                        { "raldelio.data.xsd.DesignWorkflowElement.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflow.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowActivity.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowSequenceBranch.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowState.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowVariable.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowElementKind.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowElementExecutionState.xsd" },
+                        { "raldelio.data.xsd.DesignWorkflowElementExecutionStatus.xsd" }
                     };
                     XsdLoader.LoadXmlSchemaSet(lSchemas, lAssemblyLoadXsdFrom, lXsdFileRessourceNames);
                     lWorkflowXDocument.Validate(lSchemas, (lObject, lEventArgs) =>

@@ -463,8 +463,11 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 				if(false == aLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings())
 				{
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(DesignWorkflow));
-					StreamReader streamReader = new StreamReader(aFilePath);
-					designWorkflow = (DesignWorkflow)xmlSerializer.Deserialize(System.Xml.XmlReader.Create(streamReader));
+					using (StreamReader streamReader = new StreamReader(aFilePath))
+					using (System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(streamReader))
+					{
+						designWorkflow = (DesignWorkflow)xmlSerializer.Deserialize(xmlReader);
+					}
 				}
 			} 
 			catch (Exception exception) 
@@ -487,14 +490,15 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 					XmlSchemaSet xmlSchemaSet = new XmlSchemaSet();
 					{
 						List<String> embeddedResourcesXsdNames = new List<String>();
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.TaskLog.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.TaskResult.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.Task.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.GlobalObjectAttribute.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.GlobalObjectAttributeValue.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.ObjectDetail.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.ObjectAttribute.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElement.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflow.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowActivity.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowSequenceBranch.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowState.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowVariable.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementKind.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionState.xsd");
+						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionStatus.xsd");
 						XsdLoader.LoadXmlSchemaSet(xmlSchemaSet, System.Reflection.Assembly.Load("raldelio"), embeddedResourcesXsdNames);
 					}
 					xDocument.Validate(xmlSchemaSet, delegate (Object sender, ValidationEventArgs ev) 
