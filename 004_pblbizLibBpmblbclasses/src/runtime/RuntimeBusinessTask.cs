@@ -175,7 +175,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                         "Error occured when trying to deserialize attribute '" + aAttribute.Name + "' value.",
                                         TaskResult.TaskResultCriticality.Error,
                                         "",
-                                        "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + propertyInfo.GetType().Name + "'. " + ex.ToString(),
+                                        "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + this.GetType().Name + "'. " + ex.ToString(),
                                         "BUSINESSTASK_UPDATEINPUTVALUE");
                                 }
                             }
@@ -206,7 +206,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                         "Error occured when trying to deserialize attribute '" + aAttribute.Name + "' value.",
                                         TaskResult.TaskResultCriticality.Error,
                                         "",
-                                        "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + propertyInfo.GetType().Name + "'. " + ex.ToString(),
+                                        "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + this.GetType().Name + "'. " + ex.ToString(),
                                         "BUSINESSTASK_UPDATEINPUTVALUE");
                                 }
                             }
@@ -234,7 +234,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                         "Cannot deserialize attribute '" + aAttribute.Name + "' value.",
                                         TaskResult.TaskResultCriticality.Error,
                                         "",
-                                        "Cannot deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + propertyInfo.GetType().Name + "'.",
+                                        "Cannot deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + this.GetType().Name + "'.",
                                         "BUSINESSTASK_UPDATEINPUTVALUE");
                                 }
                                 else
@@ -286,7 +286,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                                     "Error occured when trying to deserialize attribute '" + aAttribute.Name + "' value.",
                                                     TaskResult.TaskResultCriticality.Error,
                                                     "",
-                                                    "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + propertyInfo.GetType().Name + "'. " + ex.ToString(),
+                                                    "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + this.GetType().Name + "'. " + ex.ToString(),
                                                     "BUSINESSTASK_UPDATEINPUTVALUE");
                                             }
                                         }
@@ -303,7 +303,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                             "Error occured when trying to deserialize attribute '" + aAttribute.Name + "' value.",
                                             TaskResult.TaskResultCriticality.Error,
                                             "",
-                                            "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + propertyInfo.GetType().Name + "'. " + ex.ToString(),
+                                            "Error occured when trying to deserialize the value of the attribute '" + aAttribute.Name + "' of class '" + this.GetType().Name + "'. " + ex.ToString(),
                                             "BUSINESSTASK_UPDATEINPUTVALUE");
                                     }
                                 }

@@ -242,7 +242,7 @@ namespace pbl_bizLibBpm_blb.classes.tasks.runtime
                                 {
                                     tmpTaskLog.AddTaskError("Error occured when trying to deserialize attribute '" + anObjectAttribute.Name + "' value.",
                                                             TaskResult.TaskResultCriticality.ERROR,
-                                                            "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + tmpProperty.GetType().Name + "'. " + tmpException.ToString(),
+                                                            "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + this.GetType().Name + "'. " + tmpException.ToString(),
                                                             "BUSINESSTASK_UPDATEINPUTVALUE");
                                 }
                             }
@@ -268,7 +268,7 @@ namespace pbl_bizLibBpm_blb.classes.tasks.runtime
                                 {
                                     tmpTaskLog.AddTaskError("Error occured when trying to deserialize attribute '" + anObjectAttribute.Name + "' value.",
                                                             TaskResult.TaskResultCriticality.ERROR,
-                                                            "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + tmpProperty.GetType().Name + "'. " + tmpException.ToString(),
+                                                            "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + this.GetType().Name + "'. " + tmpException.ToString(),
                                                             "BUSINESSTASK_UPDATEINPUTVALUE");
                                 }
                             }
@@ -291,7 +291,7 @@ namespace pbl_bizLibBpm_blb.classes.tasks.runtime
                                 {
                                     tmpTaskLog.AddTaskError("Cannot deserialize attribute '" + anObjectAttribute.Name + "' value.",
                                                             TaskResult.TaskResultCriticality.ERROR,
-                                                            "", "Cannot deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + tmpProperty.GetType().Name + "'.",
+                                                            "", "Cannot deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + this.GetType().Name + "'.",
                                                             "BUSINESSTASK_UPDATEINPUTVALUE");
                                 }
                                 else
@@ -323,7 +323,7 @@ namespace pbl_bizLibBpm_blb.classes.tasks.runtime
                                             {
                                                 tmpTaskLog.AddTaskError("Error occured when trying to deserialize attribute '" + anObjectAttribute.Name + "' value.",
                                                                         TaskResult.TaskResultCriticality.ERROR,
-                                                                        "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + tmpProperty.GetType().Name + "'. " + tmpException.ToString(),
+                                                                        "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + this.GetType().Name + "'. " + tmpException.ToString(),
                                                                         "BUSINESSTASK_UPDATEINPUTVALUE");
 
                                             }
@@ -335,7 +335,7 @@ namespace pbl_bizLibBpm_blb.classes.tasks.runtime
                                     {
                                         tmpTaskLog.AddTaskError("Error occured when trying to deserialize attribute '" + anObjectAttribute.Name + "' value.",
                                                                 TaskResult.TaskResultCriticality.ERROR,
-                                                                "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + tmpProperty.GetType().Name + "'. " + tmpException.ToString(),
+                                                                "", "Error occured when trying to deserialize the value of the attribute '" + anObjectAttribute.Name + "' of class '" + this.GetType().Name + "'. " + tmpException.ToString(),
                                                                 "BUSINESSTASK_UPDATEINPUTVALUE");
                                     }
                                 }
@@ -603,7 +603,7 @@ namespace pbl_bizLibBpm_blb.classes.tasks.runtime
             if (!aOutputTaskLog.HasTaskErrorsOrExceptions())
             {
                 this.Process(ref aOutputTaskLog);
-                this.UpdateOutputValuesFromOutputProperties();
+                aOutputTaskLog.AddTaskResults(this.UpdateOutputValuesFromOutputProperties());
             }
 
             ReportStatement tmpReportStatement = null;
