@@ -519,8 +519,11 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                 if ((!aLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings()))
                 {
                     XmlSerializer lXmlSerializer = new XmlSerializer(typeof(Workflow));
-                    StreamReader lStreamReader = new StreamReader(aFilePath);
-                    lResult = (Workflow)(lXmlSerializer.Deserialize(XmlReader.Create(lStreamReader)));
+                    using (StreamReader lStreamReader = new StreamReader(aFilePath))
+                    using (XmlReader lXmlReader = XmlReader.Create(lStreamReader))
+                    {
+                        lResult = (Workflow)(lXmlSerializer.Deserialize(lXmlReader));
+                    }
                     lResult.ReferenceElements();
                     lResult.FilePath = aFilePath;
                 }
@@ -591,7 +594,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                 {
                     if ((!aFilePath.Contains(".")))
                         aFilePath += ".wkf";
-                    if ((!Directory.Exists(Path.GetDirectoryName(aFilePath))))
+                    if ((!String.IsNullOrEmpty(Path.GetDirectoryName(aFilePath))) && (!Directory.Exists(Path.GetDirectoryName(aFilePath))))
                         Directory.CreateDirectory(Path.GetDirectoryName(aFilePath));
                     XmlSerializer lXmlSerializer = new XmlSerializer(this.GetType());
                     lStreamWriter = new StreamWriter(aFilePath);
