@@ -218,7 +218,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		/// </summary>
 		public void RemoveInput(ObjectAttribute aWorkflowActivityInput)
 		{
-			myInputs.Remove(aWorkflowActivityInput);
+			Inputs.Remove(aWorkflowActivityInput);
 		}
 
 		/// <summary>
@@ -237,7 +237,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		/// </summary>
 		public void RemoveOutput(ObjectAttribute aWorkflowActivityOutput)
 		{
-			myOutputs.Remove(aWorkflowActivityOutput);
+			Outputs.Remove(aWorkflowActivityOutput);
 		}
 
 		/// <summary>
@@ -247,7 +247,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		{
 			if (aName == null)
 				return null;
-			foreach (ObjectAttribute objectAttribute in myInputs)
+			foreach (ObjectAttribute objectAttribute in Inputs)
 			{
 				if(objectAttribute.Name!=null)
 					if (objectAttribute.Name.ToUpper().Equals(aName.ToUpper()))
@@ -275,7 +275,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		{
 			if (aName == null)
 				return null;
-			foreach (ObjectAttribute objectAttribute in myOutputs)
+			foreach (ObjectAttribute objectAttribute in Outputs)
 			{
 				if(objectAttribute.Name!=null)
 					if (objectAttribute.Name.ToUpper().Equals(aName.ToUpper()))
