@@ -48,7 +48,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
 		/// <summary>
 		/// Inicia uma nova instância de WorkflowVariable.
 		/// </summary>
-		public WorkflowVariable(Workflow aWorkflow) : base()
+		public WorkflowVariable(Workflow aWorkflow) : this()
 		{
 			this.Workflow = aWorkflow;
 		}
