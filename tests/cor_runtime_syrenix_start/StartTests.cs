@@ -107,6 +107,14 @@ namespace Backend.Tests.cor_runtime_syrenix_start
             string[] export = File.ReadAllLines(Path.Combine(folder, "crossref.txt"));
             Assert.Equal(new[] { "Ada\tADA LOVELACE\tLondon", "Bob\tBob Martin\tParis", "Eve" }, export.Skip(5));
 
+            // A report named without folder goes to the current folder
+            string bare = Path.GetFileName(folder) + ".xml";
+            File.WriteAllText(Path.Combine(folder, "bare-inputs.xml"), File.ReadAllText(Path.Combine(folder, "crossref-inputs.xml")).Replace(Path.Combine(folder, "./crossref.xml"), bare));
+            Run(folder, "Ecm_CrossReferenceTableFileToTableFile", "bare-inputs.xml");
+            Assert.Contains("ADA LOVELACE", File.ReadAllText(bare));
+            File.Delete(bare);
+            File.Delete(Path.ChangeExtension(bare, ".txt"));
+
             File.WriteAllText(Path.Combine(folder, "crossref-rule.xml"), File.ReadAllText(Path.Combine(folder, "crossref-rule.xml")).Replace("columnName=\"Name\" />\n      <algorithmLevel>", "columnName=\"Surname\" />\n      <algorithmLevel>"));
             Assert.Equal("CROSSREFERENCE_COLUMNNOTFOUND", Run(folder, "Ecm_CrossReferenceTableFileToTableFile", "crossref-inputs.xml").GetTaskResults(new[] { TaskResult.TaskResultKind.Error }, true).Single().ResultCode);
         }

@@ -113,9 +113,8 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.results
 
             try
             {
-                // Path.GetDirectoryName gives null or empty for a bare file name, and
-                // Directory.Exists then returns false.
-                if (!Directory.Exists(Path.GetDirectoryName(aFilePath))) Directory.CreateDirectory(Path.GetDirectoryName(aFilePath));
+                // A bare file name has no folder to create: the file goes to the current folder.
+                if (!string.IsNullOrEmpty(Path.GetDirectoryName(aFilePath)) && !Directory.Exists(Path.GetDirectoryName(aFilePath))) Directory.CreateDirectory(Path.GetDirectoryName(aFilePath));
                 XmlSerializer xmlSerializer = new XmlSerializer(GetType());
 
                 streamWriter = new StreamWriter(aFilePath);
