@@ -42,6 +42,10 @@ namespace pbl_bizLibEcm_blb.classes.documents
                 // twice to one collection.
                 if (this.listDocumenCollection_ != value)
                 {
+                    if ((this.listDocumenCollection_ != null))
+                    {
+                        this.listDocumenCollection_.CollectionChanged -= new System.Collections.Specialized.NotifyCollectionChangedEventHandler(this.ListDocumenCollection__CollectionChanged);
+                    }
                     this.listDocumenCollection_ = value;
                     if ((this.listDocumenCollection_ != null))
                     {
