@@ -147,6 +147,10 @@ namespace pbl_bizLibEcm_blb.classes.zip
                     file.IsStreamOwner = true;
                     file.Close();
                 }
+                else if (baseStream != null)
+                {
+                    baseStream.Close();
+                }
             }
 
             return _result;
