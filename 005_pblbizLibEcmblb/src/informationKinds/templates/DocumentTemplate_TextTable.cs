@@ -345,7 +345,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 							string escapedLabel = (field.Title.GetLabel() ?? "").Replace("]", "]]");
 							// Holds a raw SQL literal whose AS clause names the column after the
 							// label, while Alias above sets "#ROWINDEX".
-							fieldAlias.Value = new DataExpression(){Literal = "CASE WHEN ISNUMERIC([" + escapedLabel + "]) THEN 1 ELSE 0 END AS [" + escapedLabel + "]"} ;
+							fieldAlias.Value = new DataExpression(){Literal = "CASE WHEN ISNUMERIC([" + escapedLabel + "]) = 1 THEN 1 ELSE 0 END AS [" + escapedLabel + "]"} ;
 						}
 						fieldAlias.ValueType = ObjectAttributeValueType.Integer;
 						tableDataQuery.Fields.Add(fieldAlias);
