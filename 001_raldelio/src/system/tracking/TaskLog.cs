@@ -1756,8 +1756,8 @@ namespace raldelio.system.tracking
                 if (!aLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings())
                 {
                     XmlSerializer aXmlSerializer = new XmlSerializer(typeof(TaskLog));
-                    StreamReader aStreamReader = new StreamReader(aFilePath);
-                    aTaskLog = (TaskLog)aXmlSerializer.Deserialize(XmlReader.Create(aStreamReader));
+                    using (StreamReader aStreamReader = new StreamReader(aFilePath))
+                        aTaskLog = (TaskLog)aXmlSerializer.Deserialize(XmlReader.Create(aStreamReader));
                     aTaskLog.CalculateLists(); // Temporary solution to calculate children lists
                 }
             }
