@@ -36,15 +36,15 @@ namespace raldelio.business.dictionaries
     public BusinessLibrary GetBusinessLibraryWithName(string aName)
     {
       if (aName == null)
-        return (BusinessLibrary) null;
+        return null;
       // Reads the field, not the property, so a nulled list here would throw instead of being
       // recreated.
       foreach (BusinessLibrary businessLibrary in this.myBusinessLibraries)
       {
-        if (businessLibrary.Name != null && businessLibrary.Name.ToUpper() == ((string) aName).ToUpper())
+        if (businessLibrary.Name != null && businessLibrary.Name.ToUpper() == aName.ToUpper())
           return businessLibrary;
       }
-      return (BusinessLibrary) null;
+      return null;
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ namespace raldelio.business.dictionaries
       {
         XmlSerializer xmlSerializer = new XmlSerializer(this.GetType());
         output = new StringWriter();
-        xmlSerializer.Serialize((TextWriter) output, (object) this);
+        xmlSerializer.Serialize(output, this);
         str = output.ToString();
       }
       catch (Exception ex)

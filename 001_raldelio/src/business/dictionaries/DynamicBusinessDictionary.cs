@@ -35,13 +35,13 @@ namespace raldelio.business.dictionaries
     public List<string> GetLoadedBusinessLibraryNames()
     {
       List<string> stringList = new List<string>();
-      foreach (DictionaryEntry businessLibrary in this.myLoadedBusinessLibraries)
+      foreach (DictionaryEntry libraryEntry in this.myLoadedBusinessLibraries)
       {
-        DynamicBusinessLibrary businessLibrary1 = (DynamicBusinessLibrary) businessLibrary.Value;
+        DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) libraryEntry.Value;
         // The check uses the name as stored but the list holds the lower-cased form, so the check
         // only catches names that are already lower case.
-        if (!stringList.Contains(businessLibrary1.Name))
-          stringList.Add(((string) businessLibrary1.Name ?? "none").ToLower());
+        if (!stringList.Contains(businessLibrary.Name))
+          stringList.Add((businessLibrary.Name ?? "none").ToLower());
       }
       return stringList;
     }
@@ -60,7 +60,7 @@ namespace raldelio.business.dictionaries
       {
         if (name != null)
         {
-          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
+          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[name.ToLower()];
           if (businessLibrary != null)
           {
             // The words of all libraries are keyed anew, so words of the same name in two libraries
@@ -83,12 +83,12 @@ namespace raldelio.business.dictionaries
     {
       if (someBusinessLibraryNames == null)
         someBusinessLibraryNames = this.GetLoadedBusinessLibraryNames();
-      ScriptWord scriptWord = (ScriptWord) null;
+      ScriptWord scriptWord = null;
       foreach (string name in someBusinessLibraryNames)
       {
         if (name != null)
         {
-          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
+          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[name.ToLower()];
           if (businessLibrary != null)
           {
             scriptWord = businessLibrary.GetScriptWordWithUniqueName(aUniqueName);
@@ -113,9 +113,9 @@ namespace raldelio.business.dictionaries
       {
         if (name != null)
         {
-          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
+          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[name.ToLower()];
           if (businessLibrary != null)
-            businessTaskList.AddRange((IEnumerable<BusinessTask>) businessLibrary.GetBusinessTasks());
+            businessTaskList.AddRange(businessLibrary.GetBusinessTasks());
         }
       }
       return businessTaskList;
@@ -127,12 +127,12 @@ namespace raldelio.business.dictionaries
     {
       if (someBusinessLibraryNames == null)
         someBusinessLibraryNames = this.GetLoadedBusinessLibraryNames();
-      BusinessTask businessTask = (BusinessTask) null;
+      BusinessTask businessTask = null;
       foreach (string name in someBusinessLibraryNames)
       {
         if (name != null)
         {
-          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
+          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[name.ToLower()];
           if (businessLibrary != null)
           {
             businessTask = businessLibrary.GetBusinessTaskWithUniqueName(aUniqueName);
@@ -158,9 +158,9 @@ namespace raldelio.business.dictionaries
       {
         if (name != null)
         {
-          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
+          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[name.ToLower()];
           if (businessLibrary != null)
-            informationKindList.AddRange((IEnumerable<InformationKind>) businessLibrary.GetInformationKinds(aBaseDataTemplateKind));
+            informationKindList.AddRange(businessLibrary.GetInformationKinds(aBaseDataTemplateKind));
         }
       }
       return informationKindList;
@@ -175,28 +175,28 @@ namespace raldelio.business.dictionaries
     {
       if (someBusinessLibraryNames == null)
         someBusinessLibraryNames = this.GetLoadedBusinessLibraryNames();
-      object obj = (object) null;
+      InformationKind informationKind = null;
       foreach (string name in someBusinessLibraryNames)
       {
         if (name != null)
         {
-          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) name).ToLower()];
+          DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[name.ToLower()];
           if (businessLibrary != null)
           {
-            obj = (object) businessLibrary.GetInformationKindWithUniqueName(aUniqueName);
-            if (obj != null)
+            informationKind = businessLibrary.GetInformationKindWithUniqueName(aUniqueName);
+            if (informationKind != null)
               break;
           }
         }
       }
-      return (InformationKind) obj;
+      return informationKind;
     }
 
     public void AddLibrary(DynamicBusinessLibrary aDynamicBusinessLibrary)
     {
       // A library with no name is stored under the key "none", so a later unnamed library replaces
       // it.
-      string key = aDynamicBusinessLibrary != null ? (aDynamicBusinessLibrary.Name != null ? aDynamicBusinessLibrary.Name : "none").ToLower() : (string) null;
+      string key = aDynamicBusinessLibrary != null ? (aDynamicBusinessLibrary.Name != null ? aDynamicBusinessLibrary.Name : "none").ToLower() : null;
       if (aDynamicBusinessLibrary != null)
       {
         // Every library added here is marked as loaded from the central business dictionary,
@@ -204,17 +204,17 @@ namespace raldelio.business.dictionaries
         aDynamicBusinessLibrary.LoadingSource = DataSourceKind.CentralBusinessDictionary;
         // An existing entry with the same key is replaced, so the last library added under a name
         // wins.
-        if (this.myLoadedBusinessLibraries.Contains((object) key))
-          this.myLoadedBusinessLibraries.Remove((object) key);
-        this.myLoadedBusinessLibraries.Add((object) key, (object) aDynamicBusinessLibrary);
+        if (this.myLoadedBusinessLibraries.Contains(key))
+          this.myLoadedBusinessLibraries.Remove(key);
+        this.myLoadedBusinessLibraries.Add(key, aDynamicBusinessLibrary);
       }
     }
 
     public Type GetScriptWordDefinitinonClassType(string aBusinessLibraryName)
     {
       // Throws on a null name; returns null if that library is not loaded.
-      DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[(object) ((string) aBusinessLibraryName).ToLower()];
-      return businessLibrary == null ? (Type) null : businessLibrary.GetScriptWordDefinitinonClassType();
+      DynamicBusinessLibrary businessLibrary = (DynamicBusinessLibrary) this.myLoadedBusinessLibraries[aBusinessLibraryName.ToLower()];
+      return businessLibrary == null ? null : businessLibrary.GetScriptWordDefinitinonClassType();
     }
   }
 }

@@ -56,12 +56,12 @@ namespace raldelio.business.dictionaries
       {
         XmlSerializer xmlSerializer = new XmlSerializer(this.GetType());
         output = new StringWriter();
-        xmlSerializer.Serialize((TextWriter) output, (object) this);
+        xmlSerializer.Serialize(output, this);
         str = output.ToString();
       }
       catch (Exception ex)
       {
-        ((Exception) ex).ToString();
+        ex.ToString();
       }
       finally
       {

@@ -57,7 +57,7 @@ namespace raldelio.business.libraries
       {
         XmlSerializer xmlSerializer = new XmlSerializer(this.GetType());
         output = new StringWriter();
-        xmlSerializer.Serialize((TextWriter) output, (object) this);
+        xmlSerializer.Serialize(output, this);
         str = output.ToString();
       }
       catch (Exception ex)

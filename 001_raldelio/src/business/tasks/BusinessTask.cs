@@ -205,11 +205,11 @@ namespace raldelio.business.tasks
                 // -----------------------
                 for (int i = 0; i < Inputs.Count; i++)
                 {
-                    ObjectAttribute tPb = Inputs[i];
-                    ObjectAttribute tBpb = aDefinitionBusinessTask.GetInputWithName(tPb.Name);
+                    ObjectAttribute tAttribute = Inputs[i];
+                    ObjectAttribute tDefinitionAttribute = aDefinitionBusinessTask.GetInputWithName(tAttribute.Name);
                     // Inputs repair Name, Title, Description, Type and Required from the
                     // definition, while outputs below repair the same areas except Required.
-                    if (tBpb != null) tPb.Repair(tBpb, new List<ObjectAttribute.ObjectAttributeArea>() { ObjectAttribute.ObjectAttributeArea.Name, ObjectAttribute.ObjectAttributeArea.Title, ObjectAttribute.ObjectAttributeArea.Description, ObjectAttribute.ObjectAttributeArea.Type, ObjectAttribute.ObjectAttributeArea.Required });
+                    if (tDefinitionAttribute != null) tAttribute.Repair(tDefinitionAttribute, new List<ObjectAttribute.ObjectAttributeArea>() { ObjectAttribute.ObjectAttributeArea.Name, ObjectAttribute.ObjectAttributeArea.Title, ObjectAttribute.ObjectAttributeArea.Description, ObjectAttribute.ObjectAttributeArea.Type, ObjectAttribute.ObjectAttributeArea.Required });
                     else { Inputs.RemoveAt(i); i -= 1; }
                 }
                 // After pruning, every definition input this task lacks is added as a clone, so
@@ -217,8 +217,8 @@ namespace raldelio.business.tasks
                 // current order and new ones appended.
                 foreach (ObjectAttribute tInput in aDefinitionBusinessTask.Inputs)
                 {
-                    ObjectAttribute tCloneInput = this.GetInputWithName(tInput.Name);
-                    if (tCloneInput == null)
+                    ObjectAttribute tExistingInput = this.GetInputWithName(tInput.Name);
+                    if (tExistingInput == null)
                     {
                         Inputs.Add(tInput.Clone());
                     }
@@ -227,15 +227,15 @@ namespace raldelio.business.tasks
                 // ----------------------
                 for (int i = 0; i < Outputs.Count; i++)
                 {
-                    ObjectAttribute tPb = Outputs[i];
-                    ObjectAttribute tBpb = aDefinitionBusinessTask.GetOutputWithName(tPb.Name);
-                    if (tBpb != null) tPb.Repair(tBpb, new List<ObjectAttribute.ObjectAttributeArea>() { ObjectAttribute.ObjectAttributeArea.Name, ObjectAttribute.ObjectAttributeArea.Title, ObjectAttribute.ObjectAttributeArea.Description, ObjectAttribute.ObjectAttributeArea.Type });
+                    ObjectAttribute tAttribute = Outputs[i];
+                    ObjectAttribute tDefinitionAttribute = aDefinitionBusinessTask.GetOutputWithName(tAttribute.Name);
+                    if (tDefinitionAttribute != null) tAttribute.Repair(tDefinitionAttribute, new List<ObjectAttribute.ObjectAttributeArea>() { ObjectAttribute.ObjectAttributeArea.Name, ObjectAttribute.ObjectAttributeArea.Title, ObjectAttribute.ObjectAttributeArea.Description, ObjectAttribute.ObjectAttributeArea.Type });
                     else { Outputs.RemoveAt(i); i -= 1; }
                 }
                 foreach (ObjectAttribute tOutput in aDefinitionBusinessTask.Outputs)
                 {
-                    ObjectAttribute tCloneOutput = this.GetOutputWithName(tOutput.Name);
-                    if (tCloneOutput == null)
+                    ObjectAttribute tExistingOutput = this.GetOutputWithName(tOutput.Name);
+                    if (tExistingOutput == null)
                     {
                         Outputs.Add(tOutput.Clone());
                     }
