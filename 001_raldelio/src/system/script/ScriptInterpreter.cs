@@ -53,10 +53,10 @@ namespace raldelio.system.script
         /// Replaces the dictionary of top-level words. Until this runs, every function lookup fails
         /// with SCRIPT_NOTEXISTINGWORD.
         /// </summary>
-        public void LoadScriptWords(List<string> someBusinessLibraryIds)
+        public void LoadScriptWords(List<string> someBusinessLibraryNames)
         {
-            myBusinessLibraryNames = someBusinessLibraryIds;
-            myScriptWords = myDynamicBusinessDictionary.GetScriptWords(someBusinessLibraryIds, false);
+            myBusinessLibraryNames = someBusinessLibraryNames;
+            myScriptWords = myDynamicBusinessDictionary.GetScriptWords(someBusinessLibraryNames, false);
         }
 
         #endregion
@@ -115,8 +115,7 @@ namespace raldelio.system.script
             {
                 return "";
             }
-            string myString = aValue.Replace("\"\"", "\"");
-            aValue = myString;
+            aValue = aValue.Replace("\"\"", "\"");
             if (aValue.Length > 1)
             {
                 if ((aValue.Substring(0, 1) == "\"") && (aValue.Substring(aValue.Length - 1, 1) == "\""))
@@ -339,8 +338,7 @@ namespace raldelio.system.script
             string myParsingErrorString = "<Evaluation_Error />";
             if (aIsDoEvaluate == false)
             {
-                myParsingErrorString = "<Evaluation_Ok />";
-                return myParsingErrorString;
+                return "<Evaluation_Ok />";
             }
             else
             {
@@ -351,9 +349,9 @@ namespace raldelio.system.script
 
                     // Repeated-parameter methods take a variable argument list packed as one
                     // string[] in fourth place.
-                    bool myIsParameterWithParameterNumber =aScriptWord.IsRepeatedParameters;
+                    bool myIsRepeatedParameters =aScriptWord.IsRepeatedParameters;
 
-                    if (myIsParameterWithParameterNumber)
+                    if (myIsRepeatedParameters)
                     {
                         myParameters = new object[4];
                         myParameters[0] = myDataContext;
@@ -418,9 +416,7 @@ namespace raldelio.system.script
                     }
 
                     // The invoke target is null, so the definition method must be static.
-                    object myResult = myMethodInfo.Invoke(null, myParameters);
-
-                    return myResult;
+                    return myMethodInfo.Invoke(null, myParameters);
                 }
                 catch (Exception e)
                 {
@@ -466,12 +462,12 @@ namespace raldelio.system.script
                     {
                         myResult = myResultObject.ToString();
                     }
-                    ScriptWord myParentScriptWord = myScriptWord.GetRootScriptWord();
-                    if (myParentScriptWord!=null)
+                    ScriptWord myRootScriptWord = myScriptWord.GetRootScriptWord();
+                    if (myRootScriptWord!=null)
                     {
                         // For a chain, the text to replace starts at the root word's name, not at
                         // the last link.
-                        myIndex = aResultScript.IndexOf(myParentScriptWord.Name, myIndex);
+                        myIndex = aResultScript.IndexOf(myRootScriptWord.Name, myIndex);
                     }
                     // Only this call's text is replaced by its result.
                     aResultScript = aResultScript.Remove(myIndex, aIndex - myIndex + 1).Insert(myIndex, myResult);
@@ -565,24 +561,24 @@ namespace raldelio.system.script
         }
 
         /// <summary>
-        /// Inserts a newline followed by anEndIndex tabs at anInsertIndex. Both tracked indexes are
+        /// Inserts a newline followed by aTabCount tabs at anInsertIndex. Both tracked indexes are
         /// shifted if they lie at or after the insertion, so the caller's positions remain valid.
         /// </summary>
-        private void AddLinebreakAndInterpretationTabs(ref string aScript, int anInsertIndex, ref int anIndexCr, ref int anIndexIp, int anEndIndex)
+        private void AddLinebreakAndInterpretationTabs(ref string aScript, int anInsertIndex, ref int aFirstTrackedIndex, ref int aSecondTrackedIndex, int aTabCount)
         {
             string myLineBreak = "\n";
-            for (int i = 0; i < anEndIndex; i+=1)
+            for (int i = 0; i < aTabCount; i+=1)
             {
                 myLineBreak = myLineBreak + "\t";
             }
             aScript = aScript.Insert(anInsertIndex, myLineBreak);
-            if(anIndexCr>=anInsertIndex)
+            if(aFirstTrackedIndex>=anInsertIndex)
             {
-                anIndexCr = anIndexCr + myLineBreak.Length;
+                aFirstTrackedIndex = aFirstTrackedIndex + myLineBreak.Length;
             }
-            if(anIndexIp>=anInsertIndex)
+            if(aSecondTrackedIndex>=anInsertIndex)
             {
-                anIndexIp = anIndexIp + myLineBreak.Length;
+                aSecondTrackedIndex = aSecondTrackedIndex + myLineBreak.Length;
             }
         }
 
@@ -597,7 +593,7 @@ namespace raldelio.system.script
 
             int myScriptWordBeginIndex = -1;
             int myScriptWordParameterEndIndex = -1;
-            int myLastScriptWordBeginIndex = 0;
+            int myChainLevelCount = 0;
 
             while (myScriptWordBeginIndex < aResultScript.Length)
             {
@@ -657,15 +653,15 @@ namespace raldelio.system.script
                             aScriptInterpretationBlocIndex += 1;
                             AddLinebreakAndInterpretationTabs(ref aResultScript, myScriptWordParameterEndIndex, ref myScriptWordBeginIndex, ref myScriptWordParameterEndIndex, aScriptInterpretationBlocIndex);
                             myScriptWordParameterEndIndex = myScriptWordParameterEndIndex - 1;
-                            myLastScriptWordBeginIndex += 1;
+                            myChainLevelCount += 1;
                         }
                         else if (aResultScript[myScriptWordParameterEndIndex] == ')' && myIsFormatedFunction)
                         {
                             // The depth drops by one for this call, plus any levels added by
                             // chains inside it.
-                            aScriptInterpretationBlocIndex = aScriptInterpretationBlocIndex - 1 - myLastScriptWordBeginIndex;
+                            aScriptInterpretationBlocIndex = aScriptInterpretationBlocIndex - 1 - myChainLevelCount;
                             AddLinebreakAndInterpretationTabs(ref aResultScript, myScriptWordParameterEndIndex, ref myScriptWordBeginIndex, ref myScriptWordParameterEndIndex, aScriptInterpretationBlocIndex);
-                            myLastScriptWordBeginIndex = 0;
+                            myChainLevelCount = 0;
                         }
                             
                         myScriptWordBeginIndex = myScriptWordParameterEndIndex + 1;
@@ -794,8 +790,7 @@ namespace raldelio.system.script
 
         public TaskLog Interpret(string aScript,out string aResultScript, Hashtable someInterpretationVariables)
         {
-            TaskLog myTaskLog = Interpret(aScript, out aResultScript, true, someInterpretationVariables);
-            return myTaskLog;
+            return Interpret(aScript, out aResultScript, true, someInterpretationVariables);
         }
 
         /// <summary>
@@ -1041,9 +1036,7 @@ namespace raldelio.system.script
         /// </summary>
         public string GetAlignedScript(string aScript)
         {
-            string myScript;
-            myScript = GetScriptAsTextAlignedString(AlignString(aScript), 0).Trim();
-            return myScript;
+            return GetScriptAsTextAlignedString(AlignString(aScript), 0).Trim();
         }
 
         /// <summary>
@@ -1075,19 +1068,19 @@ namespace raldelio.system.script
             int myStartFunctionPos;
             int myStartSymbolPos;
             int myStartKeywordPos;
-            int myScriptBlockEndPos = aIndex;
+            int myScriptBlockStartPos = aIndex;
             bool myCanFind = false;
             do
             {
-                myStartFunctionPos = GetLastClosingForOpening(aScript, " ", myScriptBlockEndPos);
-                myStartSymbolPos = GetLastClosingForOpening(aScript, "%", myScriptBlockEndPos);
-                myStartKeywordPos = myScriptBlockEndPos == aIndex ? GetLastClosingForOpening(aScript, "#", myScriptBlockEndPos) : -1;
-                myScriptBlockEndPos = Math.Max(Math.Max(Math.Max(myStartFunctionPos, myStartSymbolPos), myStartKeywordPos), 0);
+                myStartFunctionPos = GetLastClosingForOpening(aScript, " ", myScriptBlockStartPos);
+                myStartSymbolPos = GetLastClosingForOpening(aScript, "%", myScriptBlockStartPos);
+                myStartKeywordPos = myScriptBlockStartPos == aIndex ? GetLastClosingForOpening(aScript, "#", myScriptBlockStartPos) : -1;
+                myScriptBlockStartPos = Math.Max(Math.Max(Math.Max(myStartFunctionPos, myStartSymbolPos), myStartKeywordPos), 0);
                 // Requires at least 4 chars so that Substring at start-3 stays in range.
-                if ((myScriptBlockEndPos >= ")->%".Length) && (aScript.Substring(myScriptBlockEndPos - 3,")->%".Length) == ")->%"))
+                if ((myScriptBlockStartPos >= ")->%".Length) && (aScript.Substring(myScriptBlockStartPos - 3,")->%".Length) == ")->%"))
                 {
                     myCanFind = false;
-                    myScriptBlockEndPos -= 1;
+                    myScriptBlockStartPos -= 1;
                 }
                 else
                 {
@@ -1096,7 +1089,7 @@ namespace raldelio.system.script
             }
             while (myCanFind != true);
 
-            string myScriptBlock = aScript.Substring(myScriptBlockEndPos, (aIndex - myScriptBlockEndPos) + 1);
+            string myScriptBlock = aScript.Substring(myScriptBlockStartPos, (aIndex - myScriptBlockStartPos) + 1);
 
             
             return myScriptBlock.Trim();
