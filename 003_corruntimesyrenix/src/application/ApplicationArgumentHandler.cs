@@ -19,7 +19,7 @@ namespace cor_runtime_syrenix.application
         {
             if (aName == null)
             { return; }
-            _Dictionary.RemoveAll(aE => aE.Name != null ? aE.Name.ToLower() == aName.ToLower() : false);
+            _Dictionary.RemoveAll(aEntry => aEntry.Name != null ? aEntry.Name.ToLower() == aName.ToLower() : false);
         }
 
         public void BuildValueEntries(string[] someArguments)
@@ -33,7 +33,7 @@ namespace cor_runtime_syrenix.application
 
                 if (tArgument != null)
                 {
-                    ArgumentDictionaryEntry tFound = _Dictionary.Where(aE => aE.Aliases.Any(aee => aee != null ? aee.ToLower() == tArgument.ToLower() : false)).FirstOrDefault();
+                    ArgumentDictionaryEntry tFound = _Dictionary.Where(aEntry => aEntry.Aliases.Any(aAlias => aAlias != null ? aAlias.ToLower() == tArgument.ToLower() : false)).FirstOrDefault();
 
                     if (tFound != null)
                     {
@@ -58,7 +58,7 @@ namespace cor_runtime_syrenix.application
             if (aName == null)
             { return false; }
 
-            return _Values.Exists(aE => aE.Name != null ? aE.Name.ToLower() == aName.ToLower() : false);
+            return _Values.Exists(aEntry => aEntry.Name != null ? aEntry.Name.ToLower() == aName.ToLower() : false);
         }
 
         public string GetValue(string aName)
@@ -66,7 +66,7 @@ namespace cor_runtime_syrenix.application
             if (aName == null)
             { return null; }
 
-            ArgumentValuedEntry tFound = _Values.Where(aE => aE.Name != null ? aE.Name.ToLower() == aName.ToLower() : false).FirstOrDefault();
+            ArgumentValuedEntry tFound = _Values.Where(aEntry => aEntry.Name != null ? aEntry.Name.ToLower() == aName.ToLower() : false).FirstOrDefault();
 
             if (tFound != null)
             { return tFound.Value; }

@@ -1407,9 +1407,9 @@ namespace raldelio.system.tracking
             }
             if (aIsRecursive)
             {
-                foreach (TaskLog aChildTaskLog2 in this.ChildTaskLogs)
+                foreach (TaskLog aChildTaskLog in this.ChildTaskLogs)
                 {
-                    aTaskResults.AddRange(aChildTaskLog2.GetTaskResults(someKinds, aIsRecursive));
+                    aTaskResults.AddRange(aChildTaskLog.GetTaskResults(someKinds, aIsRecursive));
                 }
             }
             return aTaskResults;
@@ -1991,14 +1991,14 @@ namespace raldelio.system.tracking
         /// </summary>
         public String ToXml()
         {
-            String aActionXml = "";
+            String aTaskLogXml = "";
             StringWriter aStringWriter = null;
             try
             {
                 XmlSerializer aXmlSerializer = new XmlSerializer(this.GetType());
                 aStringWriter = new StringWriter();
                 aXmlSerializer.Serialize(aStringWriter, this);
-                aActionXml = aStringWriter.ToString();
+                aTaskLogXml = aStringWriter.ToString();
             }
             catch
             {
@@ -2007,7 +2007,7 @@ namespace raldelio.system.tracking
             {
                 if (aStringWriter != null) aStringWriter.Close();
             }
-            return aActionXml;
+            return aTaskLogXml;
         }
 
         public String GetTextNode()
@@ -2069,7 +2069,7 @@ namespace raldelio.system.tracking
             return textNode;
         }
 
-        // AppendTaskLog
+        // AppendTextNode(TaskLog)
         // Appends child task log to unfinished log file
         private bool AppendTextNode(TaskLog aTaskLog)
         {
@@ -2080,7 +2080,7 @@ namespace raldelio.system.tracking
             return false;
         }
 
-        // AppendTaskResult
+        // AppendTextNode(TaskResult)
         // Appends task result to unfinished log file
         private bool AppendTextNode(TaskResult aTaskResult)
         {

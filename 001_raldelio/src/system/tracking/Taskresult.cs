@@ -389,22 +389,22 @@ namespace raldelio.system.tracking
 			{
 				TaskResultStackTrace wLevel = new TaskResultStackTrace();
 								
-				string wLine2 = wLine.Trim();
+				string wRest = wLine.Trim();
 				string wNamespaceClass = "";
 
 				/* trim at "at " */
-				if( wLine2.IndexOf(" ") > -1 )
+				if( wRest.IndexOf(" ") > -1 )
 
 				{
-					wLine2 = wLine2.Substring(wLine2.IndexOf(" ")+" ".Length);
+					wRest = wRest.Substring(wRest.IndexOf(" ")+" ".Length);
 
 				}
 
 				/* get the full class name and method name.
 				 * and trim them */
-				if( wLine2.IndexOf("(") > -1 )
+				if( wRest.IndexOf("(") > -1 )
 				{
-					wNamespaceClass = wLine2.Substring(0, wLine2.IndexOf("(")).Trim();
+					wNamespaceClass = wRest.Substring(0, wRest.IndexOf("(")).Trim();
 
 				}
 								
@@ -416,18 +416,18 @@ namespace raldelio.system.tracking
 				}
 
 				/* trim it at the '(' */
-				if( wLine2.IndexOf("(") > -1 )
+				if( wRest.IndexOf("(") > -1 )
 				{
-					wLine2 = wLine2.Substring(wLine2.IndexOf("(")+"(".Length);
+					wRest = wRest.Substring(wRest.IndexOf("(")+"(".Length);
 
 				}
 
 				/* trim it at ')'.
 				 * this way we obtain the method parameters */
-				if( wLine2.IndexOf(")") > -1 )
+				if( wRest.IndexOf(")") > -1 )
 				{
-					wLevel.MethodParams = wLine2.Substring(0, wLine2.IndexOf(")")).Trim();
-					wLine2 = wLine2.Substring(wLine2.IndexOf(")")+")".Length);
+					wLevel.MethodParams = wRest.Substring(0, wRest.IndexOf(")")).Trim();
+					wRest = wRest.Substring(wRest.IndexOf(")")+")".Length);
 
 				}
 				
@@ -435,9 +435,9 @@ namespace raldelio.system.tracking
 				 * part 1 of removal of 'in'
 				 * from the the 'in' file.name.file.extension
 				 */
-				if( wLine2.IndexOf(" ") > -1 )
+				if( wRest.IndexOf(" ") > -1 )
 				{
-					wLine2 = wLine2.Substring(wLine2.IndexOf(" ")+" ".Length);
+					wRest = wRest.Substring(wRest.IndexOf(" ")+" ".Length);
 
 				}
 
@@ -445,9 +445,9 @@ namespace raldelio.system.tracking
 				 * part 2 of removal of 'in'
 				 * from the the 'in' file.name.file.extension
 				 */
-				if( wLine2.IndexOf(" ") > -1 )
+				if( wRest.IndexOf(" ") > -1 )
 				{
-					wLine2 = wLine2.Substring(wLine2.IndexOf(" ")+" ".Length);
+					wRest = wRest.Substring(wRest.IndexOf(" ")+" ".Length);
 
 				}
 
@@ -455,18 +455,18 @@ namespace raldelio.system.tracking
 				 * It is a piece of text between the  ':'.
 				 * Remove it!
 				 */
-				if( wLine2.LastIndexOf(":") > -1 )
+				if( wRest.LastIndexOf(":") > -1 )
 				{
-					wLevel.FilePath = wLine2.Substring(0, wLine2.LastIndexOf(":"));
+					wLevel.FilePath = wRest.Substring(0, wRest.LastIndexOf(":"));
 				}
 
 				/* trim it at " " space.
 				 * part 3 of removal of 'in'
 				 * from the the 'in' file.name.file.extension
 				 */
-				if( wLine2.IndexOf(" ") > -1 )
+				if( wRest.IndexOf(" ") > -1 )
 				{
-					wLevel.LineNumber = wLine2.Substring(wLine2.IndexOf(" ")+" ".Length);
+					wLevel.LineNumber = wRest.Substring(wRest.IndexOf(" ")+" ".Length);
 				}
 
 				wStackTracesList.Add(wLevel);

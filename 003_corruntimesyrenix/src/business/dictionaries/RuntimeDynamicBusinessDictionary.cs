@@ -10,8 +10,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using sc = System.Convert;
-using scg = System.Collections.Generic;
 
 using cor_base = raldelio;
 using cor_system = raldelio.system;
