@@ -8,7 +8,7 @@ namespace raldelio.data.database
     {
         private bool myIsDistinct;
         private int myTop = -1;
-        private List<DbDataQueryFromStatement> myTables = new List<DbDataQueryFromStatement>();
+        private List<DbDataQueryFromStatement> myFromClause = new List<DbDataQueryFromStatement>();
         private DataExpression myWhereClause;
         private DbDataQueryGroupByStatement myGroupByClause;
         private DbDataQueryHavingStatement myHavingClause;
@@ -54,11 +54,11 @@ namespace raldelio.data.database
         {
             set
             {
-                myTables = new List<DbDataQueryFromStatement>(value);
+                myFromClause = new List<DbDataQueryFromStatement>(value);
             }
             get
             {
-                return myTables;
+                return myFromClause;
             }
         }
 
@@ -116,7 +116,7 @@ namespace raldelio.data.database
 
         public override void UpdateDataTable(string aDataModule, string aDataTable)
         {
-            // On renseigne le data module de la requête
+            // On renseigne le data module et la table de la requête
             DataModule = aDataModule;
             DataTable = aDataTable;
 

@@ -61,18 +61,18 @@ namespace raldelio.data.database {
         }
         
         public static InformationCarrier LoadFromXmlString(string aXmlString) {
-            DbDataTable information_carrier = null;
+            DbDataTable dbDataTable = null;
             try {
                 // The parsed document is not used further; a parse failure jumps to the catch, so
                 // text that is not well-formed never reaches the serializer.
-                XDocument cordocument = XDocument.Parse(aXmlString);
-                XmlSerializer os_serializer = new XmlSerializer(typeof(DbDataTable));
-                StringReader fs = new StringReader(aXmlString);
-                information_carrier = ((DbDataTable)(os_serializer.Deserialize(XmlReader.Create(fs))));
+                XDocument xDocument = XDocument.Parse(aXmlString);
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(DbDataTable));
+                StringReader stringReader = new StringReader(aXmlString);
+                dbDataTable = ((DbDataTable)(xmlSerializer.Deserialize(XmlReader.Create(stringReader))));
             }
             catch {
             }
-            return information_carrier;
+            return dbDataTable;
         }
         
         /// <summary>

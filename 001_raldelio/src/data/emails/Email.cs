@@ -67,18 +67,18 @@ namespace raldelio.data.emails {
         /// <param name="aXmlString">XML string as source for the returning instance.</param>
         /// <returns></returns>
         public static InformationCarrier LoadFromXmlString(string aXmlString) {
-            Email information_carrier = null;
+            Email email = null;
             try {
                 // Parsing first makes text that is not well-formed fail before deserialization;
                 // the document itself is not used.
-                XDocument cordocument = XDocument.Parse(aXmlString);
-                XmlSerializer os_serializer = new XmlSerializer(typeof(Email));
-                StringReader fs = new StringReader(aXmlString);
-                information_carrier = ((Email)(os_serializer.Deserialize(XmlReader.Create(fs))));
+                XDocument xDocument = XDocument.Parse(aXmlString);
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(Email));
+                StringReader stringReader = new StringReader(aXmlString);
+                email = ((Email)(xmlSerializer.Deserialize(XmlReader.Create(stringReader))));
             }
             catch {
             }
-            return information_carrier;
+            return email;
         }
     }
 }

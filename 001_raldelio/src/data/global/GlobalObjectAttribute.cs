@@ -373,17 +373,17 @@ namespace raldelio.data.global
                 if(aIsCheckXml)
                 {
                     XmlSchemaSet tXmlSchemaSet = null;
-                    System.Reflection.Assembly tExecutingAssemblyForXsdAssembly = System.Reflection.Assembly.Load("raldelio");
-                    List<string> tFileNameList = new List<string>();
-                    tFileNameList.Add("raldelio.data.xsd.TaskLog.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.TaskResult.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.Task.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.GlobalObjectAttribute.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.GlobalObjectAttributeValue.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.ObjectDetail.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.ObjectAttribute.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
-                    tXmlSchemaSet = raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tExecutingAssemblyForXsdAssembly, tFileNameList);
+                    System.Reflection.Assembly tXsdAssembly = System.Reflection.Assembly.Load("raldelio");
+                    List<string> tXsdResourceNames = new List<string>();
+                    tXsdResourceNames.Add("raldelio.data.xsd.TaskLog.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.TaskResult.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.Task.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.GlobalObjectAttribute.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.GlobalObjectAttributeValue.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.ObjectDetail.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.ObjectAttribute.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
+                    tXmlSchemaSet = raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tXsdAssembly, tXsdResourceNames);
                     // Every schema violation adds one critical error to the caller's log;
                     // validation continues over the whole document, so several errors can be
                     // logged.
@@ -430,17 +430,17 @@ namespace raldelio.data.global
                 if (aIsCheckXml)
                 {
                     XmlSchemaSet tXmlSchemaSet = null;
-                    System.Reflection.Assembly tExecutingAssemblyForXsdAssembly = System.Reflection.Assembly.Load("raldelio");
-                    List<string> tFileNameList = new List<string>();
-                    tFileNameList.Add("raldelio.data.xsd.TaskLog.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.TaskResult.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.Task.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.GlobalObjectAttribute.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.GlobalObjectAttributeValue.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.ObjectDetail.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.ObjectAttribute.xsd");
-                    tFileNameList.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
-                    tXmlSchemaSet = raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tExecutingAssemblyForXsdAssembly, tFileNameList);
+                    System.Reflection.Assembly tXsdAssembly = System.Reflection.Assembly.Load("raldelio");
+                    List<string> tXsdResourceNames = new List<string>();
+                    tXsdResourceNames.Add("raldelio.data.xsd.TaskLog.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.TaskResult.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.Task.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.GlobalObjectAttribute.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.GlobalObjectAttributeValue.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.ObjectDetail.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.ObjectAttribute.xsd");
+                    tXsdResourceNames.Add("raldelio.data.xsd.ObjectAttributeValueType.xsd");
+                    tXmlSchemaSet = raldelio.data.serialization.XsdLoader.LoadXmlSchemaSet(tXmlSchemaSet, tXsdAssembly, tXsdResourceNames);
                     tXDocument.Validate(tXmlSchemaSet, delegate (object sender, ValidationEventArgs e)
                     {
                         tTaskLog.AddTaskError("Xml String not valid.", raldelio.system.tracking.TaskResult.TaskResultCriticality.CriticalError, "", e.Message);

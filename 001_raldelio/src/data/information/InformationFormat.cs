@@ -19,7 +19,7 @@ using raldelio.data.configuration;
 namespace raldelio.data.information
 {
     /// <summary>This class describes the information carrier objekts
-    /// like ecel, ppt files, email, html-sites and so on</summary>
+    /// like Excel, ppt files, email, html-sites and so on</summary>
     [XmlType("InformationFormat", Namespace = "http://www.w3.org/2001/dkm.xsd")]
     [XmlRoot(ElementName = "informationFormat", IsNullable = false, Namespace = "http://www.w3.org/2001/dkm.xsd")]
     public class InformationFormat : BaseObject

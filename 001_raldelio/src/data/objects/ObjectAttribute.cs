@@ -1189,12 +1189,10 @@ namespace raldelio.data.objects
 		}
 
 		/// <summary>
-		/// Compares attributes
+		/// Copies the chosen areas from the given attribute onto this one and returns an empty log.
 		/// </summary>
-		public TaskLog Compare(ObjectAttribute aObjectAttribute, List<ObjectAttributeArea> someAttributeAreas)
+		public TaskLog CopyAreasFrom(ObjectAttribute aObjectAttribute, List<ObjectAttributeArea> someAttributeAreas)
 		{
-			// Despite its name, this copies the chosen areas from the given attribute onto this
-			// one and returns an empty log.
 			TaskLog taskLog = new TaskLog();
 
 			// A null area list means every area.
@@ -1883,7 +1881,7 @@ namespace raldelio.data.objects
 		public object GetSettingObject( string aName )
 		{
 			// Null when there is no configuration, no settings object, or no setting of that name.
-			return Configuration?.SettingsDefinitionObject?.GetSettingObject( aName ) ?? null ;
+			return Configuration?.SettingsDefinitionObject?.GetSettingObject( aName ) ;
 		}
 
 		public enum ObjectAttributeArea

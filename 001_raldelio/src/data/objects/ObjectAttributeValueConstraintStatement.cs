@@ -544,28 +544,27 @@ namespace raldelio.data.objects {
 			if ((string.IsNullOrEmpty(aValue) == false)) {
 				switch (aValueType) {
 					case ObjectAttributeValueType.Number : {
-						double aNumValue = default(double);
+						double aParsedValue = default(double);
 						// The value is parsed with the caller's culture, so aCultureInfo must not
 						// be null for Number. With a French culture, for example, "3,5" parses as
 						// 3.5.
-						if ((Double.TryParse(aValue, System.Globalization.NumberStyles.Number, aCultureInfo.NumberFormat, out aNumValue) == false)) {
+						if ((Double.TryParse(aValue, System.Globalization.NumberStyles.Number, aCultureInfo.NumberFormat, out aParsedValue) == false)) {
 							aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "220" : ("ERROR_VALUETYPE_NUMBER:" + aResultId))).Kind = ((this.ValueTypeConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 						}
 						else {
-							double aMinValue = default(double);
+							double aBoundValue = default(double);
 							// A bound that does not parse as a number is skipped without logging
 							// anything. For example, MinValue "abc" puts no lower limit on the
 							// value.
 							if ((this.MinValue != null)) {
-								if ((Double.TryParse(MinValue, System.Globalization.NumberStyles.Number, aCultureInfo.NumberFormat, out aMinValue) 
-											&& (aNumValue < aMinValue))) {
+								if ((Double.TryParse(MinValue, System.Globalization.NumberStyles.Number, aCultureInfo.NumberFormat, out aBoundValue) 
+											&& (aParsedValue < aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "205" : ("ERROR_MINVALUE:" + aResultId))).Kind = ((this.MinValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
 							if ((this.MaxValue != null)) {
-								// aMinValue is reused here to hold the parsed MaxValue bound.
-								if ((Double.TryParse(MaxValue, System.Globalization.NumberStyles.Number, aCultureInfo.NumberFormat, out aMinValue) 
-											&& (aNumValue > aMinValue))) {
+								if ((Double.TryParse(MaxValue, System.Globalization.NumberStyles.Number, aCultureInfo.NumberFormat, out aBoundValue) 
+											&& (aParsedValue > aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "206" : ("ERROR_MAXVALUE:" + aResultId))).Kind = ((this.MaxValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
@@ -574,33 +573,33 @@ namespace raldelio.data.objects {
 							// made on double values, and Math.Round throws
 							// ArgumentOutOfRangeException when the digit count is above 15.
 							if (((0 < MaxDecimalNumber) 
-										&& (Math.Round(aNumValue, MaxDecimalNumber) != aNumValue))) {
+										&& (Math.Round(aParsedValue, MaxDecimalNumber) != aParsedValue))) {
 								aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "232" : ("ERROR_MAXDECIMALNUMBER:" + aResultId))).Kind = ((this.MaxDecimalConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 							}
 						}
 						break;
 					};
 					case ObjectAttributeValueType.Integer : {
-						int aNumValue = default(int);
+						int aParsedValue = default(int);
 						// This parse uses the current culture and integer style. Text with a
 						// decimal part, or a value outside the Int32 range, fails and logs 221.
-						if ((Int32.TryParse(aValue, out aNumValue) == false)) {
+						if ((Int32.TryParse(aValue, out aParsedValue) == false)) {
 							aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "221" : ("ERROR_VALUETYPE_LONG:" + aResultId))).Kind = ((this.ValueTypeConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 						}
 						else {
-							int aMinValue = default(int);
+							int aBoundValue = default(int);
 							if ((this.MinValue != null)) {
 								// The Integer, Date and Time bounds are parsed without
 								// aCultureInfo, so they follow the current culture. A bound that
 								// does not parse is skipped.
-								if ((Int32.TryParse(this.MinValue, out aMinValue) 
-											&& (aNumValue < aMinValue))) {
+								if ((Int32.TryParse(this.MinValue, out aBoundValue) 
+											&& (aParsedValue < aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "205" : ("ERROR_MINVALUE:" + aResultId))).Kind = ((this.MinValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
 							if ((this.MaxValue != null)) {
-								if ((Int32.TryParse(this.MaxValue, out aMinValue) 
-											&& (aNumValue > aMinValue))) {
+								if ((Int32.TryParse(this.MaxValue, out aBoundValue) 
+											&& (aParsedValue > aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "206" : ("ERROR_MAXVALUE:" + aResultId))).Kind = ((this.MaxValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
@@ -608,34 +607,34 @@ namespace raldelio.data.objects {
 						break;
 					};
 					case ObjectAttributeValueType.Boolean : {
-						bool aNumValue = default(bool);
+						bool aParsedValue = default(bool);
 						// This parse accepts "true" and "false" in any letter case, with
 						// surrounding white space, but not "1" or "0". Boolean values have no
 						// range check.
-						if ((Boolean.TryParse(aValue, out aNumValue) == false)) {
+						if ((Boolean.TryParse(aValue, out aParsedValue) == false)) {
 							aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "222" : ("ERROR_VALUETYPE_BOOLEAN:" + aResultId))).Kind = ((this.ValueTypeConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 						}
 						break;
 					};
 					case ObjectAttributeValueType.Date : {
-						DateTime aNumValue = default(DateTime);
+						DateTime aParsedValue = default(DateTime);
 						// The value is parsed with aCultureInfo, but the bounds below use the
 						// current culture. A date written for one culture may therefore parse
 						// differently as a bound.
-						if ((DateTime.TryParse(aValue, aCultureInfo, System.Globalization.DateTimeStyles.None, out aNumValue) == false)) {
+						if ((DateTime.TryParse(aValue, aCultureInfo, System.Globalization.DateTimeStyles.None, out aParsedValue) == false)) {
 							aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "223" : ("ERROR_VALUETYPE_DATE:" + aResultId))).Kind = ((this.ValueTypeConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 						}
 						else {
-							DateTime aMinValue = default(DateTime);
+							DateTime aBoundValue = default(DateTime);
 							if ((this.MinValue != null)) {
-								if ((DateTime.TryParse(this.MinValue, out aMinValue) 
-											&& (aNumValue < aMinValue))) {
+								if ((DateTime.TryParse(this.MinValue, out aBoundValue) 
+											&& (aParsedValue < aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "205" : ("ERROR_MINVALUE:" + aResultId))).Kind = ((this.MinValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
 							if ((this.MaxValue != null)) {
-								if ((DateTime.TryParse(this.MaxValue, out aMinValue) 
-											&& (aNumValue > aMinValue))) {
+								if ((DateTime.TryParse(this.MaxValue, out aBoundValue) 
+											&& (aParsedValue > aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "206" : ("ERROR_MAXVALUE:" + aResultId))).Kind = ((this.MaxValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
@@ -643,23 +642,23 @@ namespace raldelio.data.objects {
 						break;
 					};
 					case ObjectAttributeValueType.Time : {
-						TimeSpan aNumValue = default(TimeSpan);
+						TimeSpan aParsedValue = default(TimeSpan);
 						// TimeSpan text such as "08:30" or "1.02:00:00" is accepted. A null
 						// culture falls back to the current culture.
-						if ((TimeSpan.TryParse(aValue, aCultureInfo, out aNumValue) == false)) {
+						if ((TimeSpan.TryParse(aValue, aCultureInfo, out aParsedValue) == false)) {
 							aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "224" : ("ERROR_VALUETYPE_TIME:" + aResultId))).Kind = ((this.ValueTypeConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 						}
 						else {
-							TimeSpan aMinValue = default(TimeSpan);
+							TimeSpan aBoundValue = default(TimeSpan);
 							if ((this.MinValue != null)) {
-								if ((TimeSpan.TryParse(this.MinValue, out aMinValue) 
-											&& (aNumValue < aMinValue))) {
+								if ((TimeSpan.TryParse(this.MinValue, out aBoundValue) 
+											&& (aParsedValue < aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "205" : ("ERROR_MINVALUE:" + aResultId))).Kind = ((this.MinValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}
 							if ((this.MaxValue != null)) {
-								if ((TimeSpan.TryParse(this.MaxValue, out aMinValue) 
-											&& (aNumValue > aMinValue))) {
+								if ((TimeSpan.TryParse(this.MaxValue, out aBoundValue) 
+											&& (aParsedValue > aBoundValue))) {
 									aLog.AddTaskError(TaskResult.TaskResultCriticality.Absolute, "", ((aResultId == null) ? "206" : ("ERROR_MAXVALUE:" + aResultId))).Kind = ((this.MaxValueConstraintCriticity == InformationCriticity.High) ? TaskResult.TaskResultKind.Error : TaskResult.TaskResultKind.Information);
 								}
 							}

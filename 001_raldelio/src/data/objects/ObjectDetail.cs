@@ -263,9 +263,9 @@ namespace raldelio.data.objects
                 var lXDocument = XDocument.Load(aFilePath);
                 if (aIsCheckXml)
                 {
-                    XmlSchemaSet lIsCheckXmlSchemaSet = null;
-                    lIsCheckXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lIsCheckXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
-                    lXDocument.Validate(lIsCheckXmlSchemaSet, delegate(object sender, ValidationEventArgs e) { lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Error, "", e.Message); });
+                    XmlSchemaSet lXmlSchemaSet = null;
+                    lXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
+                    lXDocument.Validate(lXmlSchemaSet, delegate(object sender, ValidationEventArgs e) { lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Error, "", e.Message); });
                 }
                 // Any logged validation warning also stops deserialization, not just errors.
                 if (!lLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings())
@@ -298,9 +298,9 @@ namespace raldelio.data.objects
                 var lXDocument = XDocument.Parse(aXmlString);
                 if (aIsCheckXml)
                 {
-                    XmlSchemaSet lIsCheckXmlSchemaSet = null;
-                    lIsCheckXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lIsCheckXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
-                    lXDocument.Validate(lIsCheckXmlSchemaSet, delegate(object sender, ValidationEventArgs e) { lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Error, "", e.Message); });
+                    XmlSchemaSet lXmlSchemaSet = null;
+                    lXmlSchemaSet = XsdLoader.LoadXmlSchemaSet(lXmlSchemaSet, Assembly.Load("raldelio"), new List<string> { "raldelio.data.xsd.ObjectDetail.xsd", "raldelio.data.xsd.ObjectAttribute.xsd", "raldelio.data.xsd.ObjectAttributeValueType.xsd", "raldelio.data.xsd.GlobalObjectAttribute.xsd", "raldelio.data.xsd.GlobalObjectAttributeValue.xsd", "raldelio.data.xsd.GlobalObjectAttributeValueType.xsd" });
+                    lXDocument.Validate(lXmlSchemaSet, delegate(object sender, ValidationEventArgs e) { lLoadTaskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Error, "", e.Message); });
                 }
                 if (!lLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings())
                 {
@@ -502,7 +502,7 @@ namespace raldelio.data.objects
                                 {
                                     // Only the first reference detail holding a matching
                                     // UniqueName is compared against.
-                                    lTaskLog.AddTaskResults(lObjectAttribute.Compare(lReferenceObjectAttribute, someAttributeAreas));
+                                    lTaskLog.AddTaskResults(lObjectAttribute.CopyAreasFrom(lReferenceObjectAttribute, someAttributeAreas));
                                     lObjectAttributeFoundLocal = true; break;
                                 }
                             if (lObjectAttributeFoundLocal) break;

@@ -28,15 +28,15 @@ namespace raldelio.data.objects
         }
 
 
-        private DbDataQueryAdvanced _aDbDataQueryAdvanced;
+        private DbDataQueryAdvanced _selectQuery;
 
         [Category("F4bz")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         [Bindable(false)]
         public DbDataQueryAdvanced SelectQuery
         {
-            get { return _aDbDataQueryAdvanced; }
-            set { _aDbDataQueryAdvanced = value; }
+            get { return _selectQuery; }
+            set { _selectQuery = value; }
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace raldelio.data.objects
             // The caller's list is kept by reference, not copied. Later changes to either side
             // show up in both.
             _values = someValues;
-            _aDbDataQueryAdvanced = aDbDataQueryAdvanced;
+            _selectQuery = aDbDataQueryAdvanced;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace raldelio.data.repository
       Reference
     }
 
-    private List<string> rrs_Paths = new List<string>();
+    private List<string> myPaths = new List<string>();
 
     public RepositoryFile()
       : base(InformationCarrierKind.RepositoryFile)
@@ -52,8 +52,8 @@ namespace raldelio.data.repository
     [XmlArrayItem("add.path")]
     public List<string> Paths
     {
-      get { if (rrs_Paths == null) rrs_Paths = new List<string>(); return rrs_Paths; }
-      set { rrs_Paths = value; }
+      get { if (myPaths == null) myPaths = new List<string>(); return myPaths; }
+      set { myPaths = value; }
     }
 
     [XmlElement("filter")]

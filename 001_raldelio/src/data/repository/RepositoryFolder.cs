@@ -42,22 +42,22 @@ namespace raldelio.data.repository
     }
     #endregion
     #region Fields
-    private RepositoryFolderKind rrs_FolderKind;
-    private String rrs_DataModule;
-    private String rrs_Path;
-    private ObjectDetail rrs_PropertyStatement;
-    private RepositoryConnectionKind rrs_ConnectionKind;
-    private ConnectionConfiguration rrs_ConnectionConfiguration;
+    private RepositoryFolderKind myFolderKind;
+    private String myDataModule;
+    private String myPath;
+    private ObjectDetail myPropertyStatement;
+    private RepositoryConnectionKind myConnectionKind;
+    private ConnectionConfiguration myConnectionConfiguration;
     /// <summary>
     /// Starts as an empty list so that XmlSerializer can append add.kind items while reading and
     /// callers can add items without a null check; the setter can still replace it with null.
     /// </summary>
-    private List<RepositoryConnectionKind> rrs_AvailableConnectionKinds = new List<RepositoryConnectionKind>();
+    private List<RepositoryConnectionKind> myAvailableConnectionKinds = new List<RepositoryConnectionKind>();
     /// <summary>
     /// Starts empty for the same reason as the kinds list and is filled from add.level items during
     /// deserialization.
     /// </summary>
-    private List<InformationSpecificationLevel> rrs_ConnectionKindSpecificationLevels = new List<InformationSpecificationLevel>();
+    private List<InformationSpecificationLevel> myConnectionKindSpecificationLevels = new List<InformationSpecificationLevel>();
     #endregion
     #region Properties
     #region Properties for single repository folder
@@ -69,11 +69,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_FolderKind;
+        return myFolderKind;
       }
       set
       {
-        rrs_FolderKind = value;
+        myFolderKind = value;
       }
     }
     /// <summary>
@@ -84,11 +84,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_DataModule;
+        return myDataModule;
       }
       set
       {
-        rrs_DataModule = value;
+        myDataModule = value;
       }
     }
     /// <summary>
@@ -99,11 +99,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_Path;
+        return myPath;
       }
       set
       {
-        rrs_Path = value;
+        myPath = value;
       }
     }
     /// <summary>
@@ -114,11 +114,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_PropertyStatement;
+        return myPropertyStatement;
       }
       set
       {
-        rrs_PropertyStatement = value;
+        myPropertyStatement = value;
       }
     }
     /// <summary>
@@ -129,11 +129,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_ConnectionKind;
+        return myConnectionKind;
       }
       set
       {
-        rrs_ConnectionKind = value;
+        myConnectionKind = value;
       }
     }
     /// <summary>
@@ -144,11 +144,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_ConnectionConfiguration;
+        return myConnectionConfiguration;
       }
       set
       {
-        rrs_ConnectionConfiguration = value;
+        myConnectionConfiguration = value;
       }
     }
     /// <summary>
@@ -160,11 +160,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_AvailableConnectionKinds;
+        return myAvailableConnectionKinds;
       }
       set
       {
-        rrs_AvailableConnectionKinds = value;
+        myAvailableConnectionKinds = value;
       }
     }
     /// <summary>
@@ -176,11 +176,11 @@ namespace raldelio.data.repository
     {
       get
       {
-        return rrs_ConnectionKindSpecificationLevels;
+        return myConnectionKindSpecificationLevels;
       }
       set
       {
-        rrs_ConnectionKindSpecificationLevels = value;
+        myConnectionKindSpecificationLevels = value;
       }
     }
     #endregion
@@ -223,7 +223,7 @@ namespace raldelio.data.repository
     /// check.
     /// </summary>
     public void InitializePath()
-    { rrs_Path = "";
+    { myPath = "";
     }
     /// <summary>
     /// Load a repository folder from a string containing its script parameters
@@ -284,9 +284,9 @@ namespace raldelio.data.repository
       // Only fills a gap: when a connection kind other than None is set and no configuration
       // exists, ConnectionConfiguration.Create builds one for that kind; an existing
       // configuration is never replaced or compared with the kind.
-      if (   rrs_ConnectionKind != RepositoryConnectionKind.None
-          && rrs_ConnectionConfiguration == null)
-      { rrs_ConnectionConfiguration = ConnectionConfiguration.Create(rrs_ConnectionKind);
+      if (   myConnectionKind != RepositoryConnectionKind.None
+          && myConnectionConfiguration == null)
+      { myConnectionConfiguration = ConnectionConfiguration.Create(myConnectionKind);
       }
       // The returned log is the new one made above, and this method adds no entries to it.
       return vTaskLog;
