@@ -126,17 +126,15 @@ namespace pbl_bizLibBpm_blb.classes.definition
 		{
 			// Description and title are wrapped in new GlobalObjectAttribute instances, and the
 			// task goes through its own Clone rather than being shared by reference.
-			ActionProfile wActionProfile = new ActionProfile()
+			return new ActionProfile()
 			{
 				Description = new GlobalObjectAttribute(this.Description),
 				Title = new GlobalObjectAttribute(this.Title),
-				BusinessTask = (this.BusinessTask == null ? (BusinessTask)null : this.BusinessTask.Clone()),
+				BusinessTask = (this.BusinessTask == null ? null : this.BusinessTask.Clone()),
 				Workflow = null,
 				Priority = this.Priority,
 				Kind = this.Kind
 			};
-
-			return wActionProfile;
 		}
 
 		#region HasCompatibleInputs

@@ -474,13 +474,13 @@ namespace pbl_bizLibBpm_blb.classes.design
 			    // warnings from validation, also stop loading and return the default workflow.
 			    if (aLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings()) return lResult;
 				// convert xml to workflow
-				XmlSerializer ls = new XmlSerializer(typeof(DesignWorkflow));
+				XmlSerializer lXmlSerializer = new XmlSerializer(typeof(DesignWorkflow));
 				// The file is opened a second time and deserialized through XmlSerializer. The
 				// XDocument above is used only for the schema check.
 				using (StreamReader lReader = new StreamReader(lFilePath))
 				using (XmlReader lDeserializeReader = XmlReader.Create(lReader))
 				{
-					lResult = (DesignWorkflow)ls.Deserialize(lDeserializeReader);
+					lResult = (DesignWorkflow)lXmlSerializer.Deserialize(lDeserializeReader);
 				}
 		    } 
             catch (Exception e)
@@ -536,11 +536,11 @@ namespace pbl_bizLibBpm_blb.classes.design
                 // back the default workflow.
                 if (lLoadTaskLog.HasTaskErrorsOrExceptionsOrWarnings()) return lResult;
                 // convert xml to workflow
-                XmlSerializer ls = new XmlSerializer(typeof(DesignWorkflow));
+                XmlSerializer lXmlSerializer = new XmlSerializer(typeof(DesignWorkflow));
                 // A fresh StringReader is needed because the one above was consumed when the
                 // XDocument was built.
                 StringReader lReader = new StringReader(aXmlString);
-                lResult = (DesignWorkflow)ls.Deserialize(XmlReader.Create(lReader));
+                lResult = (DesignWorkflow)lXmlSerializer.Deserialize(XmlReader.Create(lReader));
             }
             catch (Exception e)
             {

@@ -119,7 +119,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
             }
         }
 
-        private TaskLog GetAttributeValue(ObjectAttribute aAttribute, BusinessTaskPropertyKind aPropertyKind)
+        private TaskLog UpdatePropertyFromAttributeValue(ObjectAttribute aAttribute, BusinessTaskPropertyKind aPropertyKind)
         {
             TaskLog result = new TaskLog();
 
@@ -258,7 +258,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                             {
                                                 // WARNING : if RuntimeDynamicBusinessDictionary is used, the loading process may also update the referring ObjectAttribute ...
                                                 // ... in the dictionary (if and only if the oject is present in the RuntimeDynamicBusinessDictionary), which is tricky...
-                                                object lReferedFile = InformationReferenceLoader.LoadReferedObject(
+                                                object lReferedObject = InformationReferenceLoader.LoadReferedObject(
                                                     aAttribute.ValueReference,
                                                     propertyInfo.PropertyType,
                                                     result,
@@ -272,11 +272,11 @@ namespace pbl_bizLibBpm_blb.classes.runtime
                                                 switch (aAttribute.InformationCarrierKind)
                                                 {
                                                     case InformationCarrierKind.File:
-                                                        ((RepositoryFile)(object)relatedInformationCarrier).Paths = new List<string>(((RepositoryFile)lReferedFile).Paths);
+                                                        ((RepositoryFile)relatedInformationCarrier).Paths = new List<string>(((RepositoryFile)lReferedObject).Paths);
                                                         break;
 
                                                     case InformationCarrierKind.Folder:
-                                                        ((RepositoryFolder)(object)relatedInformationCarrier).Path = ((RepositoryFolder)lReferedFile).Path;
+                                                        ((RepositoryFolder)relatedInformationCarrier).Path = ((RepositoryFolder)lReferedObject).Path;
                                                         break;
                                                 }
                                             }
@@ -408,7 +408,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
             TaskLog result = new TaskLog();
             foreach (ObjectAttribute attribute in Inputs)
             {
-                result.AddTaskResults(this.GetAttributeValue(attribute, BusinessTaskPropertyKind.Input));
+                result.AddTaskResults(this.UpdatePropertyFromAttributeValue(attribute, BusinessTaskPropertyKind.Input));
             }
             return result;
         }
@@ -438,7 +438,7 @@ namespace pbl_bizLibBpm_blb.classes.runtime
             TaskLog result = new TaskLog();
             foreach (ObjectAttribute attribute in Outputs)
             {
-                result.AddTaskResults(this.GetAttributeValue(attribute, BusinessTaskPropertyKind.Output));
+                result.AddTaskResults(this.UpdatePropertyFromAttributeValue(attribute, BusinessTaskPropertyKind.Output));
             }
             return result;
         }

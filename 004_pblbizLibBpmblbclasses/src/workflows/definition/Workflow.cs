@@ -247,7 +247,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                     {
                         foreach (ObjectAttribute lActivityInput in lWorkflowActivity.Inputs)
                         {
-                            if (lActivityInput.GetExpressionKind(DataExpressionKind.DesignTime) == 0 && lActivityInput.IsValueSpecificableOutOfDesign())
+                            if (lActivityInput.GetExpressionKind(DataExpressionKind.DesignTime) == DataExpressionKind.Literal && lActivityInput.IsValueSpecificableOutOfDesign())
                                 lResult.Add(lActivityInput);
                         }
                     }
@@ -495,8 +495,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
                     XmlSchemaSet lXmlSchemaSet = null;
 
                     // could be a workflow xml
-                    String lAssemblyFileName = "raldelio";
-                    Assembly lAssembly = Assembly.Load(lAssemblyFileName);
+                    Assembly lAssembly = Assembly.Load("raldelio");
                     List<String> lXsdFileNames = new List<String>();
                     lXsdFileNames.Add("raldelio.data.xsd.WorkflowElement.xsd");
                     lXsdFileNames.Add("raldelio.data.xsd.Workflow.xsd");
@@ -653,7 +652,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.definition
             {
                 foreach (ObjectAttribute lActivityInput in lWorkflowActivity.Inputs)
                 {
-                    if (lActivityInput.GetExpressionKind(DataExpressionKind.DesignTime) == 0 && lActivityInput.IsValueSpecificableOutOfDesign())
+                    if (lActivityInput.GetExpressionKind(DataExpressionKind.DesignTime) == DataExpressionKind.Literal && lActivityInput.IsValueSpecificableOutOfDesign())
                     {
                         ObjectAttribute lInput = aInputValueObjectDetail.GetAttributeWithIdAndName(lActivityInput.GroupId, lActivityInput.Name);
                         if ((lActivityInput.ValueContraintStatement != null && lActivityInput.ValueContraintStatement.RequiredConstraintCriticity == ObjectAttributeValueConstraintStatement.InformationCriticity.Error) && (lInput == null && lActivityInput.ValueContraintStatement.DefaultValue == ""))

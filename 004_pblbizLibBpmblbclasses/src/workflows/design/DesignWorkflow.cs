@@ -342,7 +342,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 
 		public List<DesignWorkflowActivity> GetDesignActivitiesWithKind(WorkflowActivity.WorkflowActivityKind aActivityKind)
 		{
-			List<DesignWorkflowActivity> designInStateActivities = new List<DesignWorkflowActivity>();
+			List<DesignWorkflowActivity> designActivitiesWithKind = new List<DesignWorkflowActivity>();
 			foreach(DesignWorkflowActivity tempActivity in this.myActivities)
 			{
 				if(tempActivity.WorkflowObject == null ||
@@ -350,9 +350,9 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 				{
 					continue;
 				}
-				designInStateActivities.Add(tempActivity);
+				designActivitiesWithKind.Add(tempActivity);
 			}
-			return designInStateActivities;
+			return designActivitiesWithKind;
 		}
 
 		public override String GetName()

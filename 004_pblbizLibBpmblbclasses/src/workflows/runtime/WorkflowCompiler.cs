@@ -67,7 +67,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
      public TaskLog BuildSequenceBranch(DesignWorkflow aDesignWorkflow
                                       , Workflow aWorkflow
                                       , List<DesignWorkflowActivity> someDesignActivities
-                                      , DesignWorkflowActivity aStartDesginActivity
+                                      , DesignWorkflowActivity aStartDesignActivity
                                       , out WorkflowSequenceBranch aSequenceBranch
                                       )
      {
@@ -75,25 +75,25 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
      aSequenceBranch = new WorkflowSequenceBranch();
      aSequenceBranch.Name = DateTime.Now.Ticks.ToString();
 
-     if (aStartDesginActivity == null)
+     if (aStartDesignActivity == null)
        return aTaskLog;
-     myStartedSequenceBranches[aStartDesginActivity] = aSequenceBranch;
+     myStartedSequenceBranches[aStartDesignActivity] = aSequenceBranch;
 
      DesignWorkflowActivity
-     aDesignActivity  = aStartDesginActivity;
+     aDesignActivity  = aStartDesignActivity;
 
      List<DesignWorkflowActivity>
-     aList;
+     aPredecessorActivities;
 
      while((aDesignActivity != null)
          & (aSequenceBranch.SubBranches.Count == 0)
          & (aSequenceBranch.SubBranchReferences.Count == 0))
      {
-      aList = aDesignWorkflow.GetPredecessorDesignActivities(aDesignActivity);
-      if ((aList.Count == 1) | (aDesignActivity == aStartDesginActivity))
+      aPredecessorActivities = aDesignWorkflow.GetPredecessorDesignActivities(aDesignActivity);
+      if ((aPredecessorActivities.Count == 1) | (aDesignActivity == aStartDesignActivity))
         aSequenceBranch.Activities.Add(aDesignActivity.GetWorkflowActivity());
 
-      if (aList.Count == 0)
+      if (aPredecessorActivities.Count == 0)
       {
        aTaskLog.AddTaskError("Predecessor activity not found."
                            , TaskResult.TaskResultCriticality.CRITICAL
@@ -101,7 +101,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
                            );
        aDesignActivity = null;
       }
-      else if ((aList.Count > 1) & (aDesignActivity != aStartDesginActivity))
+      else if ((aPredecessorActivities.Count > 1) & (aDesignActivity != aStartDesignActivity))
       {
        // Current activity is an attached activity of a join
        // Therefore, create a new sequence branch, or refer to it once created

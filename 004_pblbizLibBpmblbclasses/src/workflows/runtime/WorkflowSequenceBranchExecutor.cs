@@ -119,16 +119,16 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
       _SequenceBranchTaskLog.Task.CurrentStep = _WorkflowSequenceBranch.Name;
 
       WorkflowActivityExecutor
-      aParentWorkflowActivityExecutor;
+      aWorkflowActivityExecutor;
 
-      aParentWorkflowActivityExecutor = new WorkflowActivityExecutor(this._ScriptInterpreter
+      aWorkflowActivityExecutor = new WorkflowActivityExecutor(this._ScriptInterpreter
                                                                    , _DynamicDbConnectionManager
                                                                    , this._DynamicBusinessDictionary
                                                                    , this._DataContext
                                                                    );
 
       if (this.OnActivityExecutionStarting != null)
-        aParentWorkflowActivityExecutor.OnActivityExecutionStarting += this.OnActivityExecutionStarting;
+        aWorkflowActivityExecutor.OnActivityExecutionStarting += this.OnActivityExecutionStarting;
 
       for (int i = _StartActivityIndex; i < this.WorkflowSequenceBranch.Activities.Count; i++)
       {
@@ -138,7 +138,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
        TaskLog
        aActivityTaskLog = null;
 
-       aParentWorkflowActivityExecutor.Execute(aWorkflowActivity, _ProcessInputObjectDetail, out aActivityTaskLog);
+       aWorkflowActivityExecutor.Execute(aWorkflowActivity, _ProcessInputObjectDetail, out aActivityTaskLog);
 
        this._SequenceBranchTaskLog.AddChildTaskLog(aActivityTaskLog);
 

@@ -568,9 +568,9 @@ namespace pbl_bizLibBpm_blb.classes.workflows.runtime
 				{
 					if (!string.IsNullOrEmpty(lWorkflowAttribute.Script))
 					{
-						string lStatus = "";
-						myScriptInterpreter.Interpret(lWorkflowAttribute.Script, out lStatus, lAdditionalSymbols);
-						lResultAttribute.SetValue(lStatus);
+						string lInterpretedValue = "";
+						myScriptInterpreter.Interpret(lWorkflowAttribute.Script, out lInterpretedValue, lAdditionalSymbols);
+						lResultAttribute.SetValue(lInterpretedValue);
 					}
 					else lResultAttribute.SetValues(lWorkflowAttribute.GetStringValues(DataExpressionKind.Value, myScriptInterpreter, lAdditionalSymbols));
 				}

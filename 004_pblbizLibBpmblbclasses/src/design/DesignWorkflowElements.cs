@@ -465,7 +465,7 @@ namespace pbl_bizLibBpm_blb.classes.design
         {
             // Throws InvalidCastException unless the object is a WorkflowVariable; null passes
             // through.
-            return (WorkflowVariable)((WorkflowVariable)this.WorkflowObject);
+            return (WorkflowVariable)this.WorkflowObject;
         }
 
     }
