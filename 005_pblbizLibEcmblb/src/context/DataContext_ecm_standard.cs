@@ -38,12 +38,12 @@ namespace pbl_bizLibEcm_blb.context
 		/// <summary>
 		/// OrganizationRules.
 		/// </summary>
-		ObservableCollection<OperationRule_OrganizationRule> _operationRules;
+		ObservableCollection<OperationRule_OrganizationRule> _organizationRules;
 
 		/// <summary>
 		/// OrganizationRules for serialization.
 		/// </summary>
-		List<OperationRule_OrganizationRule> _organizationRules;
+		List<OperationRule_OrganizationRule> _organizationRuleList;
 
 		/// <summary>
 		/// DataTemplates.
@@ -97,7 +97,7 @@ namespace pbl_bizLibEcm_blb.context
 
 			// The constructor assigns every observable collection through its setter. Each
 			// setter mirrors the collection into its serialization list, so _BusinessEntities,
-			// _EcmActions, _DataTemplates and _organizationRules are non-null by the time
+			// _EcmActions, _DataTemplates and _organizationRuleList are non-null by the time
 			// RefreshContext copies them back.
 			this.DataTemplates = new ObservableCollection<BaseDataTemplate>();
 			this.BusinessEntities = new ObservableCollection<BusinessEntity>();
@@ -335,8 +335,8 @@ namespace pbl_bizLibEcm_blb.context
 		[XmlArrayItem("organizationRule")]
 		public List<OperationRule_OrganizationRule> _OrganizationRules
 		{
-			get { return this._organizationRules; }
-			set { this._organizationRules = value; }
+			get { return this._organizationRuleList; }
+			set { this._organizationRuleList = value; }
 		}
 
 		/// <summary>
@@ -347,14 +347,14 @@ namespace pbl_bizLibEcm_blb.context
 		{
 			get
 			{
-				return (this._operationRules);
+				return (this._organizationRules);
 			}
 			set
 			{
-				this._operationRules = value;
+				this._organizationRules = value;
 
-				this._operationRules.CollectionChanged -= OrganizationRules_CollectionChanged;
-				this._operationRules.CollectionChanged += OrganizationRules_CollectionChanged;
+				this._organizationRules.CollectionChanged -= OrganizationRules_CollectionChanged;
+				this._organizationRules.CollectionChanged += OrganizationRules_CollectionChanged;
 
 				OrganizationRules_CollectionChanged(null, null);
 			}
@@ -369,7 +369,7 @@ namespace pbl_bizLibEcm_blb.context
 		{
 			// This works the same way as EcmActions: the XML list is rebuilt as a copy on each
 			// change.
-			this._OrganizationRules = new List<OperationRule_OrganizationRule>(this._operationRules);
+			this._OrganizationRules = new List<OperationRule_OrganizationRule>(this._organizationRules);
 
 			#region Update Context
 
@@ -383,7 +383,7 @@ namespace pbl_bizLibEcm_blb.context
 				break;
 			}
 
-			foreach (OperationRule_OrganizationRule tOperationRule_OrganizationRule in this._operationRules)
+			foreach (OperationRule_OrganizationRule tOperationRule_OrganizationRule in this._organizationRules)
 				this.DataContext.AddDynamicElement(tOperationRule_OrganizationRule.Id, BasicBusinessEntity.OrganizationRule.ToString(), tOperationRule_OrganizationRule, raldelio.data.information.InformationPersistenceLevel.DomainContext);
 
 			#endregion Update Context
@@ -405,7 +405,7 @@ namespace pbl_bizLibEcm_blb.context
 
 			#region Search
 			// This is an exact, case-sensitive comparison. GetOrganizationRuleWithId ignores case.
-			foreach (OperationRule_OrganizationRule tOperationRule_OrganizationRule in this._operationRules)
+			foreach (OperationRule_OrganizationRule tOperationRule_OrganizationRule in this._organizationRules)
 				if (tOperationRule_OrganizationRule.Id == aId) return (true);
 			#endregion Search
 
@@ -429,7 +429,7 @@ namespace pbl_bizLibEcm_blb.context
 
 			#region Search
 			// This is a case-insensitive match, and the first matching rule wins.
-			foreach (OperationRule_OrganizationRule tOperationRule_OrganizationRule in this._operationRules)
+			foreach (OperationRule_OrganizationRule tOperationRule_OrganizationRule in this._organizationRules)
 				if ((tOperationRule_OrganizationRule.Id != null) && (tOperationRule_OrganizationRule.Id.ToLower() == aId.ToLower()))
 				{
 					tFunctionResult = tOperationRule_OrganizationRule;
@@ -1586,14 +1586,14 @@ namespace pbl_bizLibEcm_blb.context
 
 					if(tComparisonTable.SourceTemplateReference != null)
 					{
-						var tSourceTemplateName = GetDataTemplateWithId(tComparisonTable.SourceTemplateReference.ObjectId);
+						var tSourceTemplate = GetDataTemplateWithId(tComparisonTable.SourceTemplateReference.ObjectId);
 
 						// The destination reference is read without a null check, so it has to be
 						// set whenever the source reference is.
-						var tDestinationTemplateName = GetDataTemplateWithId(tComparisonTable.DestinationTemplateReference.ObjectId);
+						var tDestinationTemplate = GetDataTemplateWithId(tComparisonTable.DestinationTemplateReference.ObjectId);
 
 						// The result is true if any comparison table reported an update.
-						tFunctionResult |= tComparisonTable.UpdateTemplates(tSourceTemplateName, tDestinationTemplateName);
+						tFunctionResult |= tComparisonTable.UpdateTemplates(tSourceTemplate, tDestinationTemplate);
 					}
 				}
 
@@ -1738,7 +1738,7 @@ namespace pbl_bizLibEcm_blb.context
 			this.DocumentLibrary.Root.BuildTree(this);
 			// Organization rules are rebuilt and refreshed last, so every other part is already
 			// rebuilt when Refresh receives this context.
-			this.OrganizationRules = new ObservableCollection<OperationRule_OrganizationRule>(this._organizationRules);
+			this.OrganizationRules = new ObservableCollection<OperationRule_OrganizationRule>(this._organizationRuleList);
 
 			foreach (var tOrgaRule in this.OrganizationRules)
 				tOrgaRule.Refresh(this);

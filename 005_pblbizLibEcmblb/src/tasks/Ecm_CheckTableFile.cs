@@ -46,10 +46,8 @@ namespace pbl_bizLibEcm_blb.tasks
 
             try
             {
-                Hashtable auxOtherProperties = new Hashtable();
-                auxOtherProperties.Add("CurrentTask", this);
 
-                TableDocumentHandler.CheckReportSummary auxCheckReportSummary = TableDocumentHandler.CheckDocument(mOutputReportFile.Path, mInputFile, ref aTaskLog, mMaximumLineNumber);
+                TableDocumentHandler.CheckDocument(mOutputReportFile.Path, mInputFile, ref aTaskLog, mMaximumLineNumber);
 
                 aTaskLog.Task.ReportStatement = new ReportStatement_Check(mOutputReportFile.Path, mInputFile.Path);
 

@@ -107,11 +107,11 @@ namespace pbl_bizLibEcm_blb.tasks
                         }
 
                         // Management of homonyms
-                        int indNb = 1;
+                        int auxHomonymIndex = 1;
 
                         while (auxFileCopyItems.Where(auxItem => auxItem.DestinationFileName.ToLower() == auxDestinationFileName.ToLower()).FirstOrDefault() != null)
                         {
-                            auxDestinationFileName = auxFileName + "_" + indNb++;
+                            auxDestinationFileName = auxFileName + "_" + auxHomonymIndex++;
                         }
 
                         auxFileCopyItems.Add(new FileCopyItem()

@@ -58,8 +58,6 @@ namespace pbl_bizLibEcm_blb.tasks
                 string auxFileName = "";
                 string auxFilePath = "";
 
-                Hashtable auxOtherProperties = new Hashtable();
-                auxOtherProperties.Add("CurrentTask", this);
 
                 List<string> auxFilePaths = mSourceFile.GetFilePaths();
 
@@ -80,7 +78,7 @@ namespace pbl_bizLibEcm_blb.tasks
                     {
                         RepositoryFile auxSourceFile = new RepositoryFile(auxInputFilePath);
 
-                        ((InformationCarrier)auxSourceFile).Configuration = ((InformationCarrier)mSourceFile).Configuration;
+                        auxSourceFile.Configuration = mSourceFile.Configuration;
                         auxSourceFile.PropertyStatement = mSourceFile.PropertyStatement;
 
                         auxIndex++;
@@ -115,7 +113,7 @@ namespace pbl_bizLibEcm_blb.tasks
                         {
                             RepositoryFile auxDestinationFile = new RepositoryFile(auxFilePath);
 
-                            ((InformationCarrier)auxDestinationFile).Configuration = ((InformationCarrier)mDestinationFile).Configuration;
+                            auxDestinationFile.Configuration = mDestinationFile.Configuration;
                             auxDestinationFile.PropertyStatement = mDestinationFile.PropertyStatement;
 
                             if (!auxTaskLog.HasTaskErrorsOrExceptions())

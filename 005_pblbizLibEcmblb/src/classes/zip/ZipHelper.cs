@@ -127,9 +127,9 @@ namespace pbl_bizLibEcm_blb.classes.zip
                                 Directory.CreateDirectory(directoryName);
                             }
 
-                            using (baseStream = File.Create(fullPath))
+                            using (FileStream outStream = File.Create(fullPath))
                             {
-                                StreamUtils.Copy(inputStream, baseStream, data);
+                                StreamUtils.Copy(inputStream, outStream, data);
                             }
                         }
                     }

@@ -120,25 +120,25 @@ namespace pbl_bizLibEcm_blb.informationKinds.settings
 		/// </summary>
 		public override TaskLog CheckValidity()
 		{
-			TaskLog task = new TaskLog();
+			TaskLog taskLog = new TaskLog();
 
 			// Encoding has no default, so a freshly constructed instance always fails this check
 			// until it is set.
 			if (string.IsNullOrEmpty(Encoding))
 			{
-				task.AddTaskError("Encoding missing.", TaskResult.TaskResultCriticality.Critical, "ext_docBird_syrenix", "");
+				taskLog.AddTaskError("Encoding missing.", TaskResult.TaskResultCriticality.Critical, "ext_docBird_syrenix", "");
 			}
 
 			if (string.IsNullOrEmpty(FieldDelimiter))
 			{
-				task.AddTaskError("Field delimiter missing.", TaskResult.TaskResultCriticality.Critical, "ext_docBird_syrenix", "");
+				taskLog.AddTaskError("Field delimiter missing.", TaskResult.TaskResultCriticality.Critical, "ext_docBird_syrenix", "");
 			}
 			if (string.IsNullOrEmpty(TextDelimiter))
 			{
-				task.AddTaskError("Text delimiter missing.", TaskResult.TaskResultCriticality.Critical, "ext_docBird_syrenix", "");
+				taskLog.AddTaskError("Text delimiter missing.", TaskResult.TaskResultCriticality.Critical, "ext_docBird_syrenix", "");
 			}
 
-			return task;
+			return taskLog;
 		}
 
 	}

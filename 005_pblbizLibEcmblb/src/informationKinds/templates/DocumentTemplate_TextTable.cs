@@ -398,8 +398,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 		}
 		public raldelio.system.tracking.TaskLog Check()
 		{
-			raldelio.system.tracking.TaskLog task = new raldelio.system.tracking.TaskLog();
-			return task;
+			return new raldelio.system.tracking.TaskLog();
 		}
 
 		/// <summary>

@@ -121,9 +121,8 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.results
                 xmlSerializer.Serialize(streamWriter, this);
                 retVal = true;
             }
-            catch (Exception eee)
+            catch
             {
-                string m = eee.ToString();
                 retVal = false;
             }
             finally { if (streamWriter != null) streamWriter.Close(); }
@@ -187,19 +186,19 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.results
                     lineText = "";
                     // Header is source column names then destination column names; a null field
                     // list throws and Export returns false.
-                    foreach (TableColumnReference tableColomnReference in SourceShowedFields) lineText += (lineText == "" ? "" : "\t") + tableColomnReference.ColumnName;
-                    foreach (TableColumnReference tableColomnReference in DestinationShowedFields) lineText += (lineText == "" ? "" : "\t") + tableColomnReference.ColumnName;
+                    foreach (TableColumnReference tableColumnReference in SourceShowedFields) lineText += (lineText == "" ? "" : "\t") + tableColumnReference.ColumnName;
+                    foreach (TableColumnReference tableColumnReference in DestinationShowedFields) lineText += (lineText == "" ? "" : "\t") + tableColumnReference.ColumnName;
                     writer.WriteLine(lineText);
 
                     if (aExportationKind == ExportationKind.Full || aExportationKind == ExportationKind.OnlyFoundItems)
                         foreach (TableRowCrossReference foundCrossReference in FoundCrossReferences)
                         {
                             lineText = "";
-                            foreach (TableColumnReference_Valued tableColomnValue in foundCrossReference.SourceTableRowReference.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColomnValue.Value;
+                            foreach (TableColumnReference_Valued tableColumnValue in foundCrossReference.SourceTableRowReference.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColumnValue.Value;
                             // All destination rows of a found item go on one line after the source
                             // values, so lines can be longer than the header.
                             foreach (TableRowReference_Estimated tableRowReference_Estimated in foundCrossReference.DestinationTableRowReferences)
-                                foreach (TableColumnReference_Valued tableColomnValue in tableRowReference_Estimated.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColomnValue.Value;
+                                foreach (TableColumnReference_Valued tableColumnValue in tableRowReference_Estimated.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColumnValue.Value;
 
                             writer.WriteLine(lineText);
                         }
@@ -211,14 +210,14 @@ namespace pbl_bizLibEcm_blb.classes.crossReferences.results
                         foreach (TableRowCrossReference toBeDefinedCrossReference in ToBeDefinedCrossReferences)
                         {
                             lineText = "";
-                            foreach (TableColumnReference_Valued tableColomnValue in toBeDefinedCrossReference.SourceTableRowReference.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColomnValue.Value;
+                            foreach (TableColumnReference_Valued tableColumnValue in toBeDefinedCrossReference.SourceTableRowReference.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColumnValue.Value;
                             writer.WriteLine(lineText);
                         }
 
                         foreach (TableRowCrossReference notFoundCrossReference in NotFoundCrossReferences)
                         {
                             lineText = "";
-                            foreach (TableColumnReference_Valued tableColomnValue in notFoundCrossReference.SourceTableRowReference.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColomnValue.Value;
+                            foreach (TableColumnReference_Valued tableColumnValue in notFoundCrossReference.SourceTableRowReference.RowShowedColumns) lineText += (lineText == "" ? "" : "\t") + tableColumnValue.Value;
                             writer.WriteLine(lineText);
                         }
                     }

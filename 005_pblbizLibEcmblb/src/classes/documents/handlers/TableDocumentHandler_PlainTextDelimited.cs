@@ -244,20 +244,20 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
             {
                 if (aRepositoryFile.Configuration != null)
                 {
-                    string delimiterText = "\t";
-                    string stringDelimiter = "\"";
+                    string fieldDelimiter = "\t";
+                    string textDelimiter = "\"";
                     string encoding = "UTF8";
                     // The tab, quote and UTF8 defaults apply only when no plain-text settings
                     // object is configured. Otherwise the values come from the settings object.
                     if (aRepositoryFile.Configuration.SettingsDefinitionObject != null && aRepositoryFile.Configuration.SettingsDefinitionObject is SettingsDefinition_File_PlainTextDelimited)
                     {
-                        delimiterText = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
-                        stringDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("textDelimiter");
+                        fieldDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
+                        textDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("textDelimiter");
                         encoding = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("encoding");
                     }
                     // The setting word "tab" in any case becomes the tab character, and any other
                     // value is used as given.
-                    delimiterText = (delimiterText != null && delimiterText.ToLower() == "tab" ? "\t" : delimiterText);
+                    fieldDelimiter = (fieldDelimiter != null && fieldDelimiter.ToLower() == "tab" ? "\t" : fieldDelimiter);
 
                     Encoding enc = EncodingHandler.GetEncoding(encoding);
 
@@ -279,7 +279,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                         // same way.
                         writer = new StreamWriter(aRepositoryFile.Path, true, enc);
                         string row = "";
-                        int headersAdded = 0;
+                        int fieldsAdded = 0;
                         foreach (var attribute in template.Detail.Attributes)
                         {
                             // Attributes whose script is %skip() are left out. PopulateDocument
@@ -288,15 +288,15 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                             {
                                 // The field delimiter goes only between emitted fields, so a line
                                 // has no leading or trailing separator.
-                                if (headersAdded > 0) row += delimiterText;
-                                row += stringDelimiter;
+                                if (fieldsAdded > 0) row += fieldDelimiter;
+                                row += textDelimiter;
                                 string cleanedLabel = attribute.Title.GetLabel(locale);
                                 // An embedded text delimiter is doubled. For example, a label such
                                 // as a"b becomes "a""b" when the text delimiter is a quote.
-                                if (!string.IsNullOrEmpty(stringDelimiter)) cleanedLabel = cleanedLabel.Replace(stringDelimiter, stringDelimiter + stringDelimiter);
+                                if (!string.IsNullOrEmpty(textDelimiter)) cleanedLabel = cleanedLabel.Replace(textDelimiter, textDelimiter + textDelimiter);
                                 row += cleanedLabel;
-                                row += stringDelimiter;
-                                headersAdded++;
+                                row += textDelimiter;
+                                fieldsAdded++;
                             }
                         }
                         writer.WriteLine(row);
@@ -336,16 +336,16 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                 {
                     if (aRepositoryFile.Configuration != null)
                     {
-                        string delimiterText = "\t";
-                        string stringDelimiter = "\"";
+                        string fieldDelimiter = "\t";
+                        string textDelimiter = "\"";
                         string encoding = "UTF8";
                         if (aRepositoryFile.Configuration.SettingsDefinitionObject != null && aRepositoryFile.Configuration.SettingsDefinitionObject is SettingsDefinition_File_PlainTextDelimited)
                         {
-                            delimiterText = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
-                            stringDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("textDelimiter");
+                            fieldDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
+                            textDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("textDelimiter");
                             encoding = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("encoding");
                         }
-                        delimiterText = (delimiterText != null && delimiterText.ToLower() == "tab" ? "\t" : delimiterText);
+                        fieldDelimiter = (fieldDelimiter != null && fieldDelimiter.ToLower() == "tab" ? "\t" : fieldDelimiter);
 
                         Encoding enc = EncodingHandler.GetEncoding(encoding);
 
@@ -364,13 +364,13 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                             while (aDbDataReader.Read())
                             {
                                 string row = "";
-                                int headersAdded = 0;
+                                int fieldsAdded = 0;
                                 foreach (var attribute in template.Detail.Attributes)
                                 {
                                     if (!(attribute.Script != null && attribute.Script.ToLower().Trim() == "%skip()"))
                                     {
-                                        if (headersAdded > 0) row += delimiterText;
-                                        row += stringDelimiter;
+                                        if (fieldsAdded > 0) row += fieldDelimiter;
+                                        row += textDelimiter;
                                         string uniqueName = attribute.UniqueName;
                                         string value = "";
                                         // Fields are looked up by the attribute's UniqueName, so
@@ -381,10 +381,10 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                                             value = "";
                                         else
                                             value = aDbDataReader[uniqueName].ToString();
-                                        if (!string.IsNullOrEmpty(stringDelimiter)) value = value.Replace(stringDelimiter, stringDelimiter + stringDelimiter);
+                                        if (!string.IsNullOrEmpty(textDelimiter)) value = value.Replace(textDelimiter, textDelimiter + textDelimiter);
                                         row += value;
-                                        row += stringDelimiter;
-                                        headersAdded++;
+                                        row += textDelimiter;
+                                        fieldsAdded++;
                                     }
                                 }
                                 writer.WriteLine(row);
@@ -588,12 +588,12 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                 // Configuration is dereferenced without a null test here, unlike the other
                 // methods.
                 bool isTableFile = (aRepositoryFile.Configuration.InformationFormatUniqueName.ToLower() == "ecm_standard$texttable$file_plaintextdelimited");
-                string delimiterText = "tab";
+                string fieldDelimiter = "tab";
                 if (aRepositoryFile.Configuration.SettingsDefinitionObject != null && aRepositoryFile.Configuration.SettingsDefinitionObject is SettingsDefinition_File_PlainTextDelimited)
-                    delimiterText = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
-                delimiterText = (delimiterText != null && delimiterText.ToLower() == "tab" ? "\t" : delimiterText);
+                    fieldDelimiter = ((SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
+                fieldDelimiter = (fieldDelimiter != null && fieldDelimiter.ToLower() == "tab" ? "\t" : fieldDelimiter);
 
-                string delimiter = delimiterText;
+                string delimiter = fieldDelimiter;
                 // Only comma and semicolon delimiters on a delimited table file give .csv. A tab
                 // or any other delimiter keeps .txt.
                 if (isTableFile && delimiter != null)

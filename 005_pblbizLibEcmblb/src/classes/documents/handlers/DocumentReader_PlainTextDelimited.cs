@@ -35,9 +35,9 @@ namespace pbl_bizLibEcm_blb.classes.documents
       private string myDocumentFileTemplateVariantID = "*";
       private string myDelimiterField = "tab";
       private string myDelimiterText = "\"";
-      private string myEncoder = "UTF8";
+      private string myEncodingName = "UTF8";
       private Encoding myEncoding = System.Text.Encoding.Default;
-      private bool isStubFixed = false;
+      private bool isSizeFixed = false;
       private bool doesHaveHeader = false;
       private int myRowIndexMax = -1; //(en) Max. number of rows. Give a negative value if there is no limit. (ja) 読み込む最大行数。制限がないのなら負の数値。
       private int myRowAffected = -1; //(en) Row affected.
@@ -83,8 +83,8 @@ namespace pbl_bizLibEcm_blb.classes.documents
           //(en) Settings
           myDelimiterField = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("fieldDelimiter");
           myDelimiterText = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("textDelimiter");
-          myEncoder = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("encoding");
-          isStubFixed = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("isSizeFixed").ToLower().Equals("true");
+          myEncodingName = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("encoding");
+          isSizeFixed = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("isSizeFixed").ToLower().Equals("true");
           doesHaveHeader = ((pbl_bizLibEcm_blb.informationKinds.settings.SettingsDefinition_File_PlainTextDelimited)aRepositoryFile.Configuration.SettingsDefinitionObject).GetSettingString("hasHeader").ToLower().Equals("true");
 
           //(en) Template Information
@@ -95,7 +95,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
         myDelimiterField = (( myDelimiterField != null && myDelimiterField.ToLower() == ( "tab" ) ) ? "\t" : myDelimiterField );
 
         //(en) Determlne Encode Type.
-        myEncoding = EncodingHandler.GetEncoding( myEncoder );
+        myEncoding = EncodingHandler.GetEncoding( myEncodingName );
 
         //(en) Create a table information from the specified repository file.
         myFileTemplate = createFileTemplate( aRepositoryFile , ref aTaskLog );
@@ -223,7 +223,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       /// </summary>
       /// <param name="aThisStringSource">(en) A field value that may be enclosed by the text delimiter.</param>
       /// <returns>(en) A generated field value.</returns>
-      private string makeFieldValueWithoutDelimiterFiel( string aThisStringSource )
+      private string makeFieldValueWithoutDelimiterText( string aThisStringSource )
 			{
         //(en) If the specified string was null, do nothing and return an empty string.
         if ( aThisStringSource == null ) { return ""; }
@@ -247,7 +247,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       /// </summary>
       /// <param name="aThisStringSource">(en) A string that contains lines in the table in text delimited format.</param>
       /// <returns>(en) Split string array.</returns>
-      private List<string> splitStringWithDelimitre( string aThisStringSource )
+      private List<string> splitStringWithDelimiter( string aThisStringSource )
       {
         var aReturnList = new List<string>();
         if ( aThisStringSource != null )
@@ -270,7 +270,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
               {
                 // i is the scan position and j is where the current field starts. Fields are cut
                 // from j, so the text between quotes stays part of the field until
-                // makeFieldValueWithoutDelimiterFiel strips it.
+                // makeFieldValueWithoutDelimiterText strips it.
                 var i = 0;
                 var j = 0;
                 while ( i < aThisStringSource.Length )
@@ -284,13 +284,13 @@ namespace pbl_bizLibEcm_blb.classes.documents
                   {
                     // No field delimiter lies ahead, so the rest of the line from j is the last
                     // field.
-                    aReturnList.Add( makeFieldValueWithoutDelimiterFiel( aThisStringSource.Substring( j , aThisStringSource.Length - j ) ) );
+                    aReturnList.Add( makeFieldValueWithoutDelimiterText( aThisStringSource.Substring( j , aThisStringSource.Length - j ) ) );
                     i = aThisStringSource.Length;
                   }
                   //(en) Case of 2.1: Delimiter row first then add a value with the substrung text.
                   else if ( anIndexOfDelimiterText == -1 | ( anIndexOfDelimiterText > anIndexOfDelimiterField ) )
                   {
-                    aReturnList.Add( makeFieldValueWithoutDelimiterFiel( aThisStringSource.Substring( j , anIndexOfDelimiterField - j ) ) );
+                    aReturnList.Add( makeFieldValueWithoutDelimiterText( aThisStringSource.Substring( j , anIndexOfDelimiterField - j ) ) );
                     i = j = anIndexOfDelimiterField + 1;
                   }
                   //(en) Case of 2.2: Text delimiter row first then find the next.
@@ -301,7 +301,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
                     // j is added as the last field and the loop ends.
                     if ( i >= aThisStringSource.Length )
                     {
-                      aReturnList.Add( makeFieldValueWithoutDelimiterFiel( aThisStringSource.Substring( j , aThisStringSource.Length - j ) ) );
+                      aReturnList.Add( makeFieldValueWithoutDelimiterText( aThisStringSource.Substring( j , aThisStringSource.Length - j ) ) );
                     }
                   }
                   else
@@ -351,7 +351,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
             while ( ( aTempLine = aStreamReader.ReadLine() ) == "" ) ;
             // A null line (an empty file, or only blank lines) yields an empty list and therefore
             // a template with no columns.
-            aListHeader = splitStringWithDelimitre( aTempLine );
+            aListHeader = splitStringWithDelimiter( aTempLine );
           }
           catch ( Exception e )
           {
@@ -504,7 +504,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
         var aValueTemp = myStreamReader.ReadLine();
         // Each data row replaces the values of the previous one. Rows shorter than the template
         // leave the missing ordinals null.
-        myTempRowValues = splitStringWithDelimitre( aValueTemp );
+        myTempRowValues = splitStringWithDelimiter( aValueTemp );
         myRowIndexNow++;
 
         return true;
@@ -561,7 +561,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       /// <returns>(en) Decimal value of the field in specifid index.</returns>
       public override decimal GetDecimal( int aOrdinal )
       {
-        return this[ aOrdinal ] is decimal ? (decimal)this[ aOrdinal ] : (decimal)0;
+        return this[ aOrdinal ] is decimal ? (decimal)this[ aOrdinal ] : 0;
       }
 
       /// <summary>
@@ -581,7 +581,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       /// <returns>(en) Float value of the field in specifid index.</returns>
       public override float GetFloat( int aOrdinal )
       {
-        return this[ aOrdinal ] is float ? (float)this[ aOrdinal ] : (float)0;
+        return this[ aOrdinal ] is float ? (float)this[ aOrdinal ] : 0;
       }
 
       /// <summary>
@@ -601,7 +601,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       /// <returns>(en) 32 bit integer value of the field in specifid index.</returns>
       public override Int32 GetInt32( int aOrdinal )
       {
-        return this[ aOrdinal ] is Int32 ? (Int32)this[ aOrdinal ] : (Int32)0;
+        return this[ aOrdinal ] is Int32 ? (Int32)this[ aOrdinal ] : 0;
       }
 
       /// <summary>
@@ -725,7 +725,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
       {
         if ( myTempRowValues != null )
         {
-          return (IEnumerator)myTempRowValues.GetEnumerator();
+          return myTempRowValues.GetEnumerator();
         }
         // Before the first Read, this enumerates an empty list. It returns null only when the list
         // is null.
