@@ -432,6 +432,22 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 			}
 		}
 
+		// The embedded schemas of a design workflow, which both loads check against.
+		private static XmlSchemaSet GetXmlSchemaSet()
+		{
+			List<String> embeddedResourcesXsdNames = new List<String>();
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElement.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflow.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowActivity.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowSequenceBranch.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowState.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowVariable.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementKind.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionState.xsd");
+			embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionStatus.xsd");
+			return XsdLoader.LoadXmlSchemaSet(new XmlSchemaSet(), System.Reflection.Assembly.Load("raldelio"), embeddedResourcesXsdNames);
+		}
+
 		public static DesignWorkflow Load(String aFilePath, bool aIsCheckXml, TaskLog aLoadTaskLog) 
 		{
 			DesignWorkflow designWorkflow = new DesignWorkflow();
@@ -441,20 +457,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 				{
 					XDocument xDocument = XDocument.Load(aFilePath);
 
-					XmlSchemaSet xmlSchemaSet = new XmlSchemaSet();
-					{
-						List<String> embeddedResourcesXsdNames = new List<String>();
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElement.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflow.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowActivity.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowSequenceBranch.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowState.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowVariable.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementKind.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionState.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionStatus.xsd");
-						XsdLoader.LoadXmlSchemaSet(xmlSchemaSet, System.Reflection.Assembly.Load("raldelio"), embeddedResourcesXsdNames);
-					}
+					XmlSchemaSet xmlSchemaSet = GetXmlSchemaSet();
 					xDocument.Validate(xmlSchemaSet, delegate (Object sender, ValidationEventArgs ev) 
 					{ 
 						aLoadTaskLog.AddTaskError("File '" + aFilePath + "' not valid.", TaskResult.TaskResultCriticality.Exceptional, "", ev.Message);
@@ -487,20 +490,7 @@ namespace pbl_bizLibBpm_blb.classes.workflows.design
 				{
 
 					XDocument xDocument = XDocument.Parse(aXmlString);
-					XmlSchemaSet xmlSchemaSet = new XmlSchemaSet();
-					{
-						List<String> embeddedResourcesXsdNames = new List<String>();
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElement.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflow.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowActivity.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowSequenceBranch.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowState.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowVariable.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementKind.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionState.xsd");
-						embeddedResourcesXsdNames.Add("raldelio.data.xsd.DesignWorkflowElementExecutionStatus.xsd");
-						XsdLoader.LoadXmlSchemaSet(xmlSchemaSet, System.Reflection.Assembly.Load("raldelio"), embeddedResourcesXsdNames);
-					}
+					XmlSchemaSet xmlSchemaSet = GetXmlSchemaSet();
 					xDocument.Validate(xmlSchemaSet, delegate (Object sender, ValidationEventArgs ev) 
 					{ 
 						taskLog.AddTaskError("Xml String not valid.", TaskResult.TaskResultCriticality.Exceptional, "", ev.Message);
