@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using cor_runtime_syrenix.application;
 using cor_runtime_syrenix.application.data;
 using cor_runtime_syrenix.application.security;
@@ -101,6 +103,11 @@ namespace Backend.Tests.cor_runtime_syrenix
             Assert.True(read.IsLessThan("w"));
             Assert.Same(write, read.Max(write));
             Assert.Same(read, write.Min(read));
+
+            MemoryStream stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, write);
+            stream.Position = 0;
+            Assert.True(((BasicRight)new BinaryFormatter().Deserialize(stream)).IsEqualsTo(write));
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Backend.Tests.pbl_bizLibBpm_blb
         {
             RuntimeDynamicBusinessDictionary dictionary = Dictionary();
             DesignWorkflow design = new DesignWorkflow();
-            (string, DesignKind, string)[] steps = { ("Begin", DesignKind.Begin, ""), ("Check", DesignKind.BusinessTask, "Ecm_CheckTableFile"), ("If", DesignKind.If, ""), ("Transform", DesignKind.BusinessTask, "Ecm_TransformTableFileToTableFile") };
+            (string, DesignKind, string)[] steps = { ("Begin", DesignKind.Begin, ""), ("Check", DesignKind.BusinessTask, "Ecm_CheckTableFile"), ("Switch", DesignKind.Switch, ""), ("If", DesignKind.If, ""), ("Transform", DesignKind.BusinessTask, "Ecm_TransformTableFileToTableFile") };
             for (int i = steps.Length - 1; i >= 0; i--)
             {
                 DesignWorkflowActivity activity = new DesignWorkflowActivity(design, steps[i].Item2, dictionary, steps[i].Item3);
@@ -48,7 +48,7 @@ namespace Backend.Tests.pbl_bizLibBpm_blb
             log.AddTaskResults(new WorkflowCompiler().Compile(design, out Workflow workflow));
 
             Assert.False(log.HasTaskErrorsOrExceptionsOrWarnings());
-            Assert.Equal(new[] { Kind.Begin, Kind.BusinessTask, Kind.If, Kind.BusinessTask }, workflow.SequenceBranch.Activities.Select(a => a.ActivityKind));
+            Assert.Equal(new[] { Kind.Begin, Kind.BusinessTask, Kind.None, Kind.If, Kind.BusinessTask }, workflow.SequenceBranch.Activities.Select(a => a.ActivityKind));
             WorkflowActivity check = workflow.GetActivityWithName("Check");
             Assert.Equal(("Ecm_CheckTableFile", workflow), (check.BusinessTaskId, check.Workflow));
             Assert.Equal(new[] { "InputFile:Object", "MaximumLineNumber:Integer", "OutputReportFile:Object" }, check.Inputs.Select(a => a.UniqueName + ":" + a.ValueType));

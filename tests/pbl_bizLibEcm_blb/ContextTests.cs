@@ -135,6 +135,7 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.False(ecm.MoveDocumentToDocumentCollection(document, archive, inbox));
             Assert.True(ecm.MoveDocumentCollection(paidBox, archive));
             Assert.False(ecm.MoveDocumentCollection(paidBox, inbox));
+            Assert.Null(ecm.DuplicateDocumentCollection(ecm.DocumentLibrary.Root));
         }
 
         [Fact]

@@ -61,6 +61,11 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             TableDocumentHandler.DetectSettingsDefinition_TextTable(plain, ref log);
             settings = (SettingsDefinition_File_PlainTextDelimited)plain.Configuration.SettingsDefinitionObject;
             Assert.Equal((",", ""), (settings.FieldDelimiter, settings.TextDelimiter));
+
+            RepositoryFile oneLine = new RepositoryFile(Write("\"Customer\";\"Amount\"\n"));
+            TableDocumentHandler.DetectSettingsDefinition_TextTable(oneLine, ref log);
+            settings = (SettingsDefinition_File_PlainTextDelimited)oneLine.Configuration.SettingsDefinitionObject;
+            Assert.Equal((";", "\""), (settings.FieldDelimiter, settings.TextDelimiter));
         }
 
         [Fact]

@@ -57,6 +57,7 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.Equal(2, reader.RecordsAffected);
             Assert.Equal("Amount", reader.GetName(1));
             Assert.Equal(1, reader.GetOrdinal("Amount"));
+            Assert.Equal(typeof(string), reader.GetFieldType(0));
             Assert.True(reader.Read());
             Assert.Equal("Ada", reader["Customer"]);
             Assert.Equal(12.5, reader[1]);

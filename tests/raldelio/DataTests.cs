@@ -83,6 +83,11 @@ namespace Backend.Tests.raldelio
 
             reference.FilePath = Path.Combine(Path.GetTempPath(), "no-such-file.txt");
             Assert.Equal("702", reference.Check().TaskErrors.Single().ResultCode);
+
+            ObjectAttribute input = new ObjectAttribute("In", new RepositoryFile(Path.GetTempPath()), ObjectAttributeValueType.Object);
+            input.ValueContraintStatement.MaxValueNumber = 2;
+            Assert.False(input.Repair().HasTaskExceptions());
+            Assert.False(input.Check().HasTaskErrorsOrExceptions());
         }
 
         [Fact]

@@ -54,6 +54,16 @@ namespace Backend.Tests.raldelio
         }
 
         [Fact]
+        public void ElementsOfAScriptBeingTypedAreGiven()
+        {
+            ScriptInterpreter interpreter = Interpreter();
+
+            Assert.Equal(new[] { "%Concat", "(", "\"ab" }, interpreter.GetScriptElements("%Concat(\"ab").Select(e => e.Name));
+            Assert.Equal("50 %", string.Concat(interpreter.GetScriptElements("50 %").Select(e => e.Name)));
+            Assert.Equal("#If", interpreter.GetScriptElements("#If").Single().Name);
+        }
+
+        [Fact]
         public void SuggestionsWithoutFilterGiveTheSubWordsOfTheChain()
         {
             List<DynamicScriptWord> words = Interpreter().GetScriptWords("%Obj(\"k\")->%", 11, false, null);

@@ -410,8 +410,8 @@ namespace pbl_bizLibBpm_blb.classes.design
         /// <summary>
         /// Constructor
         /// </summary>
-        public DesignWorkflowState(DesignWorkflow aDesignWorkflow, WorkflowVariable aWorkflowVariable)
-            : base(DesignWorkflowElementKind.DesignState, aDesignWorkflow, aWorkflowVariable)
+        public DesignWorkflowState(DesignWorkflow aDesignWorkflow, WorkflowState aWorkflowState)
+            : base(DesignWorkflowElementKind.DesignState, aDesignWorkflow, aWorkflowState)
         {
         }
 
@@ -421,8 +421,6 @@ namespace pbl_bizLibBpm_blb.classes.design
         /// </summary>
         public WorkflowState GetWorkflowState()
         {
-            // The state constructor stores a WorkflowVariable, so this cast fails unless
-            // WorkflowObject was replaced by a WorkflowState, for example when read back from XML.
             return (WorkflowState)this.WorkflowObject;
         }
 

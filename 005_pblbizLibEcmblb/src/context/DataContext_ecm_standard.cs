@@ -887,7 +887,8 @@ namespace pbl_bizLibEcm_blb.context
 		public DocumentCollection DuplicateDocumentCollection(DocumentCollection aDocumentCollection, DocumentCollection aParentDocumentCollection)
 		{
 			#region Sanity Checks
-			if (aDocumentCollection == null) return null;
+			// A collection without parent, as the library's root, gets no copy, as it is not deleted.
+			if (aDocumentCollection == null || aParentDocumentCollection == null) return null;
 			#endregion Sanity Checks
 
 			// The clone receives the target parent. The copy's name comes from the source, for
@@ -896,8 +897,6 @@ namespace pbl_bizLibEcm_blb.context
 
 			tCopiedDocumentCollection.Name = "Copy_" + aDocumentCollection.Name;
 
-			// aParentDocumentCollection must not be null here. The overloads pass the source's
-			// Parent, which is null for a top-level collection.
 			aParentDocumentCollection.SubCollections.Add(tCopiedDocumentCollection);
 
 			return tCopiedDocumentCollection;

@@ -805,9 +805,10 @@ namespace raldelio.data.objects
 			{
 				case DataExpressionKind.String :
 				{
-					// Any MaxValueNumber other than 1, including 0 or -1, returns a List<object>;
-					// only exactly 1 returns a single parsed object.
-					if( myValueContraintStatement.MaxValueNumber != 1 )
+					// For a simple carrier any MaxValueNumber other than 1, including 0 or -1, returns
+					// a List<object>; exactly 1, or a carrier that keeps a single value, returns a
+					// single parsed object.
+					if( ( myValueContraintStatement.MaxValueNumber != 1 ) && ( myInformationCarrierKind == InformationCarrierKind.Simple ) )
 					{
 						List<object> objects = new List<object>();
 

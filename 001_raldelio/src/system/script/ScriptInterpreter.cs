@@ -847,9 +847,8 @@ namespace raldelio.system.script
                     }
 
                     myClosingIndex = StringParser.GetIndexOfNextString(aScript, "\"", myIndex + 1);
-                    // An unterminated quote gives a closing index at or past the end, so this
-                    // Substring would throw. Scripts are expected to have balanced quotes.
-                    myOtherScriptElement = aScript.Substring(myIndex, myClosingIndex - myIndex + 1);
+                    // An unterminated quote, as while typing, runs to the end of the script.
+                    myOtherScriptElement = aScript.Substring(myIndex, Math.Min(myClosingIndex + 1, aScript.Length) - myIndex);
 
                     myElement = GetScriptElement(myOtherScriptElement, myIndex);
                     if ((myScriptElements.Count > 0) && ((myScriptElements[myScriptElements.Count - 1].Kind == myElement.Kind)))
@@ -868,7 +867,7 @@ namespace raldelio.system.script
                     string myOtherScriptElement = "";
 
                     myClosingIndex = StringParser.GetIndexOfNextString(aScript, "(", myIndex);
-                    myOtherScriptElement = aScript.Substring(myIndex, myClosingIndex - myIndex + 1);
+                    myOtherScriptElement = aScript.Substring(myIndex, Math.Min(myClosingIndex + 1, aScript.Length) - myIndex);
 
                     myElement = GetScriptElement(myOtherScriptElement, myIndex);
                     if (myElement.Kind == ScriptElement.ScriptElementKind.CODE)
@@ -942,7 +941,7 @@ namespace raldelio.system.script
                     string myOtherScriptElement = "";
 
                     myClosingIndex = StringParser.GetIndexOfNextString(aScript, "(", myIndex);
-                    myOtherScriptElement = aScript.Substring(myIndex, myClosingIndex - myIndex + 1);
+                    myOtherScriptElement = aScript.Substring(myIndex, Math.Min(myClosingIndex + 1, aScript.Length) - myIndex);
 
                     myElement = GetScriptElement(myOtherScriptElement, myIndex);
                     if (myElement.Kind == ScriptElement.ScriptElementKind.RULE)

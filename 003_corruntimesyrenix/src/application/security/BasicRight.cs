@@ -12,7 +12,6 @@ namespace cor_runtime_syrenix.application.security
   [Serializable]
   public class BasicRight
   {
-    [NonSerializedAttribute]
     private string _value = "";
 
     /// <summary>

@@ -90,7 +90,7 @@ public enum DesignWorkflowActivityKind { None, Begin, BusinessTask, End, If, Whi
 					}
 				case DesignWorkflowActivityKind.Switch:
 					{
-						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.End;
+						lWorkflowActivity.ActivityKind = WorkflowActivity.WorkflowActivityKind.None;
 						lWorkflowActivity.BusinessTaskSourceKind = DataSourceKind.Undefined;
 						break;
 					}

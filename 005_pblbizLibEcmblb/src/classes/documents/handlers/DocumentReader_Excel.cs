@@ -296,7 +296,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
             if (theTemplateInfo != null)
             {
                 ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal + 1);
-                if (tmpObjectAttribute != null) return tmpObjectAttribute.GetType();
+                if (tmpObjectAttribute != null) return typeof(string);
             }
             return null;
         }

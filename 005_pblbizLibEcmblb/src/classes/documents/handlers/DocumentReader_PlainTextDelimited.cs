@@ -752,8 +752,8 @@ namespace pbl_bizLibEcm_blb.classes.documents
           //(en) If the item was found, return it, if not return null.
           if ( item != null )
           {
-            // This returns the type of the template attribute object, not of the field value.
-            return item.GetType();
+            // Every field is read as String, as GetSchemaTable types it.
+            return typeof( String );
           }
           else
           {

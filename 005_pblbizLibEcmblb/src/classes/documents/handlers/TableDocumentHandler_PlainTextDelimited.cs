@@ -509,7 +509,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                 }
 
                 result.FieldDelimiter = "none";
-                if (result.TextDelimiter != "none")
+                if ((result.TextDelimiter != "none") && (line1 != null))
                 {
                     // The field delimiter is taken as the character right after the second text
                     // delimiter in line1, so a line such as "a";"b" yields ";". Line1 is used, not
@@ -521,9 +521,10 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                     if ((nextString > -1) & (nextString < (line1.Length - 1)))
                         result.FieldDelimiter = line1[nextString + 1].ToString();
                 }
-                // Runs when no text delimiter was found, when line1 had no character after its
-                // second quote, or when that character is the quote itself. Candidates are then
-                // tried by how evenly they occur in the first two lines.
+                // Runs when no text delimiter was found, when the file has no second line, when
+                // line1 had no character after its second quote, or when that character is the
+                // quote itself. Candidates are then tried by how evenly they occur in the first two
+                // lines.
                 if ((result.FieldDelimiter == "none") | (result.FieldDelimiter == result.TextDelimiter))
                 {
                     List<char> fieldDelimiterCandidates = new List<char>() { (char)9, (char)44, (char)59, (char)30 };
