@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using cor_runtime_syrenix;
 using pbl_bizLibBpm_blb.classes.workflows.definition;
+using pbl_bizLibEcm_blb.informationKinds.templates;
 using raldelio.system.tracking;
 using Xunit;
 
@@ -64,6 +65,7 @@ namespace Backend.Tests.cor_runtime_syrenix_start
 
             Assert.False(log.HasTaskErrorsOrExceptions());
             Assert.Equal(new[] { "\"Customer\";\"Amount\"", "\"Ada\";\"12.5\"", "\"Bob\";\"x\"", "\"Eve\";\"\"" }, File.ReadAllLines(Path.Combine(folder, "orders_out.csv")));
+            Assert.False(new OperationRule_DataMapping_TextTable().Repair(null).HasTaskErrorsOrExceptions());
         }
 
         [Fact]

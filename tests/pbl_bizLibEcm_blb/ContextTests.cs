@@ -136,6 +136,9 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.True(ecm.MoveDocumentCollection(paidBox, archive));
             Assert.False(ecm.MoveDocumentCollection(paidBox, inbox));
             Assert.Null(ecm.DuplicateDocumentCollection(ecm.DocumentLibrary.Root));
+            Assert.Same(ecm.DocumentLibrary.Root, ecm.CreateDocumentCollection(null).Parent);
+            ecm.DuplicateDocuments(new List<Document>() { document }, inbox);
+            Assert.Equal(new[] { inbox }, inbox.Documents.Last().Collections);
         }
 
         [Fact]

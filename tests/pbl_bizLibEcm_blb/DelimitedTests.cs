@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -44,6 +45,13 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.Equal(new object[] { "Bob", "3" }, withHeader.Rows[1].ItemArray);
             Assert.Equal(2, withoutHeader.Rows.Count);
             Assert.Equal("12", withoutHeader.Rows[0][1]);
+
+            Guid id = Guid.NewGuid();
+            DbDataReader reader = TableDocumentHandler.LoadDocument(TextFile(Write("\"" + id + "\";\"12\"\n"), false), ref log);
+            Assert.True(reader.Read());
+            Assert.Equal(id, reader.GetGuid(0));
+            reader.Close();
+            Assert.True(reader.IsClosed);
         }
 
         [Fact]

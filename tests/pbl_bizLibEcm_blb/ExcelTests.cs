@@ -66,6 +66,23 @@ namespace Backend.Tests.pbl_bizLibEcm_blb
             Assert.Equal(3.0, reader["Amount"]);
             Assert.False(reader.Read());
             reader.Close();
+            Assert.True(reader.IsClosed);
+
+            // The 2003 binary format, written here by NPOI, with a Guid as its text.
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xls");
+            Guid id = Guid.NewGuid();
+            NPOI.HSSF.UserModel.HSSFWorkbook xls = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            NPOI.SS.UserModel.ISheet sheet = xls.CreateSheet("Orders");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("Customer"); sheet.GetRow(0).CreateCell(1).SetCellValue("Amount");
+            sheet.CreateRow(1).CreateCell(0).SetCellValue(id.ToString()); sheet.GetRow(1).CreateCell(1).SetCellValue(12.5);
+            using (FileStream stream = File.Create(path)) xls.Write(stream);
+            RepositoryFile file = ExcelFile(path, "Orders");
+            ((SettingsDefinition_File_Excel)file.Configuration.SettingsDefinitionObject).Version = "2003";
+            reader = TableDocumentHandler.LoadDocument(file, ref log);
+
+            Assert.Equal("Amount", reader.GetName(1));
+            Assert.True(reader.Read());
+            Assert.Equal((id, 12.5), (reader.GetGuid(0), reader["Amount"]));
         }
 
         [Fact]

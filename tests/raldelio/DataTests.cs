@@ -98,6 +98,11 @@ namespace Backend.Tests.raldelio
             updated.Update(source);
             Assert.Equal(("T", "D"), (source.Clone().GetTitleLabel(), updated.GetDescriptionLabel()));
 
+            ObjectAttribute original = new ObjectAttribute("Kind", ObjectAttributeValueType.String);
+            original.ValueContraintStatement.DefaultValue = "A";
+            original.Clone().Clear();
+            Assert.Equal("A", original.ValueContraintStatement.DefaultValue);
+
             DateTime date = new DateTime(2024, 1, 5, 13, 7, 9);
             ObjectAttribute attribute = new ObjectAttribute("When", date, ObjectAttributeValueType.Date);
             Assert.Equal(date, attribute.GetValue());

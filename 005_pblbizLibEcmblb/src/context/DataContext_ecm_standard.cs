@@ -1070,8 +1070,7 @@ namespace pbl_bizLibEcm_blb.context
 			// The binding is set before the collection is attached. "*" binds it to all variants.
 			tDocumentCollection.UpdateMetaObject(aMetaObjectGroup, aVariantId);
 
-			// A null parent makes AddDocumentCollection return early, so the new collection stays
-			// detached.
+			// A null parent attaches the new collection to the library's root.
 			this.AddDocumentCollection(tDocumentCollection, aParentDocumentCollection);
 
 			return tDocumentCollection;
@@ -1085,7 +1084,7 @@ namespace pbl_bizLibEcm_blb.context
 		public void AddDocumentCollection(DocumentCollection aToAddDocumentCollection, DocumentCollection aParentDocumentCollection)
 		{
 			#region Sanity Checks
-			if (aToAddDocumentCollection == null || aParentDocumentCollection == null) return;
+			if (aToAddDocumentCollection == null) return;
 			#endregion Sanity Checks			
 
 			// The collection is detached from any previous parent first, so it is never listed
@@ -1099,8 +1098,7 @@ namespace pbl_bizLibEcm_blb.context
 				break;
 			}
 
-			// The parent is non-null here because of the sanity check, so the Root branch is never
-			// taken.
+			// With no parent the collection goes under the library's root.
 			if (aParentDocumentCollection != null) aParentDocumentCollection.AddSubDocumentCollection(aToAddDocumentCollection);
 			else this.DocumentLibrary.Root.AddSubDocumentCollection(aToAddDocumentCollection);			
 		}
@@ -1319,14 +1317,13 @@ namespace pbl_bizLibEcm_blb.context
 			if (aDocument == null) return null;
 			#endregion Sanity Checks
 
-			// The copy gets its own list containing the same collections as the source. Those
-			// collections do not list the copy, and the library's Documents list does not receive
-			// it.
+			// The copy and the given collection list each other; the library's Documents list does
+			// not receive it.
 			Document tCopiedDocument = new Document()
 			{
-				Name = "Copy_" + aDocument.Name,
-				Collections = new ObservableCollection<DocumentCollection>(aDocument.Collections)
+				Name = "Copy_" + aDocument.Name
 			};
+			CopyDocumentToDocumentCollection(tCopiedDocument, aParentDocumentCollection);
 			
 			return tCopiedDocument;
 		}
@@ -1342,10 +1339,9 @@ namespace pbl_bizLibEcm_blb.context
 			if (someDocuments == null) return;
 			#endregion Sanity Checks
 
-			// Each copy is added to the given collection's Documents only. The copy's Collections
-			// list is not updated with this collection.
+			// Each copy is linked both ways to the given collection by DuplicateDocument.
 			foreach (Document tDocument in someDocuments)
-				aParentDocumentCollection.Documents.Add(DuplicateDocument(tDocument, aParentDocumentCollection));			
+				DuplicateDocument(tDocument, aParentDocumentCollection);			
 		}
 
 		/// <summary>

@@ -506,11 +506,13 @@ namespace raldelio.data.objects
 		}
 
 		/// <summary>
-		/// Clears the attribute
+		/// Clears the attribute. The constraint statement is cleared on a copy of its own, as a clone
+		/// shares it with the attribute it was made from.
 		/// </summary>
 		public void Clear()
 		{
 			myValues = new List<string>();
+			myValueContraintStatement = myValueContraintStatement.Clone();
 			myValueContraintStatement.DefaultValue = "";
 			myValueContraintStatement.AllowedValues = new List<string>();
 			myValueContraintStatement.ForbiddenValues = new List<string>();

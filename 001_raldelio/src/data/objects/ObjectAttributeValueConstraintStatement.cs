@@ -53,6 +53,10 @@ namespace raldelio.data.objects {
 		public ObjectAttributeValueConstraintStatement() {
 		}
 
+		public ObjectAttributeValueConstraintStatement Clone() {
+			return ((ObjectAttributeValueConstraintStatement)(this.MemberwiseClone()));
+		}
+
 		[System.Xml.Serialization.XmlElement("minValue")]
 		public string MinValue {
 			get {

@@ -127,10 +127,10 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 			{
 				this.OutputTemplateReference = new InformationReference();
 				this.OutputTemplateReference.DataSourceKind = DataSourceKind.embeddedTemplate;
-				// The null check on aOutputTemplate covers only the id; the loop below
-				// dereferences it, so a null template throws there.
 				this.OutputTemplateReference.ObjectId = (aOutputTemplate == null) ? "" : aOutputTemplate.Id;
 			}
+			// Without an output template there is nothing to repair the statement against.
+			if (aOutputTemplate == null) return (new TaskLog());
 
 			ObjectDetail loInputTemplateDetail = new ObjectDetail();
 			foreach (ObjectAttribute loAttribute in aOutputTemplate.Detail.Attributes)
@@ -158,7 +158,7 @@ namespace pbl_bizLibEcm_blb.informationKinds.templates
 			// before it is rebuilt from the output template.
 			this.MappingStatement = new ObjectDetail();
 			ObjectDetail loInputTemplateDetail = new ObjectDetail();
-			foreach (ObjectAttribute loAttribute in aOutputTemplate.Detail.Attributes)
+			if (aOutputTemplate != null) foreach (ObjectAttribute loAttribute in aOutputTemplate.Detail.Attributes)
 			{
 				loInputTemplateDetail.AddAttribute(loAttribute);
 			}

@@ -170,6 +170,28 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
                 switch (theSheetVersion)
                 {
                     case "2003":
+                        // The binary format is read by the same binary reader as the rows: the
+                        // first row of the sheet with a value, up to its last value.
+                        try
+                        {
+                            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+                            using (FileStream tmpStream = new FileStream(aRepositoryFile.Path, FileMode.Open, FileAccess.Read))
+                            using (IExcelDataReader tmpReader = ExcelReaderFactory.CreateBinaryReader(tmpStream))
+                            {
+                                while (!string.Equals(tmpReader.Name, theSheetName, StringComparison.OrdinalIgnoreCase) && tmpReader.NextResult()) { }
+                                while (tmpFileColumnHeader.Count == 0 && string.Equals(tmpReader.Name, theSheetName, StringComparison.OrdinalIgnoreCase) && tmpReader.Read())
+                                {
+                                    int tmpLastCell = tmpReader.FieldCount - 1;
+                                    while (tmpLastCell >= 0 && string.IsNullOrEmpty(Convert.ToString(tmpReader.GetValue(tmpLastCell)))) tmpLastCell--;
+                                    for (int tmpCell = 0; tmpCell <= tmpLastCell; tmpCell++) tmpFileColumnHeader.Add(Convert.ToString(tmpReader.GetValue(tmpCell)));
+                                }
+                            }
+                        }
+                        catch (Exception exc)
+                        {
+                            string errorMessage = exc.ToString();
+                        }
+                        break;
                     case "2007":
                     case "2010":
                         XLWorkbook tmpXLWorkbook = null;
@@ -260,7 +282,7 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
 
         public override void Close()
         {
-            // Only the file stream is closed here; theExcel itself is not closed.
+            if (theExcel != null) theExcel.Close();
             if (theFileStream != null) theFileStream.Close();
         }
 
@@ -330,16 +352,10 @@ namespace pbl_bizLibEcm_blb.classes.documents.handlers
 
         public override Guid GetGuid(int aOrdinal)
         {
-            if (theTemplateInfo != null)
-            {
-                ObjectAttribute tmpObjectAttribute = theTemplateInfo.GetDataFieldWithIndex(aOrdinal + 1);
-                {
-                    // The Guid is built from the attribute's Id, so the Id must be in a format
-                    // Guid accepts.
-                    if (tmpObjectAttribute != null) return new Guid(tmpObjectAttribute.Id);
-                }
-            }
-            return new Guid();
+            // A cell holds a Guid as its text; any other value gives the empty Guid.
+            Guid tmpGuid;
+            Guid.TryParse(GetString(aOrdinal), out tmpGuid);
+            return tmpGuid;
         }
 
         /// <summary>

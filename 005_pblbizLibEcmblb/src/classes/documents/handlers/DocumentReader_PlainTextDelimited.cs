@@ -154,9 +154,9 @@ namespace pbl_bizLibEcm_blb.classes.documents
       /// </summary>
       public override bool IsClosed
       {
-        // This reports true once all lines have been read, not only after Close. It is false when
-        // no stream was opened.
-        get { return ( myStreamReader != null ) ? myStreamReader.EndOfStream : false; }
+        // This reports true once all lines have been read or the reader is closed. It is false
+        // when no stream was opened.
+        get { return ( myStreamReader != null ) ? ( !myStreamReader.BaseStream.CanRead || myStreamReader.EndOfStream ) : false; }
       }
 
       /// <summary>
@@ -451,8 +451,7 @@ namespace pbl_bizLibEcm_blb.classes.documents
         }
         else
         {
-          // After Close, myStreamReader is not set to null, so later calls still use the closed
-          // reader.
+          // After Close, myStreamReader is not set to null; IsClosed then reports true.
           myStreamReader.Close();
         }
       }
@@ -809,22 +808,15 @@ namespace pbl_bizLibEcm_blb.classes.documents
       }
 
       /// <summary>
-      /// <para>(en) Return the id of the column in specifid index as a GUID.</para> 	
+      /// <para>(en) Return the value of the field in specifid index as a GUID.</para> 	
       /// </summary>
       /// <param name="aOrdinal">(en) Index.</param>
-      /// <returns>(en) GUID of the column, or an empty GUID.</returns>
+      /// <returns>(en) GUID of the field, or an empty GUID.</returns>
       public override Guid GetGuid( int aOrdinal )
       {
-        if ( myFileTemplate != null )
-        {
-          var anAttribute = myFileTemplate.GetDataFieldWithIndex( aOrdinal + 1 );
-          if ( anAttribute != null )
-          {
-            // Throws a format exception if the attribute Id is not in a GUID format.
-            return new Guid( anAttribute.Id );
-          }
-        }
-        return new Guid();
+        Guid aGuid;
+        Guid.TryParse( this[ aOrdinal ] as string, out aGuid );
+        return aGuid;
       }
 
       /// <summary>
